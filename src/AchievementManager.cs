@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AchievementManager : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+
+}

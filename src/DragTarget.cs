@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DragTarget : MonoBehaviour {
+
+	CharacterData charaData;
+	public GameObject lufaSum, herlSum;
+	/// <summary>
+	/// A static field is shared by every DragTarget instance.
+	/// </summary>
+	public static GameObject obj;
+	public Image expBar;
+	public Text level;
+	public GameObject might;
+	public int index;
+
+
+	int thisexp;
+	int thislevel;
+
+
+	public void ShowCharaMight()
+	{
+		if(GameObject.Find ("DataHolder"))
+		{
+			charaData = GameObject.Find ("DataHolder").GetComponent<CharacterData>();
+			if(lufaSum.activeSelf)
+			{
+				// Neither panel active leaves the values from the previous call.
+				thisexp = charaData.currentLufa.powerExp[index];
+					thislevel = charaData.currentLufa.powerLevel[index];
+				
+			}
+			else if(herlSum.activeSelf)
+			{
+				thisexp = charaData.currentHerl.powerExp[index];
+				thislevel = charaData.currentHerl.powerLevel[index];
+				
+			}
+			// Each level is 37 units wide and 200 exp fills one level. Example: level 2 with 100
+			// exp gives 74+18.5 = 92.5.
+			expBar.rectTransform.sizeDelta = new Vector2(thislevel*37+(thisexp*37f/200f), expBar.rectTransform.sizeDelta.y);
+			level.text = (thislevel).ToString();
+		}
+	}
+	// Use this for initialization
+	void Start ()
+	{
+		ShowCharaMight ();
+	
+	}
+	
+
+	// Update is called once per frame
+	void Update ()
+	{
+
+	
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Raises atkDmg by 5% per enemy inside the trigger, up to five (+25%), measured from the value
+/// captured on enable.
+/// </summary>
+public class EliteSensor : MonoBehaviour
+{
+  public EnemyData data;
+  public Text buffNotice;
+
+  private int buffCount = 0;
+  private float basicAtk;
+
+  private void OnEnable()
+  {
+    // Re-enabling with a buff applied captures the buffed value as the new base.
+    basicAtk = data.atkDmg;
+    buffNotice.gameObject.SetActive(true);
+    buffNotice.text = "+" + buffCount;
+  }
+
+  private void OnTriggerEnter(Collider col)
+  {
+    if (col.tag == "Enemy" && buffCount < 5)
+    {
+      buffCount++;
+      data.atkDmg = basicAtk * (1 + 0.05f * buffCount);
+      buffNotice.text = "+" + buffCount;
+      buffNotice.GetComponent<Animator>().Play("PopText");
+    }
+  }
+
+  private void OnTriggerExit(Collider col)
+  {
+    if (col.tag == "Enemy" && buffCount > 0)
+    {
+      buffCount--;
+      data.atkDmg = basicAtk * (1 + 0.05f * buffCount);
+      buffNotice.text = "+" + buffCount;
+      buffNotice.GetComponent<Animator>().Play("PopText");
+    }
+  }
+}
