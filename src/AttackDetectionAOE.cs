@@ -29,7 +29,7 @@ public class AttackDetectionAOE : MonoBehaviour
 
 			// atkCount caps the gain of punch-prepare stacks at 30 and pauses it while the
 			// enhanced punch buff is active.
-			if (chara.atkTriggerPunch && !chara.buffManager.BuffExist("PunchEnehnce") && chara.atkCount < 30)
+			if (chara.atkTriggerPunch && !chara.buffManager.BuffExist("PunchEnhence34") && chara.atkCount < 30)
             {
                 chara.atkCount++;
                 if (!chara.buffManager.BuffExist("PreparePunchEnhence"))

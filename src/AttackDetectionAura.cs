@@ -40,8 +40,8 @@ public class AttackDetectionAura : MonoBehaviour {
 			EnemyData enemyData = col.GetComponent<EnemyData> ();
 
 			// Each enemy touched while a punch is pending adds one stack, capped by atkCount below
-			// 30, and only while PunchEnehnce is absent.
-			if (chara.atkTriggerPunch && !chara.buffManager.BuffExist ("PunchEnehnce") && chara.atkCount < 30) {
+			// 30, and only while PunchEnhence34 is absent.
+			if (chara.atkTriggerPunch && !chara.buffManager.BuffExist ("PunchEnhence34") && chara.atkCount < 30) {
 				chara.atkCount++;
 				if (!chara.buffManager.BuffExist ("PreparePunchEnhence")) {
 					chara.buffManager.GainBuff (7, "PreparePunchEnhence", 0f, 0f, 1);

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class BuffManager : MonoBehaviour {
+	// Type 7 is the icon-only stack counter type, never multiplied into damage.
+	public static class Buff { public static class BuffType { public const int Depict = 7; } }
 	
 	public GameObject buffIcon;
 	public List<GameObject> buffList = new List<GameObject>();
@@ -12,7 +14,7 @@ public class BuffManager : MonoBehaviour {
 	 */
 
 
-	public void GainBuff(int type, string name, float time, float amount, int count) {
+	public void GainBuff(int type, string name, float time, float amount, int count = 0) {
 		// Copies the template icon under the same parent; the new buff joins buffList and is found
 		// by name.
 		var iicon = (GameObject)Instantiate (buffIcon, Vector3.zero, Quaternion.identity);
@@ -91,7 +93,7 @@ public class BuffManager : MonoBehaviour {
 	/// Acts only on the first buff with this name; an amount of 0 leaves the amount unchanged, and
 	/// count is added to the stack.
 	/// </summary>
-	public void RefreshBuff (string name, bool refreshTimer, float amount, int count) {
+	public void RefreshBuff (string name, bool refreshTimer, float amount, int count = 0) {
 		foreach (var buff in buffList) {
 			if (buff.GetComponent<BuffIcon>().buffName == name) {
 				if (refreshTimer) {

@@ -461,7 +461,7 @@ public class ChallengePanelLoader : MonoBehaviour
 			
 			break;
 		case 1:
-			instructionText.text = skillString[1] + "<color=red>" + (120 + currentrecord.detail.powerLevel[1]*10).ToString() + "</color>" + skillString[2] + "<color=red>50</color>" + skillString[3] +
+			instructionText.text = skillString[1] + "<color=red>" + (120 + currentrecord.detail.powerLevel[1]*10).ToString() + "</color>" + skillString[2] + "<color=red>30</color>" + skillString[3] +
 				"(" + mightString[1] + (currentrecord.detail.powerLevel[1]*10+20).ToString() + mightString[2] + ")";
 			break;
 		case 2:
@@ -481,7 +481,7 @@ public class ChallengePanelLoader : MonoBehaviour
 					(currentrecord.detail.powerLevel[4]*10).ToString() + "</color>" + mightString[2] + ")";
 			break;
 		case 5:
-			instructionText.text = mightString[2] + "<color=red>" + (currentrecord.detail.powerLevel[5]*5+30).ToString() + "</color>" + mightString[2] + mightString[3] +
+			instructionText.text = mightString[2] + "<color=red>" + (currentrecord.detail.powerLevel[5]*5+30).ToString() + "</color>" + mightString[3] +
 					"(" + mightString[1] + ")";
 			break;
 		

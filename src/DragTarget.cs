@@ -1,7 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
-public class DragTarget : MonoBehaviour {
+public class DragTarget : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
 
 	CharacterData charaData;
 	public GameObject lufaSum, herlSum;
@@ -43,6 +44,22 @@ public class DragTarget : MonoBehaviour {
 			level.text = (thislevel).ToString();
 		}
 	}
+
+	public void OnBeginDrag (PointerEventData eventData)
+	{
+		obj = gameObject;
+	}
+
+	public void OnDrag (PointerEventData eventData)
+	{
+	}
+
+	// Cleared after the drop, since Unity calls OnDrop before OnEndDrag.
+	public void OnEndDrag (PointerEventData eventData)
+	{
+		obj = null;
+	}
+
 	// Use this for initialization
 	void Start ()
 	{

@@ -70,7 +70,6 @@ public class EnemyData : MonoBehaviour
     private CharacterData chara_data;
     private bool isSacrificing;
     private bool showdamagenumber = true;
-    private bool damagedebuff;
     public int debuffType;//1: punch; 2:aoe; 3:arrow
 
     //essentials
@@ -356,7 +355,7 @@ public class EnemyData : MonoBehaviour
         }
         else
         {
-            CancelInvoke("SelfDamage");
+            CancelInvoke("SummonedSelfDamage");
         }
     }
 
@@ -918,7 +917,7 @@ public class EnemyData : MonoBehaviour
             CancelInvoke("AOEDot");
             // Both Lufa DoTs share one particle system, so it stops only once the other DoT has
             // also run out.
-            if (dotCount_punch == 0)
+            if (dotCount_punch <= 0)
             {
                 debuffDOT.Stop();
             }
@@ -941,7 +940,7 @@ public class EnemyData : MonoBehaviour
         if (dotCount_punch == 0)
         {
             CancelInvoke("PunchDot");
-            if (dotCount_aoe == 0)
+            if (dotCount_aoe <= 0)
             {
                 debuffDOT.Stop();
             }
@@ -993,7 +992,7 @@ public class EnemyData : MonoBehaviour
     {
         if (!isSelfDestroy)
         {
-            if (damagedebuff)
+            if (debuffType == 3)
                 dmg *= 1.25f;
             // Trap damage uses a 2% block reduction, unlike the 1% in gotDamage, and has no floor
             // at 0. A block larger than the hit therefore heals.

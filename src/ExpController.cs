@@ -291,9 +291,8 @@ public class ExpController : MonoBehaviour {
         {
             creedLevel.text = (int.Parse(creedLevel.text) - 1).ToString();
             SetCreedValue(int.Parse(creedLevel.text));
-            // Refunds expMaxValue, which holds the cost at the saved level, so each undone step
-            // returns that same amount.
-            allFaith.text = (int.Parse(allFaith.text) + expMaxValue).ToString();
+            // Refunds the cost of the level undone, 20 below the bar's current maximum.
+            allFaith.text = (int.Parse(allFaith.text) + (thisCount == 5 ? expMaxValue : creedExp.maxValue - 20)).ToString();
             if(thisCount == 5)
             {
                 creedExp.value -= 50;

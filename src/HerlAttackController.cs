@@ -422,8 +422,8 @@ public class HerlAttackController : MonoBehaviour {
 
     public void ChargeShoot()
     {
-        // Runs only for a negative laserChargeLevel, so laser builds never fire charged bolts.
-        if (herlskill.laserChargeLevel < 0)
+        // Runs only without the laser power, so laser builds never fire charged bolts.
+        if (herlskill.laserChargeLevel <= 0)
         {
 
             if (!isCharging && !isArrow && chara.currentEnergy >= consumedEnergy)

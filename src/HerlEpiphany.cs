@@ -120,9 +120,9 @@ public class HerlEpiphany : MonoBehaviour {
             if (chara.buffManager.GetCount("ArrownChargeBoost") < 3)
             {
                 int currentCount = chara.buffManager.GetCount("ArrownChargeBoost") + 1;
-                // Stacks are capped at 3. The value uses currentCount + 1, so after refreshing
-                // from 1 to 2 stacks the value is 1.3.
-                chara.buffManager.RefreshBuff("ArrownChargeBoost", true, 1 + ((currentCount + 1) * 0.1f), 1);
+                // Stacks are capped at 3. The value is 1 + 0.1 per stack, so after refreshing
+                // from 1 to 2 stacks the value is 1.2.
+                chara.buffManager.RefreshBuff("ArrownChargeBoost", true, 1 + (currentCount * 0.1f), 1);
             }
             else
             {

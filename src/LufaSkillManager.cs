@@ -165,12 +165,12 @@ public class LufaSkillManager : MonoBehaviour {
         {
             if (chara.currentHealth + Mathf.FloorToInt(lufaRecoverRatio * chara.maxHealth) <= chara.maxHealth)
             {
-                gameObject.GetComponent<SealManagment>().GainHeal(chara.maxHealth/Mathf.FloorToInt(lufaRecoverRatio * chara.maxHealth));
+                gameObject.GetComponent<SealManagment>().GainHeal(Mathf.FloorToInt(lufaRecoverRatio * chara.maxHealth));
                 chara.currentHealth += Mathf.FloorToInt(lufaRecoverRatio * chara.maxHealth);
             }
             else if (chara.currentHealth + Mathf.FloorToInt(lufaRecoverRatio * chara.maxHealth) > chara.maxHealth)
             {
-                gameObject.GetComponent<SealManagment>().GainHeal(chara.maxHealth / (chara.maxHealth - chara.currentHealth));
+                gameObject.GetComponent<SealManagment>().GainHeal(chara.maxHealth - chara.currentHealth);
                 chara.currentHealth = chara.maxHealth;
             }
         }

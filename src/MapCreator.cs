@@ -152,7 +152,7 @@ public class MapCreator : MonoBehaviour {
                 x = 8.0f; z = 11.0f;
                 break;
             case 1:
-                x = -11.0f; z = 8.0f;
+                x = 11.0f; z = 8.0f;
                 break;
             case 2:
                 x = 11.0f; z = -8.0f;

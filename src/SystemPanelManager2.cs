@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// In-game options panel with three languages. It also pushes the toggles to enemies already in the
+/// In-game options panel with two languages. It also pushes the toggles to enemies already in the
 /// scene.
 /// </summary>
 public class SystemPanelManager2 : MonoBehaviour
@@ -94,18 +94,18 @@ public class SystemPanelManager2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Wraps within 1..3. For example, 3 + 1 becomes 1 and 1 - 1 becomes 3.
+    /// Wraps within 1..2, the languages the text loaders read. For example, 2 + 1 becomes 1.
     /// </summary>
     public void ChangeLanguage(int i)
     {
         lng += i;
-        if (lng > 3)
+        if (lng > 2)
         {
             lng = 1;
         }
         else if (lng < 1)
         {
-            lng = 3;
+            lng = 2;
         }
     }
 
@@ -153,9 +153,7 @@ public class SystemPanelManager2 : MonoBehaviour
 
     public void RefreshMusicVolume()
     {
-        // Preview volume is half the slider value, e.g. 0.8 plays at 0.4. The unscaled slider
-        // value is what gets saved.
-        SoundManager.instance.SetMusicVolume(music.value*0.5f);
+        SoundManager.instance.SetMusicVolume(music.value);
     }
 
     public void RefreshSeVolume()

@@ -1,0 +1,326 @@
+// The host's part of scene 2, the prepare screen: builds the objects the scene holds (scenes are not
+// written). DataHolder and SoundManager come from scene 0 and are kept across loads.
+// The prepare screen's buttons call PrepareSceneUIManager's handlers: a player types "PrepareUI <Method>";
+// the panels' buttons are "SkillPanel SetSkill 1", "SealPanel SelectSeal 2", "Creed1 IncreseLevel",
+// "Ads ShowingAds", "Room12_13 ClickRoom", "MapSum Move", "SystemPanel ChangeHealthBar" ...
+// A panel's "Hide" clip would end on the animation event "<Panel> CloseSelf".
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scene2
+{
+	static readonly string[] powers = { "v", "j", "f", "w", "h" };
+	static readonly string[] seals = { "SealV", "SealJ", "SealF", "SealW", "SealH" };
+
+	public static void Build()
+	{
+		GameObject root = new GameObject("PrepareUI");
+		PrepareSceneUIManager ui = root.AddComponent<PrepareSceneUIManager>();
+		ui.dec_particle = Scene1.Child(root, "dec_particle");
+
+		GameObject lufa = Scene1.Child(root, "Lufa");
+		ui.lufaAnim = lufa.AddComponent<Animator>();
+		ui.lufatext = Label(lufa, "lufatext", "路法");
+		ui.lufaSkill = Scene1.Child(lufa, "LufaSkill").AddComponent<Button>();
+		ui.skilltext1 = Label(ui.lufaSkill.gameObject, "skilltext1", "技能");
+		GameObject herl = Scene1.Child(root, "Herl");
+		ui.herlAnim = herl.AddComponent<Animator>();
+		ui.herltext = Label(herl, "herltext", "赫兒");
+		ui.herlSkill = Scene1.Child(herl, "HerlSkill").AddComponent<Button>();
+		ui.skilltext2 = Label(ui.herlSkill.gameObject, "skilltext2", "技能");
+
+		ui.creedPage = Scene1.Child(Scene1.Child(root, "CreedSum"), "CreedBtn").AddComponent<Button>();
+		ui.creedtext = Label(ui.creedPage.gameObject, "creedtext", "信條");
+		ui.mapBtn = Scene1.Child(root, "MapBtn").AddComponent<Button>();
+		ui.sysBtn = Scene1.Child(root, "SystemBtn").AddComponent<Button>();
+		ui.sealBtn = Scene1.Child(root, "SealBtn");
+		ui.initLog = Inactive(Scene1.Child(root, "initLog"));
+		ui.firstroomtext = Label(ui.initLog, "firstroomtext", "＊選擇角色＊\n(準備階段可更換)");
+		ui.skipBtn = Inactive(Scene1.Child(root, "skipBtn"));
+		ui.skiptutorialtext = Label(ui.skipBtn, "skiptutorialtext", "跳過教學");
+
+		// Rooms to advance: one key a room, the clones beside the original under "mapKeys".
+		GameObject rooms = Scene1.Child(root, "Rooms");
+		ui.setroomtext = Label(rooms, "setroomtext", "前進房間");
+		ui.increseMapBtn = Scene1.Child(rooms, "increseMapBtn");
+		ui.decreseMapBtn = Scene1.Child(rooms, "decreseMapBtn");
+		ui.mapKey = Scene1.Child(Scene1.Child(rooms, "mapKeys"), "mapKey");
+
+		ui.goSum = Scene1.Child(root, "goSum");
+		ui.goSum.AddComponent<Animator>();
+		ui.goBtn = Scene1.Child(ui.goSum, "goBtn");
+		ui.cancelbtntext = Label(ui.goSum, "cancelbtntext", "取消");
+		ui.allMask = Inactive(Scene1.Child(root, "allMask"));
+		ui.darkMask = Scene1.Child(root, "darkMask").AddComponent<Image>();
+		Inactive(ui.darkMask.gameObject);
+		ui.doubleCheck = Inactive(Scene1.Child(root, "DoubleCheck"));
+		ui.doublecheckText = Label(ui.doubleCheck, "Check", "");
+		ui.debugtext = Label(root, "debugtext", "");
+
+		SkillPanelController skills = SkillPanel(ui, root);
+		SealPanel(ui, root, skills);
+		CreedPanel(ui, root);
+		MapPanel(ui, root);
+		SystemPanel(ui, root);
+	}
+
+	// Skills: Lufa's and Herl's parts with the slots "Skill1".."Skill3" (drop targets) and the
+	// epiphany; the power icons "v".."h" (drag sources), the might gauges and the power bars.
+	static SkillPanelController SkillPanel(PrepareSceneUIManager ui, GameObject root)
+	{
+		GameObject panel = Panel(root, "SkillPanel");
+		ui.skillPanel = panel;
+		SkillPanelController sp = panel.AddComponent<SkillPanelController>();
+		sp.lufaPart = Scene1.Child(panel, "LufaPart");
+		sp.herlPart = Inactive(Scene1.Child(panel, "HerlPart"));
+		sp.titleText = ui.instrumenttitle = Label(panel, "titleText", "說明");
+		sp.skillText = ui.instrumenttext = Label(panel, "skillText", "(選擇技能或力量以閱讀說明)");
+		ui.charaskilltext = Label(panel, "charaskilltext", "技能");
+		ui.charamighttext = Label(panel, "charamighttext", "力量");
+		ui.skilllogtext = Label(panel, "skilllogtext", "說明");
+		sp.mightPanel = Inactive(Scene1.Child(panel, "mightPanel"));
+		sp.mightText = Label(sp.mightPanel, "mightText", "");
+		sp.mightIconSum = Scene1.Child(sp.mightPanel, "mightIconSum");
+		sp.mightSelectSum = Scene1.Child(sp.mightPanel, "mightSelectSum");
+		for (int i = 0; i < 5; i++)
+		{
+			Inactive(Scene1.Child(sp.mightIconSum, "Icon" + i));
+			Scene1.Child(sp.mightSelectSum, "Select" + i);
+		}
+		ui.selectmighttext1 = Label(sp.mightSelectSum, "selectmighttext1", "選擇");
+		ui.selectmighttext2 = Label(sp.mightPanel, "selectmighttext2", "選擇");
+		sp.resetBtn = Scene1.Child(sp.mightPanel, "resetBtn");
+		ui.resetmighttext = Label(sp.resetBtn, "resetmighttext", "重置");
+
+		sp.mightexpSum = Scene1.Child(panel, "mightexpSum");
+		sp.mightlvlSum = Scene1.Child(panel, "mightlvlSum");
+		sp.mightpercentSum = Scene1.Child(panel, "mightpercentSum");
+		GameObject icons = Scene1.Child(panel, "Mights");
+		GameObject gauges = Scene1.Child(panel, "Gauges");
+		GameObject[] dragged = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			string p = powers[i].ToUpper();
+			Scene1.Child(Scene1.Child(sp.mightexpSum, "Exp" + p), "Fill").AddComponent<Image>();
+			Label(sp.mightlvlSum, "Level" + p, "");
+			Label(sp.mightpercentSum, "Percent" + p, "");
+
+			dragged[i] = Scene1.Child(icons, powers[i]);
+			DragTarget icon = dragged[i].AddComponent<DragTarget>();
+			icon.lufaSum = sp.lufaPart;
+			icon.herlSum = sp.herlPart;
+			icon.index = i + 1;
+			icon.expBar = Scene1.Child(dragged[i], "Bar" + p).AddComponent<Image>();
+			icon.level = Label(dragged[i], "Lv" + p, "");
+			icon.might = dragged[i];
+
+			GameObject gauge = Scene1.Child(gauges, "Gauge" + p);
+			gauge.AddComponent<Image>();
+			Scene1.Child(gauge, "Frame");
+			Label(gauge, "GaugeLv" + p, "");
+			MightContainter might = gauge.AddComponent<MightContainter>();
+			might.lufaSum = sp.lufaPart;
+			might.herlSum = sp.herlPart;
+			might.index = i + 1;
+		}
+
+		GameObject[] lufa = Skills(sp.lufaPart);
+		GameObject[] herl = Skills(sp.herlPart);
+		sp.lufaSkill1 = lufa[0]; sp.lufaSkill2 = lufa[1]; sp.lufaSkill3 = lufa[2]; sp.lufaSkill4 = lufa[3];
+		sp.herlSkill1 = herl[0]; sp.herlSkill2 = herl[1]; sp.herlSkill3 = herl[2]; sp.herlSkill4 = herl[3];
+		for (int k = 0; k < 3; k++)
+		{
+			LufaSkillSlot l = lufa[k].AddComponent<LufaSkillSlot>();
+			l.empowered = lufa[k].transform.GetChild(0).GetComponent<Image>();
+			l.eff = lufa[k].transform.GetChild(1).gameObject;
+			l.skillPanel = sp;
+			l.v = dragged[0]; l.j = dragged[1]; l.f = dragged[2]; l.w = dragged[3]; l.h = dragged[4];
+			HerlSkillSlot h = herl[k].AddComponent<HerlSkillSlot>();
+			h.empowered = herl[k].transform.GetChild(0).GetComponent<Image>();
+			h.eff = herl[k].transform.GetChild(1).gameObject;
+			h.slot = herl[k];
+			h.v = dragged[0]; h.j = dragged[1]; h.f = dragged[2]; h.w = dragged[3]; h.h = dragged[4];
+		}
+		return sp;
+	}
+
+	// "Skill1".."Skill3": child 0 the power-coloured icon, child 1 the "emp effect"; "Epiphany":
+	// children 0 and 1 mirror the powers of skills 1 and 2.
+	static GameObject[] Skills(GameObject part)
+	{
+		GameObject[] skill = new GameObject[4];
+		for (int k = 0; k < 3; k++)
+		{
+			skill[k] = Scene1.Child(part, "Skill" + (k + 1));
+			Scene1.Child(skill[k], "Icon").AddComponent<Image>();
+			GameObject eff = Scene1.Child(skill[k], "Eff");
+			eff.AddComponent<Animator>();
+			eff.AddComponent<Image>();
+		}
+		skill[3] = Scene1.Child(part, "Epiphany");
+		Scene1.Child(skill[3], "Power1").AddComponent<Image>();
+		Scene1.Child(skill[3], "Power2").AddComponent<Image>();
+		return skill;
+	}
+
+	// Seals: the icons "SealV".."SealH" (shown when unlocked, dragged onto a seal slot), the marks
+	// of the active seal, the set/remove buttons and the two seal slots.
+	static void SealPanel(PrepareSceneUIManager ui, GameObject root, SkillPanelController skills)
+	{
+		GameObject panel = Panel(root, "SealPanel");
+		ui.sealPanel = panel;
+		SealPanelManager sm = panel.AddComponent<SealPanelManager>();
+		ui.sealtitletext = Label(panel, "sealtitletext", "聖印");
+		sm.sealtitleText = Label(panel, "sealtitleText", "");
+		sm.sealinstuctionText = Label(panel, "sealinstuctionText", "");
+		sm.sealsum = Scene1.Child(panel, "sealsum");
+		sm.sealbutton = Scene1.Child(panel, "sealbutton");
+		GameObject[] icon = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			icon[i] = Inactive(Scene1.Child(sm.sealsum, seals[i]));
+			icon[i].AddComponent<Image>();
+			icon[i].AddComponent<CanvasGroup>();
+			icon[i].AddComponent<DragTargetSeal>();
+			Inactive(Scene1.Child(sm.sealbutton, "Actived" + seals[i]));
+		}
+		sm.activeBtn = Scene1.Child(panel, "activeBtn");
+		ui.setsealbtntext = Label(sm.activeBtn, "setsealbtntext", "設定");
+		sm.removeBtn = Inactive(Scene1.Child(panel, "removeBtn"));
+		ui.releasebtntext = Label(sm.removeBtn, "releasebtntext", "解除");
+		sm.activedEffect = Inactive(Scene1.Child(panel, "activedEffect"));
+		sm.selectedEffect = Scene1.Child(panel, "selectedEffect");
+
+		// A slot holds its frame as child 0 and the placed seal as child 1.
+		GameObject l = Scene1.Child(panel, "LufaSealSlot");
+		Scene1.Child(l, "Frame");
+		LufaSealSlot ls = l.AddComponent<LufaSealSlot>();
+		ls.v = icon[0]; ls.j = icon[1]; ls.f = icon[2]; ls.w = icon[3]; ls.h = icon[4];
+		ls.skillPanel = skills;
+		GameObject h = Scene1.Child(panel, "HerlSealSlot");
+		Scene1.Child(h, "Frame");
+		HerlSealSlot hs = h.AddComponent<HerlSealSlot>();
+		hs.v = icon[0]; hs.j = icon[1]; hs.f = icon[2]; hs.w = icon[3]; hs.h = icon[4];
+	}
+
+	// Creeds: "Creed1".."Creed6" (ExpController, thisCount 0..5) sharing the faith count, and "Ads",
+	// the rewarded ad for creed 6.
+	static void CreedPanel(PrepareSceneUIManager ui, GameObject root)
+	{
+		GameObject panel = Panel(root, "CreedPanel");
+		ui.creedPanel = panel;
+		ui.creedtitletext = Label(panel, "creedtitletext", "信條");
+		ui.faithtext = Label(panel, "faithtext", "信仰");
+		Text faith = Label(panel, "Faith", "");
+		ExpController creed = null;
+		for (int i = 0; i < 6; i++)
+		{
+			string n = (i + 1).ToString();
+			GameObject c = Scene1.Child(panel, "Creed" + n);
+			creed = c.AddComponent<ExpController>();
+			creed.thisCount = i;
+			creed.creedExp = Scene1.Child(c, "Exp" + n).AddComponent<Slider>();
+			creed.creedExp.maxValue = 100;
+			creed.creedLevel = Label(c, "Level" + n, "0");
+			creed.expNum = Label(c, "ExpNum" + n, "");
+			creed.allFaith = faith;
+			creed.titleText = Label(c, "Title" + n, "");
+			creed.mainText = Label(c, "Text" + n, "");
+			creed.btnSum = Inactive(Scene1.Child(c, "btnSum" + n));
+		}
+		ShowAds ads = Scene1.Child(panel, "Ads").AddComponent<ShowAds>();
+		ads.creed6 = creed;
+		ads.debugtext = ui.debugtext;
+	}
+
+	// The map: "MapSum" (MapRoomLoader) makes a cell from the "room" template for every room and a
+	// boss mark from the "bossMark" template for every boss room; the marks the cells place.
+	static void MapPanel(PrepareSceneUIManager ui, GameObject root)
+	{
+		GameObject panel = Panel(root, "MapPanel");
+		ui.mapPanel = panel;
+		ui.mapinfotext = Label(panel, "mapinfotext", "＊點擊房間以閱讀資訊＊");
+		GameObject sum = Scene1.Child(panel, "MapSum");
+		MapRoomLoader loader = sum.AddComponent<MapRoomLoader>();
+		GameObject teleport = Inactive(Scene1.Child(panel, "teleportMark"));
+		ui.movetext = Label(teleport, "movetext", "移動");
+		GameObject info = Inactive(Scene1.Child(panel, "roomInfoMark"));
+		ui.mapsizetext = Label(info, "mapsizetext", "大小");
+		GameObject player = Scene1.Child(panel, "playerMark");
+
+		GameObject room = Inactive(Scene1.Child(panel, "room"));
+		room.AddComponent<Image>();
+		room.AddComponent<Button>();
+		Inactive(Scene1.Child(room, "home"));
+		MapRoomInfo cell = room.AddComponent<MapRoomInfo>();
+		cell.mapSum = sum;
+		cell.teleportMark = teleport;
+		cell.roomInfoMark = info;
+		cell.playerMark = player;
+		cell.mapinfoSize = Label(info, "mapinfoSize", "");
+		cell.e1 = Scene1.Child(info, "e1").GetComponent<RectTransform>();
+		cell.e2 = Scene1.Child(info, "e2").GetComponent<RectTransform>();
+		cell.er = Scene1.Child(info, "er").GetComponent<RectTransform>();
+		room.AddComponent<RoomName>();
+		loader.room = room;
+
+		GameObject mark = Inactive(Scene1.Child(panel, "bossMark"));
+		mark.AddComponent<BossMapMark>().mapSum = sum;
+		loader.bossMark = mark;
+	}
+
+	// A cell's button: names a clone after its grid cell, "Room12_13", so that a player can type
+	// "Room12_13 ClickRoom" (MapRoomLoader places cell (x, y) at ((x-12)*roomSize, (y-12)*roomSize)).
+	public class RoomName : MonoBehaviour
+	{
+		void Awake()
+		{
+			float size = GetComponentInParent<MapRoomLoader>().roomSize;
+			Vector3 p = transform.localPosition;
+			gameObject.name = "Room" + (12 + (int)System.Math.Round(p.x / size)) + "_" + (12 + (int)System.Math.Round(p.y / size));
+		}
+	}
+
+	// Options: volumes, toggles, language; the Abort label's object holds its Button.
+	static void SystemPanel(PrepareSceneUIManager ui, GameObject root)
+	{
+		GameObject panel = Scene1.Child(root, "SystemPanel");
+		ui.systemPanel = panel;
+		SystemPanelManager2 sys = panel.AddComponent<SystemPanelManager2>();
+		sys.se = Scene1.Child(panel, "SeSlider").AddComponent<Slider>();
+		sys.music = Scene1.Child(panel, "MusicSlider").AddComponent<Slider>();
+		sys.showHealth = Label(panel, "showHealth", "");
+		sys.showDamage = Label(panel, "showDamage", "");
+		sys.optionTitle = Label(panel, "optionTitle", "");
+		sys.musicTitle = Label(panel, "musicTitle", "");
+		sys.seTitle = Label(panel, "seTitle", "");
+		sys.healthTitle = Label(panel, "healthTitle", "");
+		sys.damageTitle = Label(panel, "damageTitle", "");
+		GameObject abort = Scene1.Child(panel, "abort");
+		abort.AddComponent<Button>();
+		sys.abort = abort.AddComponent<Text>();
+		sys.exit = Label(panel, "exit", "");
+	}
+
+	// A panel with the Animator that plays "Hide" and the SelfDestroy whose CloseSelf that clip ends on.
+	static GameObject Panel(GameObject root, string name)
+	{
+		GameObject panel = Inactive(Scene1.Child(root, name));
+		panel.AddComponent<Animator>();
+		panel.AddComponent<SelfDestroy>();
+		return panel;
+	}
+
+	static Text Label(GameObject parent, string name, string text)
+	{
+		Text t = Scene1.Child(parent, name).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
+
+	static GameObject Inactive(GameObject go)
+	{
+		go.SetActive(false);
+		return go;
+	}
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+public static class ListExtensions {
+	// Fisher-Yates shuffle in place, drawn from UnityEngine.Random so seeded runs repeat.
+	public static void Shuffle<T> (this IList<T> list) {
+		for (int i = list.Count - 1; i > 0; i--) {
+			int j = UnityEngine.Random.Range (0, i + 1);
+			T temp = list [i];
+			list [i] = list [j];
+			list [j] = temp;
+		}
+	}
+}
