@@ -57,8 +57,8 @@ public static class Scene2
 		ui.doublecheckText = Label(ui.doubleCheck, "Check", "");
 		ui.debugtext = Label(root, "debugtext", "");
 
-		SkillPanelController skills = SkillPanel(ui, root);
-		SealPanel(ui, root, skills);
+		SkillPanel(ui, root);
+		SealPanel(ui, root);
 		CreedPanel(ui, root);
 		MapPanel(ui, root);
 		SystemPanel(ui, root);
@@ -66,7 +66,7 @@ public static class Scene2
 
 	// Skills: Lufa's and Herl's parts with the slots "Skill1".."Skill3" (drop targets) and the
 	// epiphany; the power icons "v".."h" (drag sources), the might gauges and the power bars.
-	static SkillPanelController SkillPanel(PrepareSceneUIManager ui, GameObject root)
+	static void SkillPanel(PrepareSceneUIManager ui, GameObject root)
 	{
 		GameObject panel = Panel(root, "SkillPanel");
 		ui.skillPanel = panel;
@@ -97,7 +97,6 @@ public static class Scene2
 		sp.mightpercentSum = Scene1.Child(panel, "mightpercentSum");
 		GameObject icons = Scene1.Child(panel, "Mights");
 		GameObject gauges = Scene1.Child(panel, "Gauges");
-		GameObject[] dragged = new GameObject[5];
 		for (int i = 0; i < 5; i++)
 		{
 			string p = powers[i].ToUpper();
@@ -105,14 +104,13 @@ public static class Scene2
 			Label(sp.mightlvlSum, "Level" + p, "");
 			Label(sp.mightpercentSum, "Percent" + p, "");
 
-			dragged[i] = Scene1.Child(icons, powers[i]);
-			DragTarget icon = dragged[i].AddComponent<DragTarget>();
+			GameObject dragged = Scene1.Child(icons, powers[i]);
+			DragTarget icon = dragged.AddComponent<DragTarget>();
 			icon.lufaSum = sp.lufaPart;
 			icon.herlSum = sp.herlPart;
 			icon.index = i + 1;
-			icon.expBar = Scene1.Child(dragged[i], "Bar" + p).AddComponent<Image>();
-			icon.level = Label(dragged[i], "Lv" + p, "");
-			icon.might = dragged[i];
+			icon.expBar = Scene1.Child(dragged, "Bar" + p).AddComponent<Image>();
+			icon.level = Label(dragged, "Lv" + p, "");
 
 			GameObject gauge = Scene1.Child(gauges, "Gauge" + p);
 			gauge.AddComponent<Image>();
@@ -134,14 +132,10 @@ public static class Scene2
 			l.empowered = lufa[k].transform.GetChild(0).GetComponent<Image>();
 			l.eff = lufa[k].transform.GetChild(1).gameObject;
 			l.skillPanel = sp;
-			l.v = dragged[0]; l.j = dragged[1]; l.f = dragged[2]; l.w = dragged[3]; l.h = dragged[4];
 			HerlSkillSlot h = herl[k].AddComponent<HerlSkillSlot>();
 			h.empowered = herl[k].transform.GetChild(0).GetComponent<Image>();
 			h.eff = herl[k].transform.GetChild(1).gameObject;
-			h.slot = herl[k];
-			h.v = dragged[0]; h.j = dragged[1]; h.f = dragged[2]; h.w = dragged[3]; h.h = dragged[4];
 		}
-		return sp;
 	}
 
 	// "Skill1".."Skill3": child 0 the power-coloured icon, child 1 the "emp effect"; "Epiphany":
@@ -165,7 +159,7 @@ public static class Scene2
 
 	// Seals: the icons "SealV".."SealH" (shown when unlocked, dragged onto a seal slot), the marks
 	// of the active seal, the set/remove buttons and the two seal slots.
-	static void SealPanel(PrepareSceneUIManager ui, GameObject root, SkillPanelController skills)
+	static void SealPanel(PrepareSceneUIManager ui, GameObject root)
 	{
 		GameObject panel = Panel(root, "SealPanel");
 		ui.sealPanel = panel;
@@ -196,7 +190,6 @@ public static class Scene2
 		Scene1.Child(l, "Frame");
 		LufaSealSlot ls = l.AddComponent<LufaSealSlot>();
 		ls.v = icon[0]; ls.j = icon[1]; ls.f = icon[2]; ls.w = icon[3]; ls.h = icon[4];
-		ls.skillPanel = skills;
 		GameObject h = Scene1.Child(panel, "HerlSealSlot");
 		Scene1.Child(h, "Frame");
 		HerlSealSlot hs = h.AddComponent<HerlSealSlot>();

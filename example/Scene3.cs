@@ -65,15 +65,17 @@ public static partial class Scene3
 		Chara.startLufa = Scene1.Child(Chara.startAnim.gameObject, "StartLufa");
 		Chara.startHerl = Scene1.Child(Chara.startAnim.gameObject, "StartHerl");
 		Chara.spritedeadSum = Scene1.Child(go, "DeadSum");
-		Scene1.Child(Chara.spritedeadSum, "DeadLufa").SetActive(false);
-		Scene1.Child(Chara.spritedeadSum, "DeadHerl").SetActive(false);
+		Hidden(Chara.spritedeadSum, "DeadLufa");
+		Hidden(Chara.spritedeadSum, "DeadHerl");
 		Chara.spritedeadSum.SetActive(false);
 		Chara.emotionFrame = Emotion(go);
 		Chara.levelupTextEffect = Scene1.Child(go, "LevelUpText");
 		Chara.levelupTextEffect.AddComponent<Text>();
 		Chara.levelupTextEffect.SetActive(false);
+		Chara.shieldEffect = Hidden(go, "ShieldEffect");
+		Chara.justiceBuffEffect = Hidden(go, "JusticeBuffEffect");
 		GameObject eyesight = Scene1.Child(go, "Eyesight");
-		eyesight.AddComponent<SphereCollider>().isTrigger = true;
+		Sensor(eyesight, 1f);
 		eyesight.AddComponent<EyesightController>().charadata = Chara;
 		Chara.buffManager = Scene1.Child(go, "Buffs").AddComponent<BuffManager>();
 		Chara.buffManager.buffIcon = Scene1.Child(Chara.buffManager.gameObject, "BuffIcon");
@@ -95,13 +97,28 @@ public static partial class Scene3
 		sub.AddComponent<SphereCollider>().radius = 0.3f;
 		sub.AddComponent<CollidingSensor>().chara = go;
 		GameObject sensor = Scene1.Child(sub, "SubSensor");
-		sensor.AddComponent<SphereCollider>().isTrigger = true;
+		Sensor(sensor, 1f);
 		Chara.subcharacter = sensor.AddComponent<SubCharacterController>();
 		Chara.subcharacter.chara = Chara;
 		Chara.subcharacter.targetObj = null; // the foe it chases, none at first
 		Chara.subcharacter.collidersensor = sub.GetComponent<CollidingSensor>();
 		Chara.subcharacter.lufaSprite = Sprite(sub, "SubLufa");
 		Chara.subcharacter.herlSprite = Sprite(sub, "SubHerl");
+	}
+
+	static GameObject Hidden(GameObject parent, string name)
+	{
+		GameObject go = Scene1.Child(parent, name);
+		go.SetActive(false);
+		return go;
+	}
+
+	// A trigger sphere (scaled with its object, as the sight sensors are).
+	static void Sensor(GameObject go, float radius)
+	{
+		SphereCollider sphere = go.AddComponent<SphereCollider>();
+		sphere.isTrigger = true;
+		sphere.radius = radius;
 	}
 
 	static GameObject Sprite(GameObject parent, string name)
@@ -117,7 +134,7 @@ public static partial class Scene3
 	{
 		GameObject go = Scene1.Child(parent, "Emotion");
 		go.AddComponent<Emotion>();
-		for (int i = 0; i < 3; i++) Scene1.Child(go, "Emotion" + i).SetActive(false);
+		for (int i = 0; i < 3; i++) Hidden(go, "Emotion" + i);
 		go.SetActive(false);
 		return go;
 	}
@@ -152,8 +169,7 @@ public static partial class Scene3
 		Chara.herlHead = Scene1.Child(MainUI, "HerlHead");
 		Chara.wireSum = Scene1.Child(Chara.lufaBtnSum, "WireSum");
 		leftPad.wire = Chara.wireSum;
-		Chara.chargeSum = Scene1.Child(Chara.herlBtnSum, "ChargeSum");
-		Chara.chargeSum.SetActive(false);
+		Chara.chargeSum = Hidden(Chara.herlBtnSum, "ChargeSum");
 
 		Chara.healthBar = Scene1.Child(MainUI, "HealthBar").AddComponent<Slider>();
 		Chara.healthText = Scene1.Child(MainUI, "HealthText").AddComponent<Text>();
@@ -165,11 +181,9 @@ public static partial class Scene3
 		energy.E1 = Scene1.Child(bars, "E1").AddComponent<Image>();
 		energy.E2 = Scene1.Child(bars, "E2").AddComponent<Image>();
 		energy.E3 = Scene1.Child(bars, "E3").AddComponent<Image>();
-		energy.E4 = Scene1.Child(bars, "E4").AddComponent<Image>();
-		energy.E4.gameObject.SetActive(false);
+		energy.E4 = Hidden(bars, "E4").AddComponent<Image>();
 		energy.e3Frame = Scene1.Child(bars, "E3Frame");
-		energy.e4Frame = Scene1.Child(bars, "E4Frame");
-		energy.e4Frame.SetActive(false);
+		energy.e4Frame = Hidden(bars, "E4Frame");
 		GameObject fervor = Scene1.Child(MainUI, "Fervor");
 		FervorLevel fervorLevel = fervor.AddComponent<FervorLevel>();
 		fervorLevel.fvLevel = Scene1.Child(fervor, "FervorLevel").AddComponent<Text>();
@@ -225,17 +239,15 @@ public static partial class Scene3
 		Creator.arrowTrap = ArrowTrapPrefab;
 		Creator.fireTrap = FireTrapPrefab;
 		Creator.iceTrap = IceTrapPrefab;
-		Director.barrierSum = Scene1.Child(Creator.firstRoom, "FirstRoomBarriers");
-		Director.barrierSum.SetActive(false);
-		Director.bossmapBarrierSum = Scene1.Child(Creator.bossMapBase, "BossRoomBarriers");
-		Director.bossmapBarrierSum.SetActive(false);
+		Director.barrierSum = Hidden(Creator.firstRoom, "FirstRoomBarriers");
+		Director.bossmapBarrierSum = Hidden(Creator.bossMapBase, "BossRoomBarriers");
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject pillar = Scene1.Child(Creator.firstRoom, "Pillar" + i);
 			FirstMapPillar might = pillar.AddComponent<FirstMapPillar>();
 			might.mightNum = i;
-			Scene1.Child(pillar, "Might").SetActive(false);
-			Scene1.Child(pillar, "Seal").SetActive(false);
+			Hidden(pillar, "Might");
+			Hidden(pillar, "Seal");
 			might.mightSprite = Scene1.Child(pillar, "MightSprite").AddComponent<SpriteRenderer>();
 			pillar.transform.position = new Vector3(-4f + 2f * i, -3f, 4f);
 		}
@@ -254,7 +266,7 @@ public static partial class Scene3
 		Director.enlightBtn = Scene1.Child(MainUI, "EnlightBtn");
 		Director.enlightBtn.AddComponent<Button>();
 		Director.enlightBtn.AddComponent<Text>().text = "Enlight";
-		Scene1.Child(Director.enlightBtn, "First").SetActive(false);
+		Hidden(Director.enlightBtn, "First");
 		Director.mapBtn = Scene1.Child(MainUI, "MapBtn").AddComponent<Button>();
 		Director.tombCounter = Scene1.Child(MainUI, "TombCounter");
 		Director.tombText = Scene1.Child(Director.tombCounter, "TombText").AddComponent<Text>();
@@ -263,9 +275,8 @@ public static partial class Scene3
 		Director.side1 = Shade("Side1", true);
 		Director.side2 = Shade("Side2", true);
 		Director.tempdark = Shade("TempDark", false);
-		Director.darkPanel = Scene1.Child(EffectCanvas, "DarkPanel");
+		Director.darkPanel = Hidden(EffectCanvas, "DarkPanel");
 		Director.darkPanel.AddComponent<Animator>();
-		Director.darkPanel.SetActive(false);
 		Director.charaEyesightObj = Scene1.Child(EffectCanvas, "EyesightMask");
 		Director.startLogo = Logo("StartLogo", "START");
 		Director.roomcompleteLogo = Logo("RoomCompleteLogo", "ROOM COMPLETE");
@@ -306,7 +317,7 @@ public static partial class Scene3
 	}
 
 	// Where ScenarioDirector.SetStartPosition puts the hero who entered a room of this size going (x, y).
-	public static Vector3 Spawn(int size, int x, int y)
+	static Vector3 Spawn(int size, int x, int y)
 	{
 		if (size < 2) return new Vector3(-(12 + 4 * size) * y, 0, (12 + 4 * size) * x);
 		if (x == 0) return y == 1 ? new Vector3(-14, 0, 12) : new Vector3(14, 0, -12);
@@ -370,7 +381,7 @@ public static partial class Scene3
 		GameObject room = Rect(panel, "Room", 50, 50);
 		room.AddComponent<Image>();
 		room.AddComponent<Button>();
-		Scene1.Child(room, "HomeMark").SetActive(false);
+		Hidden(room, "HomeMark");
 		MapRoomInfo cell = room.AddComponent<MapRoomInfo>();
 		cell.mapSum = sum;
 		cell.mapinfoSize = Scene1.Child(info, "RoomSize").AddComponent<Text>();
@@ -395,13 +406,10 @@ public static partial class Scene3
 	static void RoomPrefabs()
 	{
 		Candlestick = Host.Prefab("Candlestick");
-		SphereCollider light = Candlestick.AddComponent<SphereCollider>();
-		light.isTrigger = true;
-		light.radius = 2f;
+		Sensor(Candlestick, 2f);
 		CandlestickController stick = Candlestick.AddComponent<CandlestickController>();
 		stick.lightEffect = Scene1.Child(Candlestick, "LightEffect").AddComponent<ParticleSystem>();
-		stick.lightEffect2 = Scene1.Child(Candlestick, "LightEffect2");
-		stick.lightEffect2.SetActive(false);
+		stick.lightEffect2 = Hidden(Candlestick, "LightEffect2");
 		DummyCandlestick = Host.Prefab("DummyCandlestick");
 		DummyCandlestick.AddComponent<SpriteRenderer>();
 		DummyEnemy = Host.Prefab("DummyEnemy");
@@ -423,10 +431,9 @@ public static partial class Scene3
 		Tombstone.GetComponent<Rigidbody>().isKinematic = true;
 		TombstoneController tomb = Tombstone.AddComponent<TombstoneController>();
 		tomb.cristalSpriteRenderer = Scene1.Child(Tombstone, "Crystal").AddComponent<SpriteRenderer>();
+		tomb.castingEffect = Hidden(Tombstone, "CastingEffect");
 		tomb.summonsensor = Scene1.Child(Tombstone, "SummonSensor");
-		SphereCollider near = tomb.summonsensor.AddComponent<SphereCollider>();
-		near.isTrigger = true;
-		near.radius = 4f;
+		Sensor(tomb.summonsensor, 4f);
 		tomb.summonsensor.AddComponent<SummonSensor>().tombstone = tomb;
 	}
 
@@ -455,16 +462,16 @@ public static partial class Scene3
 		data.spriteRenderer.gameObject.AddComponent<HitEffect>().originsprite = data.spriteRenderer;
 		data.shadow = Scene1.Child(go, "Shadow").AddComponent<SpriteRenderer>();
 		data.eyesightObj = Scene1.Child(go, "Sensor");
-		data.eyesightObj.AddComponent<SphereCollider>().isTrigger = true;
+		Sensor(data.eyesightObj, 1f);
 		data.hudCanvas = Scene1.Child(go, "HUD");
 		data.healthbarBG = Rect(data.hudCanvas, "HealthBG", 50, 6).AddComponent<Image>();
 		data.healthbarFill = Rect(data.healthbarBG.gameObject, "HealthFill", 50, 6).AddComponent<Image>();
-		data.buffNotice = Scene1.Child(data.hudCanvas, "BuffNotice").AddComponent<Text>();
+		data.buffNotice = Hidden(data.hudCanvas, "BuffNotice").AddComponent<Text>();
 		data.buffNotice.gameObject.AddComponent<Animator>();
-		data.buffNotice.gameObject.SetActive(false);
 		data.buffSum = Scene1.Child(go, "BuffSum");
+		data.enrageEffect = Hidden(go, "EnrageEffect");
 		data.debuffMOJ = Scene1.Child(go, "Debuffs");
-		for (int i = 0; i < 3; i++) Scene1.Child(data.debuffMOJ, "Debuff" + i).SetActive(false);
+		for (int i = 0; i < 3; i++) Hidden(data.debuffMOJ, "Debuff" + i);
 		return go;
 	}
 
@@ -488,17 +495,14 @@ public static partial class Scene3
 				rat.ghostEffect = Scene1.Child(go, "Ghost").AddComponent<GhostEffect>();
 				rat.ghostEffect.targetSprite = data.spriteRenderer;
 				rat.ghostEffect.targetBody = go.GetComponent<Rigidbody>();
-				rat.ghostEffect.ghostingSprite = Scene1.Child(rat.ghostEffect.gameObject, "GhostSprite").AddComponent<SpriteRenderer>();
-				rat.ghostEffect.ghostingSprite.gameObject.SetActive(false);
+				rat.ghostEffect.ghostingSprite = Hidden(rat.ghostEffect.gameObject, "GhostSprite").AddComponent<SpriteRenderer>();
 				rat.ghostEffect.ghostingFrequency = 0.1f;
 				break;
 			case 4:
 				Enemy4Controller archer = sensor.AddComponent<Enemy4Controller>();
 				archer.data = data;
 				archer.buffSensor = Scene1.Child(go, "BuffSensor");
-				SphereCollider reach = archer.buffSensor.AddComponent<SphereCollider>();
-				reach.isTrigger = true;
-				reach.radius = 2f;
+				Sensor(archer.buffSensor, 2f);
 				archer.buffSensor.AddComponent<BuffSensor>().enemy4 = archer;
 				break;
 			case 5: sensor.AddComponent<Enemy5Controller>().data = data; break;
@@ -529,9 +533,7 @@ public static partial class Scene3
 	{
 		GameObject go = Host.Prefab("ScenarioCanvas");
 		go.AddComponent<Canvas>();
-		GameObject skip = Scene1.Child(go, "SkipScenario");
-		Button(skip, "Btn");
-		skip.SetActive(false);
+		Button(Hidden(go, "SkipScenario"), "Btn");
 		GameObject talk = Scene1.Child(go, "TalkSum");
 		GameObject typerObject = Scene1.Child(go, "Typer");
 		typerObject.AddComponent<Text>();
@@ -550,9 +552,8 @@ public static partial class Scene3
 
 	static GameObject Portrait(GameObject parent, string name)
 	{
-		GameObject go = Scene1.Child(parent, name);
+		GameObject go = Hidden(parent, name);
 		go.AddComponent<Image>();
-		go.SetActive(false);
 		return go;
 	}
 }

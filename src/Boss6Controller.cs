@@ -326,16 +326,14 @@ public class Boss6Controller : MonoBehaviour
     int randZ = Random.Range(0, 4);
     Vector3 randpos = new Vector3(-3.75f + randX * 2.5f, 2.5f, 3.75f - randZ * 2.5f);
     tempFortitudeOrb = (GameObject)Instantiate(fortitude_orb, randpos, Quaternion.Euler(0, 0, 0));
-    // Fortitude orbs scale with the justice level and justice orbs with the fortitude level, so
-    // holding both strengthens each.
-    tempFortitudeOrb.GetComponent<ADBoss6FortitudeOrb>().thisDamage = data.atkDmg * (3.5f + justicelevel * 0.5f);
+    tempFortitudeOrb.GetComponent<ADBoss6FortitudeOrb>().thisDamage = data.atkDmg * (3.5f + fortitudelevel * 0.5f);
   }
 
   private void DoActiveJusticPower()
   {
     SoundManager.instance.PlaySingleSFX(justiceSound);
     tempJusticeOrb = (GameObject)Instantiate(justice_orb, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
-    tempJusticeOrb.GetComponent<ADBoss6JusticeOrb>().exp_damage = data.atkDmg * (2.5f + fortitudelevel * 0.5f);
+    tempJusticeOrb.GetComponent<ADBoss6JusticeOrb>().exp_damage = data.atkDmg * (2.5f + justicelevel * 0.5f);
     tempJusticeOrb.GetComponent<ADBoss6JusticeOrb>().SetBoss6(GetComponent<Boss6Controller>());
   }
 

@@ -38,9 +38,9 @@ public class DragTarget : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 				thislevel = charaData.currentHerl.powerLevel[index];
 				
 			}
-			// Each level is 37 units wide and 200 exp fills one level. Example: level 2 with 100
-			// exp gives 74+18.5 = 92.5.
-			expBar.rectTransform.sizeDelta = new Vector2(thislevel*37+(thisexp*37f/200f), expBar.rectTransform.sizeDelta.y);
+			// Each level is 37 units wide and the next level's cost, 100 + 25 per level, fills one.
+			// Example: level 2 with 75 exp gives 74+18.5 = 92.5.
+			expBar.rectTransform.sizeDelta = new Vector2(thislevel*37+(thisexp*37f/(100f+thislevel*25f)), expBar.rectTransform.sizeDelta.y);
 			level.text = (thislevel).ToString();
 		}
 	}

@@ -25,8 +25,9 @@ public class MightContainter : MonoBehaviour {
 				thisexp = charaData.currentHerl.powerExp [index];
 				thislevel = charaData.currentHerl.powerLevel [index];
 			}
-			// 200 exp counts as a full bar. For example, 50 exp gives a fill of 0.25.
-			float fill = thisexp / 200F;
+			// The next level's cost, 100 + 25 per level, counts as a full bar. For example, 50 exp at
+			// level 2 gives a fill of 50/150.
+			float fill = thisexp / (100F + thislevel * 25F);
 			GetComponent<Image> ().fillAmount = fill;
 			// The level text is read from the second child, so the child order in the prefab
 			// matters.

@@ -261,6 +261,9 @@ namespace UnityEngine
 			Time.Reset();
 			Application.targetFrameRate = -1;
 			Random.InitState(0);
+			Input.touches = null;
+			Input.mousePosition = Input.acceleration = Vector3.zero;
+			Together.TGSDK.Reset();
 		}
 
 		// As Unity logs an exception thrown by a script and goes on; each distinct one is written once.

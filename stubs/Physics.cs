@@ -94,13 +94,16 @@ namespace UnityEngine
 			worldVersion = Shape.version;
 		}
 
+		// Whether raycasts and linecasts hit triggers (a project setting; Unity's default is true).
+		public static bool queriesHitTriggers { get; set; } = true;
+
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity)
 		{
 			RaycastHit hit;
 			return Raycast(origin, direction, out hit, maxDistance);
 		}
 
-		// The nearest collider (triggers included) the ray enters within maxDistance.
+		// The nearest collider (triggers too, as queriesHitTriggers says) the ray enters within maxDistance.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
 		{
 			hitInfo = new RaycastHit();
@@ -111,6 +114,7 @@ namespace UnityEngine
 			for (int i = 0; i < cols.Count; i++)
 			{
 				Collider c = cols[i];
+				if (c.isTrigger && !queriesHitTriggers) continue;
 				Shape s = shapes[i];
 				float d;
 				if (!s.Raycast(origin, dir, any ? hitInfo.distance : maxDistance, out d)) continue;
@@ -201,6 +205,7 @@ namespace UnityEngine
 		{
 			contacts.Clear();
 			ignored.Clear();
+			queriesHitTriggers = true;
 			worldVersion = -1;
 		}
 	}

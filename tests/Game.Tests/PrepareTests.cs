@@ -319,13 +319,19 @@ public class PrepareTests
 	}
 
 	[Fact]
-	public void PowerExpLevelsUpAtAHundredPlusTwentyFivePerLevel()
+	public void PowerExpLevelsUpAtAHundredPlusTwentyFivePerLevelAndFillsTheGauges()
 	{
-		CharacterDetail all = new CharacterDetail(1);
+		NewGame();
+		CharacterDetail all = Data.currentLufa;
 		all.SetPower1(1); all.SetPower2(1); all.SetPower3(1);
 		all.PowerGainExp(100);
 		Assert.Equal(2, all.powerLevel[1]);
 		Assert.Equal(75, all.powerExp[1]);
+		Press("PrepareUI", "ShowSkillPanel");
+		Press("SkillPanel", "ChangeToLufa");
+		Assert.Equal("50%", Label("PercentV"));
+		Assert.Equal(0.5f, GameObject.Find("GaugeV").GetComponent<Image>().fillAmount);
+		Assert.Equal(92.5f, GameObject.Find("BarV").GetComponent<Image>().rectTransform.sizeDelta.x);
 
 		CharacterDetail two = new CharacterDetail(1);
 		two.SetPower1(2); two.SetPower2(2); two.SetPower3(3);

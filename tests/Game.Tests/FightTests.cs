@@ -1,0 +1,335 @@
+// Fighting in the dungeon (scene 3), built by the example's scene builders: one test a job, then the rules.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FightTests
+{
+	static GameObject Holder { get { return GameObject.Find("DataHolder"); } }
+	static CharacterData Data { get { return Holder.GetComponent<CharacterData>(); } }
+	static ScenarioData Mission { get { return Holder.GetComponent<ScenarioData>(); } }
+	static CharaController Chara { get { return GameObject.Find("Character").GetComponent<CharaController>(); } }
+	static BuffManager Buffs { get { return Chara.buffManager; } }
+	static T[] All<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>(); }
+
+	static void Press(string name, string method, params string[] args) { World.Press(name, method, args); Host.Step(); }
+
+	// A new game whose next room is a small one of foe type 1..5 (no tombs, no traps unless given),
+	// entered as Lufa or Herl after setup (powers, seal) has run on the saved data.
+	static void Fight(int foe, bool herl = false, Action<CharacterData> setup = null, params int[] traps)
+	{
+		Play.Start(0);
+		Play.NewGame(1);
+		MapList maps = Holder.GetComponent<MapList>();
+		maps.SkipFirstRoom();
+		World.Press("PrepareUI", herl ? "SelectHerl" : "SelectLufa");
+		if (setup != null) setup(Data);
+		Map room = maps.GetCurrentMapList().Cast<Map>().First(m => m.MapID == 0 && !m.Completed);
+		room.MType = new MapType(0);
+		room.MType.Info.Add(0);
+		room.CStick = new CandleStick(0);
+		room.TStones = new List<TombStone>();
+		room.Traps = traps.Select(t => new Trap(0, t)).ToList();
+		room.REnemys = new RoomEnemy(foe - 1);
+		maps.TeleportRoom(room.posX, room.posY);
+		Play.Go();
+	}
+
+	// The room's first foe, put this far from the hero along z (Aim's default way is -z).
+	static EnemyData Foe(float dz)
+	{
+		EnemyData foe = All<EnemyData>()[0];
+		foe.transform.position = Chara.transform.position + new Vector3(0, 0, dz);
+		Host.Step();
+		return foe;
+	}
+
+	[Fact]
+	public void J3_3_LufaPunchesBlastsAndDrawsTheWire()
+	{
+		Fight(1);
+		EnemyData foe = Foe(-0.7f);
+		Press("LufaSprite", "AttackRepeat");
+		Press("LufaSprite", "Damaging");
+		Host.Step();
+		Assert.InRange(foe.maxHealth - foe.currentHealth, 140, 170);
+		Assert.Equal(145, Chara.currentEnergy);
+		Assert.Contains(World.Changes(), t => t.StartsWith("FloatNumber(Clone): 1"));
+		Press("LufaSprite", "StopAttack");
+		Press("LufaSprite", "StopAttackRepeat");
+
+		float before = foe.currentHealth;
+		Press("LufaSprite", "ExplodeRepeat");
+		Press("LufaSprite", "StopExplode");
+		Host.Step();
+		Assert.Equal(100, Chara.currentEnergy);
+		Assert.True(foe.currentHealth < before);
+
+		Press("WireHandle", "OnPointerDown", "1280", "0");
+		Press("WireHandle", "OnDrag", "2000", "0");
+		Press("WireHandle", "OnPointerUp", "2000", "0");
+		Assert.Equal(150, Chara.currentEnergy);
+	}
+
+	[Fact]
+	public void J3_3_LufasSavedPowersAndTheEpiphanyButton()
+	{
+		Fight(1, false, d => { d.currentLufa.SetPower1(2); d.currentLufa.SetPower2(3); d.currentLufa.SetPower3(5); });
+		LufaSkillManager skills = Chara.GetComponent<LufaSkillManager>();
+		Assert.True(skills.lufaAtk.isDot);
+		Assert.Equal(1, skills.aoeAuraLevel);
+		Assert.Equal(1, skills.lufashieldLevel);
+		Press("LufaButtonC", "OnPointerEnter");
+		Assert.True(Buffs.BuffExist("EnRecoveryAura"));
+		Assert.Equal(100, Chara.currentEnergy);
+		Assert.True(GameObject.Find("EnergyAura").activeSelf);
+
+		// The aura blast: its charges pulse the aura collider once a second.
+		Foe(-1f);
+		Press("LufaSprite", "ExplodeRepeat");
+		Press("LufaSprite", "StopExplode");
+		Host.Run(0.5f);
+		Assert.Equal(5, Buffs.GetCount("SOJAura"));
+		Host.Run(1f);
+		Assert.True(All<EnemyData>()[0].currentHealth < All<EnemyData>()[0].maxHealth);
+	}
+
+	[Fact]
+	public void J3_4_HerlShootsChargesAndFiresTheChargedShot()
+	{
+		Fight(1, true);
+		EnemyData foe = Foe(-1.5f);
+		Chara.currentEnergy = 0;
+		Press("HerlSprite", "ShootRepeat");
+		Press("HerlSprite", "CreateBolt");
+		Host.Run(0.5f);
+		Assert.InRange(foe.maxHealth - foe.currentHealth, 115, 140);
+		Assert.Equal(5, Chara.currentEnergy);
+		Press("HerlSprite", "StopShootRepeat");
+		Press("HerlSprite", "CreateBolt");
+		Press("HerlSprite", "AtkEnd");
+		Host.Run(0.5f);
+
+		Press("HerlSprite", "StartCharge");
+		Host.Run(1.5f);
+		Press("HerlSprite", "StopCharge");
+		float charged = Chara.currentEnergy;
+		Assert.InRange(charged, 55, 62);
+
+		float before = foe.currentHealth;
+		Press("HerlSprite", "ChargeShootRepeat");
+		Press("HerlSprite", "CreateBolt");
+		Press("HerlSprite", "StopChargeShoot");
+		Assert.Equal(charged - 50, Chara.currentEnergy);
+		Host.Run(1.5f);
+		Assert.InRange(before - foe.currentHealth, 380, 440);
+	}
+
+	[Fact]
+	public void J3_4_HerlsLaserAndSelfHeal()
+	{
+		Fight(1, true, d => d.currentHerl.SetPower2(5));
+		EnemyData foe = Foe(-2f);
+		Press("HerlSprite", "StartLaser");
+		Host.Run(0.3f);
+		Assert.True(GameObject.Find("Laser").activeSelf);
+		Assert.True(foe.currentHealth < foe.maxHealth);
+		Assert.InRange(Chara.currentEnergy, 133, 134);
+		Press("HerlSprite", "FreeFromLaser");
+		Assert.Null(GameObject.Find("Laser"));
+
+		Chara.currentHealth = 100;
+		Host.Run(3f);
+		Assert.Equal(100 + 0.1f * Chara.maxHealth, Chara.currentHealth, 1);
+	}
+
+	[Fact]
+	public void FoesFindChaseAndHitTheHero()
+	{
+		Fight(1);
+		EnemyData foe = Foe(-2f);
+		Host.Run(2f);
+		Assert.True((foe.transform.position - Chara.transform.position).magnitude < foe.atkRange);
+		Assert.True(foe.spriteRenderer.GetComponent<Animator>().GetBool("atk"));
+		float health = Chara.currentHealth;
+		Host.Send(foe.spriteRenderer.gameObject, "AtkStart");
+		Host.Send(foe.spriteRenderer.gameObject, "Damaging");
+		Host.Send(foe.spriteRenderer.gameObject, "AtkEnd");
+		Assert.InRange(health - Chara.currentHealth, 0.95f * 0.98f * foe.atkDmg, 1.05f * foe.atkDmg);
+
+		// The rat bites on contact every half second and slows the hero.
+		Fight(3);
+		foe = Foe(-0.5f);
+		health = Chara.currentHealth;
+		Host.Run(0.6f);
+		Assert.True(Chara.currentHealth < health);
+		Assert.Equal(Chara.maxSpd * 0.5f, Chara.currentSpd);
+	}
+
+	[Fact]
+	public void J3_7_AKilledEliteDropsEssencesTheHeroPicksUp()
+	{
+		Fight(1);
+		EnemyData foe = Foe(-3f);
+		foe.gotDamage(foe.currentHealth);
+		Assert.Equal(1, Mission.enemyDefeted);
+		Assert.Equal(15, Mission.fervorExp);
+		Essential[] drops = All<Essential>();
+		Assert.InRange(drops.Length, 1, 3);
+		int type = drops[0].essentialType;
+		Host.Run(4f);
+		Assert.Empty(All<Essential>());
+		Assert.Empty(All<EnemyData>().Where(e => e == foe));
+		Assert.Equal(drops.Length, Mission.GetEssential(type));
+		Assert.True(Buffs.BuffExist(new[] { "", "ValorEssential", "JusticeEssential", "FortitudeEssential", "WisdomEssential", "HopeEssential" }[type]));
+	}
+
+	[Fact]
+	public void J3_8_TrapsArmOnACycleAndHurtOrSlowTheHero()
+	{
+		Fight(1, false, null, 2);
+		IceTrap trap = All<IceTrap>().Single();
+		Chara.transform.position = trap.transform.position;
+		float health = Chara.currentHealth;
+		for (int i = 0; i < 500 && Chara.currentHealth == health; i++) Host.Step();
+		Assert.InRange(health - Chara.currentHealth, 190, 200);
+		Assert.Equal(Chara.maxSpd * 0.5f, Chara.currentSpd);
+		Host.Run(3f);
+		Assert.Equal(Chara.maxSpd, Chara.currentSpd);
+	}
+
+	[Fact]
+	public void TheHopeSealsPhantomTheCompanionAndFervor()
+	{
+		Fight(1, false, d => d.activedSeal = 5);
+		Assert.Single(All<PhantomController>().Where(p => p.isSealEffect && p.gameObject.activeSelf));
+		Assert.True(Chara.subcharacter.herlSprite.activeSelf);
+
+		float damage = Chara.damage;
+		Chara.currentHealth = 10;
+		Mission.GainExp(200, false);
+		Host.Run(0.1f);
+		Assert.Equal(1, Mission.fervorLevel);
+		Assert.Equal(damage + 2, Chara.damage);
+		Assert.Equal(Chara.maxHealth, Chara.currentHealth);
+		Assert.Equal("1", GameObject.Find("FervorLevel").GetComponent<Text>().text);
+	}
+
+	// Rules.
+
+	[Fact]
+	public void PunchDamageGrowsWithBuffs()
+	{
+		Fight(1);
+		Chara.currentEnergy = 0;
+		Func<float> punch = () => Enumerable.Range(0, 40).Average(i => Chara.GetPunchDamage(0));
+		float plain = punch();
+		Chara.GainValorEssential();
+		Assert.InRange(punch() / plain, 1.08f, 1.12f);
+		Buffs.GainBuff(0, "SealValor", 10, 1.5f, 0);
+		Assert.InRange(punch() / plain, 1.62f, 1.68f);
+		Chara.currentEnergy = 150;
+		Assert.InRange(punch() / plain, 1.5f * 1.62f, 1.5f * 1.68f * 1.03f);
+	}
+
+	[Fact]
+	public void DefenceShieldsAndCriticals()
+	{
+		Fight(1, false, d => { d.currentLufa.powerLevel[5] = 5; d.currentSeal[4] = 5; });
+		float health = Chara.currentHealth;
+		Chara.gotDamage(100);
+		Assert.Equal(health - 100 * (1 - 5 * 0.02f * 1.5f), Chara.currentHealth, 3);
+		Chara.GainHopeEssential();
+		Chara.shieldAmount = 30;
+		health = Chara.currentHealth;
+		Chara.gotDamage(100);
+		Assert.Equal(health - (100 * 0.85f * 0.9f - 30), Chara.currentHealth, 3);
+
+		EnemyData foe = Foe(-5f);
+		Chara.GetComponent<SealManagment>().criticalEnable = true;
+		List<float> hits = new List<float>();
+		for (int i = 0; i < 50; i++)
+		{
+			float before = foe.currentHealth;
+			foe.gotDamage(10);
+			hits.Add(before - foe.currentHealth);
+		}
+		Assert.All(hits, h => Assert.True(h == 10 || h == 20));
+		Assert.InRange(hits.Count(h => h == 20), 2, 20);
+	}
+
+	[Fact]
+	public void EnergyIsGainedUpToTheMaximumAndSpentBySkills()
+	{
+		Fight(1);
+		Chara.currentEnergy = 130;
+		Chara.GainEnergy(50);
+		Assert.Equal(150, Chara.currentEnergy);
+		Chara.currentEnergy = 130;
+		Assert.Equal(30, Chara.LufaUseSkill2());
+		Assert.Equal(100, Chara.currentEnergy);
+		Assert.Equal(0.6f * Chara.damage, Chara.aoeDamage, 3);
+		Assert.Equal(50, Chara.LufaUseSkill2());
+		Chara.LufaUseSkill1();
+		Assert.Equal(45, Chara.currentEnergy);
+		Chara.currentEnergy = 3;
+		Chara.LufaUseSkill1();
+		Assert.False(Chara.skill1Consumed);
+		Assert.Equal(3, Chara.currentEnergy);
+	}
+
+	[Fact]
+	public void TheChargedShotByItsPowers()
+	{
+		// Without the laser power the charged shot fires; rockman spends all the energy for more damage.
+		Fight(1, true, d => d.currentHerl.SetPower2(4));
+		HerlSkillManager skills = Chara.GetComponent<HerlSkillManager>();
+		Assert.Equal(1, skills.rockmanLevel);
+		Press("HerlSprite", "ChargeShootRepeat");
+		Press("HerlSprite", "CreateBolt");
+		Assert.Equal(0, Chara.currentEnergy);
+		AttackDetectionRangeAtk2 bolt = All<AttackDetectionRangeAtk2>().Single(b => b.gameObject.activeSelf);
+		Assert.InRange(bolt.thisDamage, 3 * 4.1f * 0.95f * Chara.damage, 3 * 4.1f * 1.1f * Chara.damage);
+
+		// With the laser power, the shot is the laser.
+		Fight(1, true, d => d.currentHerl.SetPower2(5));
+		Press("HerlSprite", "ChargeShootRepeat");
+		Press("HerlSprite", "CreateBolt");
+		Assert.Equal(150, Chara.currentEnergy);
+	}
+
+	[Fact]
+	public void EssencesGiveTheirBuffs()
+	{
+		Fight(1);
+		Chara.currentEnergy = 0;
+		Chara.GainWisdomEssnetial();
+		Host.Run(5.1f);
+		Assert.Equal(25, Chara.currentEnergy);
+		Chara.GainJusticeEssential();
+		Assert.Equal(1.1f, Buffs.GetSkill2Amount(), 3);
+		Host.Run(5.1f);
+		Assert.Equal(1f, Buffs.GetSkill2Amount());
+		Chara.currentHealth = 100;
+		Chara.GainFortitudeEssential();
+		Host.Run(5.1f);
+		Assert.Equal(100 + 0.05f * Chara.maxHealth, Chara.currentHealth, 2);
+	}
+
+	[Fact]
+	public void TrapsAreArmedFiveSecondsInTen()
+	{
+		Fight(1, false, null, 1);
+		Collider trap = All<FireTrap>().Single().GetComponent<Collider>();
+		int armed = 0;
+		for (int i = 0; i < 1000; i++)
+		{
+			Host.Step();
+			if (trap.enabled) armed++;
+		}
+		Assert.InRange(armed * Host.FrameTime, 9.5f, 10.5f);
+	}
+}
