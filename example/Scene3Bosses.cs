@@ -187,8 +187,14 @@ public static partial class Scene3
 			UI.darkPanel = Director.darkPanel;
 		}
 
+		// Layers of the project's collision matrix: a foe's sight (its notice radius) never meets a
+		// boss's body, so the foes a boss calls walk up to it to sacrifice themselves.
+		const int SightLayer = 8, BossLayer = 9;
+
 		public static void Register()
 		{
+			Physics.IgnoreLayerCollision(SightLayer, BossLayer);
+			for (int n = 1; n <= 5; n++) Enemies[n].GetComponent<EnemyData>().eyesightObj.layer = SightLayer;
 			Host.RegisterPrefab("Prefeb/Object/BossV", BossV());
 			Host.RegisterPrefab("Prefeb/Object/BossJ", BossJ());
 			Host.RegisterPrefab("Prefeb/Object/BossF", BossF());
@@ -291,10 +297,19 @@ public static partial class Scene3
 			return go.AddComponent<T>();
 		}
 
+		// A boss's body on the boss layer; its animator starts ready for the chase.
+		static GameObject BossBody(string name, int type)
+		{
+			GameObject go = Body(name, type, 0.5f);
+			go.layer = BossLayer;
+			go.GetComponent<EnemyData>().spriteRenderer.GetComponent<Animator>().SetBool("interruptable", true);
+			return go;
+		}
+
 		// Valor: chases, grips, spins as a whirlwind dropping bombs (a vacuum in phase 2).
 		static GameObject BossV()
 		{
-			GameObject go = Body("BossV", 7, 0.5f);
+			GameObject go = BossBody("BossV", 7);
 			Boss1Controller boss = go.AddComponent<Boss1Controller>();
 			Boss1AtkController atk = go.GetComponent<EnemyData>().spriteRenderer.gameObject.AddComponent<Boss1AtkController>();
 			atk.swingEffect = Swing("Boss1Swing");
@@ -314,7 +329,7 @@ public static partial class Scene3
 		// Justice: chases and chops, lays lights that buff whoever stands in them, chains explosions.
 		static GameObject BossJ()
 		{
-			GameObject go = Body("BossJ", 8, 0.5f);
+			GameObject go = BossBody("BossJ", 8);
 			Boss2Controller boss = go.AddComponent<Boss2Controller>();
 			boss.bufflightEffect = Volume<Boss2BuffLight>("BuffLight", 1.5f, true);
 			Boss2AtkController atk = go.GetComponent<EnemyData>().spriteRenderer.gameObject.AddComponent<Boss2AtkController>();
@@ -327,7 +342,7 @@ public static partial class Scene3
 		// Fortitude: a shielded aura; drops the shield at the centre to rain strikes that leave glue.
 		static GameObject BossF()
 		{
-			GameObject go = Body("BossF", 9, 0.5f);
+			GameObject go = BossBody("BossF", 9);
 			Boss3Controller boss = go.AddComponent<Boss3Controller>();
 			ADBoss3AuraEffect aura = Area<ADBoss3AuraEffect>(go, "Aura", 1.5f);
 			aura.gameObject.SetActive(true);
@@ -347,7 +362,7 @@ public static partial class Scene3
 		// Wisdom: a mana meter raises its damage; slices, then slides away and throws chasers.
 		static GameObject BossW()
 		{
-			GameObject go = Body("BossW", 10, 0.5f);
+			GameObject go = BossBody("BossW", 10);
 			Boss4Controller boss = go.AddComponent<Boss4Controller>();
 			boss.manaBar = Rect(go.GetComponent<EnemyData>().hudCanvas, "ManaBar", 0, 6).AddComponent<Image>();
 			Boss4AtkController atk = go.GetComponent<EnemyData>().spriteRenderer.gameObject.AddComponent<Boss4AtkController>();
@@ -370,7 +385,7 @@ public static partial class Scene3
 		// sacrifice themselves to it.
 		static GameObject BossH()
 		{
-			GameObject go = Body("BossH", 11, 0.5f);
+			GameObject go = BossBody("BossH", 11);
 			Boss5Controller boss = go.AddComponent<Boss5Controller>();
 			boss.ghostEffect = Ghost(go);
 			boss.summonEffect = Off(go, "Summoning");
@@ -385,7 +400,7 @@ public static partial class Scene3
 		// The bishop: gains the five powers one by one (a fifth of its health each) from the lights.
 		static GameObject Boss6()
 		{
-			GameObject go = Body("Boss6", 12, 0.5f);
+			GameObject go = BossBody("Boss6", 12);
 			EnemyData data = go.GetComponent<EnemyData>();
 			Boss6Controller boss = go.AddComponent<Boss6Controller>();
 			boss.shadow = data.shadow.gameObject;

@@ -11,8 +11,9 @@ public static partial class Scene3
 	static partial void BuildFight()
 	{
 		GameObject hero = Chara.gameObject;
-		// The hero's body stays below the sight lines the foes draw at 0.5 above the ground.
-		hero.GetComponent<CapsuleCollider>().height = 0.6f;
+		// The hero and the companion are on layer "Ignore Raycast": sight lines end in their bodies.
+		hero.layer = 2;
+		Chara.subcharacter.collidersensor.gameObject.layer = 2;
 		Chara.immortalEffect = Inactive(hero, "ImmortalEffect");
 
 		// "Aim" follows the pad (AttackDetection): Lufa's punch box, and where the shots leave from.

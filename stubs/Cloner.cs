@@ -37,6 +37,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
+			copy.layer = source.layer;
 			copy.SetActiveQuietly(source.activeSelf);
 			copy.isPlaceholder = source.isPlaceholder;
 			copy.transform.Attach(parent);

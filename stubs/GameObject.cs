@@ -29,6 +29,9 @@ namespace UnityEngine
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
+
+		// The object's layer; raycasts pass through layer 2 ("Ignore Raycast"), as Unity's default mask does.
+		public int layer { get; set; }
 		public bool activeSelf { get { return m_Active; } }
 
 		public bool activeInHierarchy

@@ -66,6 +66,22 @@ namespace UnityEngine
 			else ignored.Remove(Pair(collider1, collider2));
 		}
 
+		// The project's layer collision matrix: pairs of layers that never touch.
+		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			(int, int) pair = layer1 < layer2 ? (layer1, layer2) : (layer2, layer1);
+			if (ignore) ignoredLayers.Add(pair);
+			else ignoredLayers.Remove(pair);
+		}
+
+		static bool LayersIgnored(Collider a, Collider b)
+		{
+			int x = a.gameObject.layer, y = b.gameObject.layer;
+			return ignoredLayers.Contains(x < y ? (x, y) : (y, x));
+		}
+
 		static bool Takes(Component c)
 		{
 			return !c.destroyed && c.gameObject.activeInHierarchy && !c.gameObject.isPlaceholder && !c.gameObject.IsAsset;
@@ -103,7 +119,8 @@ namespace UnityEngine
 			return Raycast(origin, direction, out hit, maxDistance);
 		}
 
-		// The nearest collider (triggers too, as queriesHitTriggers says) the ray enters within maxDistance.
+		// The nearest collider (triggers too, as queriesHitTriggers says; none on layer 2, "Ignore Raycast") the ray
+		// enters within maxDistance.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
 		{
 			hitInfo = new RaycastHit();
@@ -114,7 +131,7 @@ namespace UnityEngine
 			for (int i = 0; i < cols.Count; i++)
 			{
 				Collider c = cols[i];
-				if (c.isTrigger && !queriesHitTriggers) continue;
+				if ((c.isTrigger && !queriesHitTriggers) || c.gameObject.layer == 2) continue;
 				Shape s = shapes[i];
 				float d;
 				if (!s.Raycast(origin, dir, any ? hitInfo.distance : maxDistance, out d)) continue;
@@ -154,7 +171,7 @@ namespace UnityEngine
 					if (j == i || (bodies[j] != null && j < i) || bodies[j] == bodies[i]) continue;
 					if (cols[i].gameObject == cols[j].gameObject) continue;
 					(Collider, Collider) pair = Pair(cols[i], cols[j]);
-					if (ignored.Contains(pair) || !shapes[i].BoundsOverlap(shapes[j]) || !shapes[i].Overlaps(shapes[j])) continue;
+					if (ignored.Contains(pair) || LayersIgnored(cols[i], cols[j]) || !shapes[i].BoundsOverlap(shapes[j]) || !shapes[i].Overlaps(shapes[j])) continue;
 					bool trigger = cols[i].isTrigger || cols[j].isTrigger;
 					bool dynamic = !bodies[i].isKinematic || (bodies[j] != null && !bodies[j].isKinematic);
 					if (trigger || dynamic) now[pair] = trigger;
@@ -205,6 +222,7 @@ namespace UnityEngine
 		{
 			contacts.Clear();
 			ignored.Clear();
+			ignoredLayers.Clear();
 			queriesHitTriggers = true;
 			worldVersion = -1;
 		}

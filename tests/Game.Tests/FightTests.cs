@@ -38,6 +38,11 @@ public class FightTests
 		Play.Go();
 	}
 
+	static float Amount(string buff)
+	{
+		return Buffs.buffList.Select(b => b.GetComponent<BuffIcon>()).First(b => b.buffName == buff).amount;
+	}
+
 	// The room's first foe, put this far from the hero along z (Aim's default way is -z).
 	static EnemyData Foe(float dz)
 	{
@@ -95,6 +100,13 @@ public class FightTests
 		Assert.Equal(5, Buffs.GetCount("SOJAura"));
 		Host.Run(1f);
 		Assert.True(All<EnemyData>()[0].currentHealth < All<EnemyData>()[0].maxHealth);
+
+		// A passive epiphany: powers 1 and 2 give 15 energy a second.
+		Fight(1, false, d => { d.currentLufa.SetPower1(1); d.currentLufa.SetPower2(2); });
+		Chara.currentEnergy = 0;
+		Host.Run(1.01f);
+		Assert.Equal(15, Chara.currentEnergy);
+		Assert.True(Buffs.BuffExist("EnergyRecovery"));
 	}
 
 	[Fact]
@@ -129,9 +141,11 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J3_4_HerlsLaserAndSelfHeal()
+	public void J3_4_HerlsEpiphanyButtonLaserAndSelfHeal()
 	{
-		Fight(1, true, d => d.currentHerl.SetPower2(5));
+		Fight(1, true, d => { d.currentHerl.SetPower1(2); d.currentHerl.SetPower2(5); });
+		Press("HerlButtonC", "OnPointerDown");
+		Assert.Equal(15, Buffs.GetCount("ReloadSystem"));
 		EnemyData foe = Foe(-2f);
 		Press("HerlSprite", "StartLaser");
 		Host.Run(0.3f);
@@ -167,6 +181,19 @@ public class FightTests
 		Host.Run(0.6f);
 		Assert.True(Chara.currentHealth < health);
 		Assert.Equal(Chara.maxSpd * 0.5f, Chara.currentSpd);
+
+		// The spearman's arrow, the archer's three bolts and the bomber's smash, each from its animation event.
+		foreach (var (type, distance, attack, hits) in new[] { (2, -3f, "AtkEnd", 1), (4, -2f, "CastSpell", 3), (5, -0.8f, "Attack", 1) })
+		{
+			Fight(type);
+			foe = Foe(distance);
+			Host.Run(2.5f);
+			Assert.True(foe.spriteRenderer.GetComponent<Animator>().GetBool("atk"));
+			health = Chara.currentHealth;
+			Host.Send(foe.spriteRenderer.gameObject, attack);
+			Host.Run(2f);
+			Assert.InRange(health - Chara.currentHealth, hits * 0.95f * 0.98f * foe.atkDmg, hits * 1.05f * foe.atkDmg);
+		}
 	}
 
 	[Fact]
@@ -182,7 +209,7 @@ public class FightTests
 		int type = drops[0].essentialType;
 		Host.Run(4f);
 		Assert.Empty(All<Essential>());
-		Assert.Empty(All<EnemyData>().Where(e => e == foe));
+		Assert.DoesNotContain(foe, All<EnemyData>());
 		Assert.Equal(drops.Length, Mission.GetEssential(type));
 		Assert.True(Buffs.BuffExist(new[] { "", "ValorEssential", "JusticeEssential", "FortitudeEssential", "WisdomEssential", "HopeEssential" }[type]));
 	}
@@ -205,8 +232,24 @@ public class FightTests
 	public void TheHopeSealsPhantomTheCompanionAndFervor()
 	{
 		Fight(1, false, d => d.activedSeal = 5);
-		Assert.Single(All<PhantomController>().Where(p => p.isSealEffect && p.gameObject.activeSelf));
+		Assert.Single(All<PhantomController>(), p => p.isSealEffect && p.gameObject.activeSelf);
 		Assert.True(Chara.subcharacter.herlSprite.activeSelf);
+
+		// Both pick the foe beside them and strike it on their clips' events.
+		EnemyData foe = Foe(-1f);
+		PhantomController phantom = All<PhantomController>().Single();
+		SubCharacterController sub = Chara.subcharacter;
+		Host.Run(0.5f);
+		Assert.Same(foe.gameObject, phantom.targetObj);
+		Host.Send(phantom.lufaSprite, "AtkStart");
+		Host.Send(phantom.lufaSprite, "Damaging1");
+		float health = foe.currentHealth;
+		Assert.True(health < foe.maxHealth);
+		foe.transform.position = sub.transform.position + new Vector3(1, 0, 0);
+		Host.Run(0.5f);
+		Assert.Same(foe.gameObject, sub.targetObj);
+		Host.Send(sub.herlSprite, "CreateBolt");
+		Assert.True(foe.currentHealth < health);
 
 		float damage = Chara.damage;
 		Chara.currentHealth = 10;
@@ -331,5 +374,71 @@ public class FightTests
 			if (trap.enabled) armed++;
 		}
 		Assert.InRange(armed * Host.FrameTime, 9.5f, 10.5f);
+	}
+
+	[Fact]
+	public void TheMendedJoins()
+	{
+		// An arrow-marked foe takes 25% more from traps too.
+		Fight(1);
+		EnemyData foe = Foe(-5f);
+		foe.gotDebuff(3, 10);
+		float before = foe.currentHealth;
+		foe.gotTrapDamage(100);
+		Assert.Equal(125, before - foe.currentHealth, 3);
+
+		// While the enhanced punch lasts, blasts add no more punch stacks.
+		Chara.atkTriggerPunch = true;
+		Chara.GetComponent<LufaEpiphany>().Epiphany34();
+		Buffs.GainBuff(7, "PreparePunchEnhence", 0, 0, 3);
+		Chara.GetComponent<LufaEpiphany>().Epiphany34();
+		Assert.True(Buffs.BuffExist("PunchEnhence34"));
+		foe = Foe(-1f);
+		Press("LufaSprite", "ExplodeRepeat");
+		Press("LufaSprite", "StopExplode");
+		Host.Step();
+		Assert.False(Buffs.BuffExist("PreparePunchEnhence"));
+
+		// Herl's hit boost is 1.1, 1.2, 1.3 by its stacks.
+		HerlEpiphany herl = Chara.GetComponent<HerlEpiphany>();
+		float[] amounts = Enumerable.Range(0, 4).Select(i => { herl.ArrowAndChargeBoost(); return Amount("ArrownChargeBoost"); }).ToArray();
+		Assert.Equal(new[] { 1.1f, 1.2f, 1.3f, 1.3f }, amounts.Select(a => (float)System.Math.Round(a, 3)));
+
+		// The fortitude seal counts the health Lufa's recovery heals.
+		Fight(1, false, d => { d.currentLufa.SetPower3(2); d.activedSeal = 3; });
+		Chara.currentHealth = 100;
+		Host.Run(3f);
+		float healed = Chara.currentHealth - 100;
+		Assert.Equal(Mathf.Floor(0.015f * Chara.maxHealth), healed);
+		Assert.Equal(1 + healed / Chara.maxHealth, Buffs.GetAllDamageAmount(), 4);
+	}
+
+	[Fact]
+	public void DamageNumbersAndHealthBarsFollowTheSettings()
+	{
+		Fight(1);
+		EnemyData foe = Foe(-1f);
+		Host.Run(0.5f);
+		foe.gotDamage(foe.maxHealth / 2);
+		Assert.Equal(25, foe.healthbarFill.rectTransform.sizeDelta.x, 3);
+		Assert.Contains(World.Changes(), t => t == "FloatNumber(Clone): " + Mathf.Floor(foe.maxHealth / 2));
+		foe.ShowDamageNumber(false);
+		foe.ShowHealthBar(false);
+		foe.gotDamage(10);
+		Assert.DoesNotContain(World.Changes(), t => t.StartsWith("FloatNumber"));
+		Assert.False(foe.healthbarBG.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ElitesLevelUpEveryHundredSeconds()
+	{
+		Fight(1);
+		EnemyData foe = Foe(-10f);
+		foreach (EnemyData other in All<EnemyData>().Where(e => e != foe)) UnityEngine.Object.Destroy(other.gameObject);
+		Assert.Equal(6, foe.specialTrait);
+		Assert.Equal("+0", foe.buffNotice.text);
+		Host.Run(100f);
+		Assert.Equal("+1", foe.buffNotice.text);
+		Assert.Equal(1.2f * foe.maxDmg, foe.atkDmg, 3);
 	}
 }
