@@ -18,42 +18,41 @@ public static class Scene0
 		Scene1.Child(ui, "Background").AddComponent<MainMenuAccelerateEffect>();
 		manager.opCanvas = Scene1.Child(ui, "opCanvas");
 		manager.opCanvas.AddComponent<LogoSoundEffect>();
-		manager.logo = Inactive(Scene1.Child(ui, "logo"));
-		manager.startText = Label(ui, "startText");
-		manager.continueText = Label(ui, "continueText");
-		manager.systemText = Label(ui, "systemText");
-		manager.challengeText = Label(ui, "challengeText");
-		manager.quitBtn = Inactive(Scene1.Child(ui, "quitBtn"));
-		manager.quitText = Label(manager.quitBtn, "quitText");
-		manager.DarkPanel = Scene1.Child(ui, "DarkPanel").AddComponent<Image>();
+		manager.logo = Scene1.Hidden(ui, "logo");
+		manager.startText = Scene1.Label(ui, "startText", "");
+		manager.continueText = Scene1.Label(ui, "continueText", "");
+		manager.systemText = Scene1.Label(ui, "systemText", "");
+		manager.challengeText = Scene1.Label(ui, "challengeText", "");
+		manager.quitBtn = Scene1.Hidden(ui, "quitBtn");
+		manager.quitText = Scene1.Label(manager.quitBtn, "quitText", "");
+		manager.DarkPanel = Scene1.Hidden(ui, "DarkPanel").AddComponent<Image>();
 		manager.DarkPanel.color = Color.clear;
-		Inactive(manager.DarkPanel.gameObject);
-		manager.allMask = Inactive(Scene1.Child(ui, "allMask"));
-		manager.clear_game_once = Inactive(Scene1.Child(ui, "clear_game_once"));
-		manager.chall_noticetext = Label(manager.clear_game_once, "chall_noticetext");
+		manager.allMask = Scene1.Hidden(ui, "allMask");
+		manager.clear_game_once = Scene1.Hidden(ui, "clear_game_once");
+		manager.chall_noticetext = Scene1.Label(manager.clear_game_once, "chall_noticetext", "");
 
 		// The save panel: three slots (empty until UIManager.LoadData fills them) and the dialog.
-		GameObject save = Inactive(Scene1.Child(ui, "SavePanel"));
+		GameObject save = Scene1.Hidden(ui, "SavePanel");
 		manager.savepanel = save;
-		manager.pageTitle = Label(save, "pageTitle");
+		manager.pageTitle = Scene1.Label(save, "pageTitle", "");
 		manager.slot1 = Slot(save, "Slot1");
 		manager.slot2 = Slot(save, "Slot2");
 		manager.slot3 = Slot(save, "Slot3");
-		manager.DoubleCheck = Inactive(Scene1.Child(save, "DoubleCheck"));
-		Label(manager.DoubleCheck, "Check");
+		manager.DoubleCheck = Scene1.Hidden(save, "DoubleCheck");
+		Scene1.Label(manager.DoubleCheck, "Check", "");
 
-		GameObject system = Inactive(Scene1.Child(ui, "SystemPanel"));
+		GameObject system = Scene1.Hidden(ui, "SystemPanel");
 		manager.systempanel = system;
 		SystemPanelManager1 options = system.AddComponent<SystemPanelManager1>();
 		options.se = Scene1.Child(system, "SeSlider").AddComponent<Slider>();
 		options.music = Scene1.Child(system, "MusicSlider").AddComponent<Slider>();
-		options.showHealth = Label(system, "showHealth");
-		options.showDamage = Label(system, "showDamage");
-		options.optionTitle = Label(system, "optionTitle");
-		options.musicTitle = Label(system, "musicTitle");
-		options.seTitle = Label(system, "seTitle");
-		options.healthTitle = Label(system, "healthTitle");
-		options.damageTitle = Label(system, "damageTitle");
+		options.showHealth = Scene1.Label(system, "showHealth", "");
+		options.showDamage = Scene1.Label(system, "showDamage", "");
+		options.optionTitle = Scene1.Label(system, "optionTitle", "");
+		options.musicTitle = Scene1.Label(system, "musicTitle", "");
+		options.seTitle = Scene1.Label(system, "seTitle", "");
+		options.healthTitle = Scene1.Label(system, "healthTitle", "");
+		options.damageTitle = Scene1.Label(system, "damageTitle", "");
 
 		manager.challengepanel = Challenge(ui, manager);
 
@@ -70,28 +69,27 @@ public static class Scene0
 	// per record), the detail page and its delete check.
 	static GameObject Challenge(GameObject ui, UIManager manager)
 	{
-		GameObject panel = Inactive(Scene1.Child(ui, "ChallengePanel"));
+		GameObject panel = Scene1.Hidden(ui, "ChallengePanel");
 		ChallengePanelLoader loader = panel.AddComponent<ChallengePanelLoader>();
-		manager.chall_titletext = Label(panel, "chall_titletext");
-		loader.slotnumber = Label(panel, "slotnumber");
-		loader.allMask = Inactive(Scene1.Child(panel, "allMask"));
-		loader.darkMask = Scene1.Child(panel, "darkMask").AddComponent<Image>();
-		Inactive(loader.darkMask.gameObject);
+		manager.chall_titletext = Scene1.Label(panel, "chall_titletext", "");
+		loader.slotnumber = Scene1.Label(panel, "slotnumber", "");
+		loader.allMask = Scene1.Hidden(panel, "allMask");
+		loader.darkMask = Scene1.Hidden(panel, "darkMask").AddComponent<Image>();
 
-		GameObject slot = Inactive(Scene1.Child(Scene1.Child(panel, "List"), "dataslot"));
+		GameObject slot = Scene1.Hidden(Scene1.Child(panel, "List"), "dataslot");
 		loader.dataslot = slot;
 		Scene1.Child(slot, "Lufa");
-		Inactive(Scene1.Child(slot, "Herl"));
-		Inactive(Scene1.Child(slot, "Clear"));
+		Scene1.Hidden(slot, "Herl");
+		Scene1.Hidden(slot, "Clear");
 		for (int m = 1; m <= 3; m++)
 		{
 			GameObject might = Scene1.Child(slot, "Might" + m);
-			for (int i = 1; i <= 5; i++) Inactive(Scene1.Child(might, "Power" + i));
+			for (int i = 1; i <= 5; i++) Scene1.Hidden(might, "Power" + i);
 		}
 		slot.AddComponent<ChallengeSlotData>();
 		slot.AddComponent<RecordButton>().loader = loader;
 
-		GameObject page = Inactive(Scene1.Child(panel, "detailpage"));
+		GameObject page = Scene1.Hidden(panel, "detailpage");
 		loader.detailpage = page;
 		page.AddComponent<Animator>();
 		// The "Hide" clip would end on this animation event: "detailpage CloseSelf".
@@ -99,24 +97,24 @@ public static class Scene0
 		loader.lufadetail = Scene1.Child(page, "lufadetail");
 		loader.herldetail = Scene1.Child(page, "herldetail");
 		loader.sealsum = Scene1.Child(page, "sealsum");
-		for (int i = 1; i <= 5; i++) Inactive(Scene1.Child(loader.sealsum, "Seal" + i));
-		loader.clearMark = Inactive(Scene1.Child(page, "clearMark"));
+		for (int i = 1; i <= 5; i++) Scene1.Hidden(loader.sealsum, "Seal" + i);
+		loader.clearMark = Scene1.Hidden(page, "clearMark");
 		loader.mightlevelSum = Scene1.Child(page, "mightlevelSum");
-		for (int i = 1; i <= 5; i++) Label(loader.mightlevelSum, "Might" + i + "Level");
+		for (int i = 1; i <= 5; i++) Scene1.Label(loader.mightlevelSum, "Might" + i + "Level", "");
 		loader.might1 = Scene1.Child(page, "might1").AddComponent<Image>();
 		loader.might2 = Scene1.Child(page, "might2").AddComponent<Image>();
 		loader.might3 = Scene1.Child(page, "might3").AddComponent<Image>();
 		loader.epi_might1 = Scene1.Child(page, "epi_might1").AddComponent<Image>();
 		loader.epi_might2 = Scene1.Child(page, "epi_might2").AddComponent<Image>();
-		loader.killText = Label(page, "killText");
-		loader.timeText = Label(page, "timeText");
-		loader.skilltitleText = Label(page, "skilltitleText");
-		loader.instructionText = Label(page, "instructionText");
-		manager.chall_deletetext = Label(page, "chall_deletetext");
-		manager.chall_starttext = Label(page, "chall_starttext");
-		manager.chall_canceltext = Label(page, "chall_canceltext");
-		loader.doublecheckpage = Inactive(Scene1.Child(page, "doublecheckpage"));
-		manager.chall_deletechecktext = Label(loader.doublecheckpage, "chall_deletechecktext");
+		loader.killText = Scene1.Label(page, "killText", "");
+		loader.timeText = Scene1.Label(page, "timeText", "");
+		loader.skilltitleText = Scene1.Label(page, "skilltitleText", "");
+		loader.instructionText = Scene1.Label(page, "instructionText", "");
+		manager.chall_deletetext = Scene1.Label(page, "chall_deletetext", "");
+		manager.chall_starttext = Scene1.Label(page, "chall_starttext", "");
+		manager.chall_canceltext = Scene1.Label(page, "chall_canceltext", "");
+		loader.doublecheckpage = Scene1.Hidden(page, "doublecheckpage");
+		manager.chall_deletechecktext = Scene1.Label(loader.doublecheckpage, "chall_deletechecktext", "");
 		return panel;
 	}
 
@@ -142,19 +140,8 @@ public static class Scene0
 	{
 		GameObject slot = Scene1.Child(parent, name);
 		slot.AddComponent<CanvasGroup>();
-		Inactive(Scene1.Child(slot, "SaveData"));
+		Scene1.Hidden(slot, "SaveData");
 		Scene1.Child(slot, "NoData");
 		return slot;
-	}
-
-	static Text Label(GameObject parent, string name)
-	{
-		return Scene1.Child(parent, name).AddComponent<Text>();
-	}
-
-	static GameObject Inactive(GameObject go)
-	{
-		go.SetActive(false);
-		return go;
 	}
 }

@@ -29,4 +29,19 @@ public static class Scene1
 		go.transform.SetParent(parent.transform);
 		return go;
 	}
+
+	// A child made inactive.
+	public static GameObject Hidden(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		go.SetActive(false);
+		return go;
+	}
+
+	public static Text Label(GameObject parent, string name, string text)
+	{
+		Text t = Child(parent, name).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
 }

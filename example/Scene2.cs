@@ -20,28 +20,28 @@ public static class Scene2
 
 		GameObject lufa = Scene1.Child(root, "Lufa");
 		ui.lufaAnim = lufa.AddComponent<Animator>();
-		ui.lufatext = Label(lufa, "lufatext", "路法");
+		ui.lufatext = Scene1.Label(lufa, "lufatext", "路法");
 		ui.lufaSkill = Scene1.Child(lufa, "LufaSkill").AddComponent<Button>();
-		ui.skilltext1 = Label(ui.lufaSkill.gameObject, "skilltext1", "技能");
+		ui.skilltext1 = Scene1.Label(ui.lufaSkill.gameObject, "skilltext1", "技能");
 		GameObject herl = Scene1.Child(root, "Herl");
 		ui.herlAnim = herl.AddComponent<Animator>();
-		ui.herltext = Label(herl, "herltext", "赫兒");
+		ui.herltext = Scene1.Label(herl, "herltext", "赫兒");
 		ui.herlSkill = Scene1.Child(herl, "HerlSkill").AddComponent<Button>();
-		ui.skilltext2 = Label(ui.herlSkill.gameObject, "skilltext2", "技能");
+		ui.skilltext2 = Scene1.Label(ui.herlSkill.gameObject, "skilltext2", "技能");
 
 		ui.creedPage = Scene1.Child(Scene1.Child(root, "CreedSum"), "CreedBtn").AddComponent<Button>();
-		ui.creedtext = Label(ui.creedPage.gameObject, "creedtext", "信條");
+		ui.creedtext = Scene1.Label(ui.creedPage.gameObject, "creedtext", "信條");
 		ui.mapBtn = Scene1.Child(root, "MapBtn").AddComponent<Button>();
 		ui.sysBtn = Scene1.Child(root, "SystemBtn").AddComponent<Button>();
 		ui.sealBtn = Scene1.Child(root, "SealBtn");
-		ui.initLog = Inactive(Scene1.Child(root, "initLog"));
-		ui.firstroomtext = Label(ui.initLog, "firstroomtext", "＊選擇角色＊\n(準備階段可更換)");
-		ui.skipBtn = Inactive(Scene1.Child(root, "skipBtn"));
-		ui.skiptutorialtext = Label(ui.skipBtn, "skiptutorialtext", "跳過教學");
+		ui.initLog = Scene1.Hidden(root, "initLog");
+		ui.firstroomtext = Scene1.Label(ui.initLog, "firstroomtext", "＊選擇角色＊\n(準備階段可更換)");
+		ui.skipBtn = Scene1.Hidden(root, "skipBtn");
+		ui.skiptutorialtext = Scene1.Label(ui.skipBtn, "skiptutorialtext", "跳過教學");
 
 		// Rooms to advance: one key a room, the clones beside the original under "mapKeys".
 		GameObject rooms = Scene1.Child(root, "Rooms");
-		ui.setroomtext = Label(rooms, "setroomtext", "前進房間");
+		ui.setroomtext = Scene1.Label(rooms, "setroomtext", "前進房間");
 		ui.increseMapBtn = Scene1.Child(rooms, "increseMapBtn");
 		ui.decreseMapBtn = Scene1.Child(rooms, "decreseMapBtn");
 		ui.mapKey = Scene1.Child(Scene1.Child(rooms, "mapKeys"), "mapKey");
@@ -49,13 +49,12 @@ public static class Scene2
 		ui.goSum = Scene1.Child(root, "goSum");
 		ui.goSum.AddComponent<Animator>();
 		ui.goBtn = Scene1.Child(ui.goSum, "goBtn");
-		ui.cancelbtntext = Label(ui.goSum, "cancelbtntext", "取消");
-		ui.allMask = Inactive(Scene1.Child(root, "allMask"));
-		ui.darkMask = Scene1.Child(root, "darkMask").AddComponent<Image>();
-		Inactive(ui.darkMask.gameObject);
-		ui.doubleCheck = Inactive(Scene1.Child(root, "DoubleCheck"));
-		ui.doublecheckText = Label(ui.doubleCheck, "Check", "");
-		ui.debugtext = Label(root, "debugtext", "");
+		ui.cancelbtntext = Scene1.Label(ui.goSum, "cancelbtntext", "取消");
+		ui.allMask = Scene1.Hidden(root, "allMask");
+		ui.darkMask = Scene1.Hidden(root, "darkMask").AddComponent<Image>();
+		ui.doubleCheck = Scene1.Hidden(root, "DoubleCheck");
+		ui.doublecheckText = Scene1.Label(ui.doubleCheck, "Check", "");
+		ui.debugtext = Scene1.Label(root, "debugtext", "");
 
 		SkillPanel(ui, root);
 		SealPanel(ui, root);
@@ -72,25 +71,25 @@ public static class Scene2
 		ui.skillPanel = panel;
 		SkillPanelController sp = panel.AddComponent<SkillPanelController>();
 		sp.lufaPart = Scene1.Child(panel, "LufaPart");
-		sp.herlPart = Inactive(Scene1.Child(panel, "HerlPart"));
-		sp.titleText = ui.instrumenttitle = Label(panel, "titleText", "說明");
-		sp.skillText = ui.instrumenttext = Label(panel, "skillText", "(選擇技能或力量以閱讀說明)");
-		ui.charaskilltext = Label(panel, "charaskilltext", "技能");
-		ui.charamighttext = Label(panel, "charamighttext", "力量");
-		ui.skilllogtext = Label(panel, "skilllogtext", "說明");
-		sp.mightPanel = Inactive(Scene1.Child(panel, "mightPanel"));
-		sp.mightText = Label(sp.mightPanel, "mightText", "");
+		sp.herlPart = Scene1.Hidden(panel, "HerlPart");
+		sp.titleText = ui.instrumenttitle = Scene1.Label(panel, "titleText", "說明");
+		sp.skillText = ui.instrumenttext = Scene1.Label(panel, "skillText", "(選擇技能或力量以閱讀說明)");
+		ui.charaskilltext = Scene1.Label(panel, "charaskilltext", "技能");
+		ui.charamighttext = Scene1.Label(panel, "charamighttext", "力量");
+		ui.skilllogtext = Scene1.Label(panel, "skilllogtext", "說明");
+		sp.mightPanel = Scene1.Hidden(panel, "mightPanel");
+		sp.mightText = Scene1.Label(sp.mightPanel, "mightText", "");
 		sp.mightIconSum = Scene1.Child(sp.mightPanel, "mightIconSum");
 		sp.mightSelectSum = Scene1.Child(sp.mightPanel, "mightSelectSum");
 		for (int i = 0; i < 5; i++)
 		{
-			Inactive(Scene1.Child(sp.mightIconSum, "Icon" + i));
+			Scene1.Hidden(sp.mightIconSum, "Icon" + i);
 			Scene1.Child(sp.mightSelectSum, "Select" + i);
 		}
-		ui.selectmighttext1 = Label(sp.mightSelectSum, "selectmighttext1", "選擇");
-		ui.selectmighttext2 = Label(sp.mightPanel, "selectmighttext2", "選擇");
+		ui.selectmighttext1 = Scene1.Label(sp.mightSelectSum, "selectmighttext1", "選擇");
+		ui.selectmighttext2 = Scene1.Label(sp.mightPanel, "selectmighttext2", "選擇");
 		sp.resetBtn = Scene1.Child(sp.mightPanel, "resetBtn");
-		ui.resetmighttext = Label(sp.resetBtn, "resetmighttext", "重置");
+		ui.resetmighttext = Scene1.Label(sp.resetBtn, "resetmighttext", "重置");
 
 		sp.mightexpSum = Scene1.Child(panel, "mightexpSum");
 		sp.mightlvlSum = Scene1.Child(panel, "mightlvlSum");
@@ -101,8 +100,8 @@ public static class Scene2
 		{
 			string p = powers[i].ToUpper();
 			Scene1.Child(Scene1.Child(sp.mightexpSum, "Exp" + p), "Fill").AddComponent<Image>();
-			Label(sp.mightlvlSum, "Level" + p, "");
-			Label(sp.mightpercentSum, "Percent" + p, "");
+			Scene1.Label(sp.mightlvlSum, "Level" + p, "");
+			Scene1.Label(sp.mightpercentSum, "Percent" + p, "");
 
 			GameObject dragged = Scene1.Child(icons, powers[i]);
 			DragTarget icon = dragged.AddComponent<DragTarget>();
@@ -110,12 +109,12 @@ public static class Scene2
 			icon.herlSum = sp.herlPart;
 			icon.index = i + 1;
 			icon.expBar = Scene1.Child(dragged, "Bar" + p).AddComponent<Image>();
-			icon.level = Label(dragged, "Lv" + p, "");
+			icon.level = Scene1.Label(dragged, "Lv" + p, "");
 
 			GameObject gauge = Scene1.Child(gauges, "Gauge" + p);
 			gauge.AddComponent<Image>();
 			Scene1.Child(gauge, "Frame");
-			Label(gauge, "GaugeLv" + p, "");
+			Scene1.Label(gauge, "GaugeLv" + p, "");
 			MightContainter might = gauge.AddComponent<MightContainter>();
 			might.lufaSum = sp.lufaPart;
 			might.herlSum = sp.herlPart;
@@ -164,25 +163,25 @@ public static class Scene2
 		GameObject panel = Panel(root, "SealPanel");
 		ui.sealPanel = panel;
 		SealPanelManager sm = panel.AddComponent<SealPanelManager>();
-		ui.sealtitletext = Label(panel, "sealtitletext", "聖印");
-		sm.sealtitleText = Label(panel, "sealtitleText", "");
-		sm.sealinstuctionText = Label(panel, "sealinstuctionText", "");
+		ui.sealtitletext = Scene1.Label(panel, "sealtitletext", "聖印");
+		sm.sealtitleText = Scene1.Label(panel, "sealtitleText", "");
+		sm.sealinstuctionText = Scene1.Label(panel, "sealinstuctionText", "");
 		sm.sealsum = Scene1.Child(panel, "sealsum");
 		sm.sealbutton = Scene1.Child(panel, "sealbutton");
 		GameObject[] icon = new GameObject[5];
 		for (int i = 0; i < 5; i++)
 		{
-			icon[i] = Inactive(Scene1.Child(sm.sealsum, seals[i]));
+			icon[i] = Scene1.Hidden(sm.sealsum, seals[i]);
 			icon[i].AddComponent<Image>();
 			icon[i].AddComponent<CanvasGroup>();
 			icon[i].AddComponent<DragTargetSeal>();
-			Inactive(Scene1.Child(sm.sealbutton, "Actived" + seals[i]));
+			Scene1.Hidden(sm.sealbutton, "Actived" + seals[i]);
 		}
 		sm.activeBtn = Scene1.Child(panel, "activeBtn");
-		ui.setsealbtntext = Label(sm.activeBtn, "setsealbtntext", "設定");
-		sm.removeBtn = Inactive(Scene1.Child(panel, "removeBtn"));
-		ui.releasebtntext = Label(sm.removeBtn, "releasebtntext", "解除");
-		sm.activedEffect = Inactive(Scene1.Child(panel, "activedEffect"));
+		ui.setsealbtntext = Scene1.Label(sm.activeBtn, "setsealbtntext", "設定");
+		sm.removeBtn = Scene1.Hidden(panel, "removeBtn");
+		ui.releasebtntext = Scene1.Label(sm.removeBtn, "releasebtntext", "解除");
+		sm.activedEffect = Scene1.Hidden(panel, "activedEffect");
 		sm.selectedEffect = Scene1.Child(panel, "selectedEffect");
 
 		// A slot holds its frame as child 0 and the placed seal as child 1.
@@ -202,9 +201,9 @@ public static class Scene2
 	{
 		GameObject panel = Panel(root, "CreedPanel");
 		ui.creedPanel = panel;
-		ui.creedtitletext = Label(panel, "creedtitletext", "信條");
-		ui.faithtext = Label(panel, "faithtext", "信仰");
-		Text faith = Label(panel, "Faith", "");
+		ui.creedtitletext = Scene1.Label(panel, "creedtitletext", "信條");
+		ui.faithtext = Scene1.Label(panel, "faithtext", "信仰");
+		Text faith = Scene1.Label(panel, "Faith", "");
 		ExpController creed = null;
 		for (int i = 0; i < 6; i++)
 		{
@@ -214,12 +213,12 @@ public static class Scene2
 			creed.thisCount = i;
 			creed.creedExp = Scene1.Child(c, "Exp" + n).AddComponent<Slider>();
 			creed.creedExp.maxValue = 100;
-			creed.creedLevel = Label(c, "Level" + n, "0");
-			creed.expNum = Label(c, "ExpNum" + n, "");
+			creed.creedLevel = Scene1.Label(c, "Level" + n, "0");
+			creed.expNum = Scene1.Label(c, "ExpNum" + n, "");
 			creed.allFaith = faith;
-			creed.titleText = Label(c, "Title" + n, "");
-			creed.mainText = Label(c, "Text" + n, "");
-			creed.btnSum = Inactive(Scene1.Child(c, "btnSum" + n));
+			creed.titleText = Scene1.Label(c, "Title" + n, "");
+			creed.mainText = Scene1.Label(c, "Text" + n, "");
+			creed.btnSum = Scene1.Hidden(c, "btnSum" + n);
 		}
 		ShowAds ads = Scene1.Child(panel, "Ads").AddComponent<ShowAds>();
 		ads.creed6 = creed;
@@ -232,32 +231,32 @@ public static class Scene2
 	{
 		GameObject panel = Panel(root, "MapPanel");
 		ui.mapPanel = panel;
-		ui.mapinfotext = Label(panel, "mapinfotext", "＊點擊房間以閱讀資訊＊");
+		ui.mapinfotext = Scene1.Label(panel, "mapinfotext", "＊點擊房間以閱讀資訊＊");
 		GameObject sum = Scene1.Child(panel, "MapSum");
 		MapRoomLoader loader = sum.AddComponent<MapRoomLoader>();
-		GameObject teleport = Inactive(Scene1.Child(panel, "teleportMark"));
-		ui.movetext = Label(teleport, "movetext", "移動");
-		GameObject info = Inactive(Scene1.Child(panel, "roomInfoMark"));
-		ui.mapsizetext = Label(info, "mapsizetext", "大小");
+		GameObject teleport = Scene1.Hidden(panel, "teleportMark");
+		ui.movetext = Scene1.Label(teleport, "movetext", "移動");
+		GameObject info = Scene1.Hidden(panel, "roomInfoMark");
+		ui.mapsizetext = Scene1.Label(info, "mapsizetext", "大小");
 		GameObject player = Scene1.Child(panel, "playerMark");
 
-		GameObject room = Inactive(Scene1.Child(panel, "room"));
+		GameObject room = Scene1.Hidden(panel, "room");
 		room.AddComponent<Image>();
 		room.AddComponent<Button>();
-		Inactive(Scene1.Child(room, "home"));
+		Scene1.Hidden(room, "home");
 		MapRoomInfo cell = room.AddComponent<MapRoomInfo>();
 		cell.mapSum = sum;
 		cell.teleportMark = teleport;
 		cell.roomInfoMark = info;
 		cell.playerMark = player;
-		cell.mapinfoSize = Label(info, "mapinfoSize", "");
+		cell.mapinfoSize = Scene1.Label(info, "mapinfoSize", "");
 		cell.e1 = Scene1.Child(info, "e1").GetComponent<RectTransform>();
 		cell.e2 = Scene1.Child(info, "e2").GetComponent<RectTransform>();
 		cell.er = Scene1.Child(info, "er").GetComponent<RectTransform>();
 		room.AddComponent<RoomName>();
 		loader.room = room;
 
-		GameObject mark = Inactive(Scene1.Child(panel, "bossMark"));
+		GameObject mark = Scene1.Hidden(panel, "bossMark");
 		mark.AddComponent<BossMapMark>().mapSum = sum;
 		loader.bossMark = mark;
 	}
@@ -282,38 +281,25 @@ public static class Scene2
 		SystemPanelManager2 sys = panel.AddComponent<SystemPanelManager2>();
 		sys.se = Scene1.Child(panel, "SeSlider").AddComponent<Slider>();
 		sys.music = Scene1.Child(panel, "MusicSlider").AddComponent<Slider>();
-		sys.showHealth = Label(panel, "showHealth", "");
-		sys.showDamage = Label(panel, "showDamage", "");
-		sys.optionTitle = Label(panel, "optionTitle", "");
-		sys.musicTitle = Label(panel, "musicTitle", "");
-		sys.seTitle = Label(panel, "seTitle", "");
-		sys.healthTitle = Label(panel, "healthTitle", "");
-		sys.damageTitle = Label(panel, "damageTitle", "");
+		sys.showHealth = Scene1.Label(panel, "showHealth", "");
+		sys.showDamage = Scene1.Label(panel, "showDamage", "");
+		sys.optionTitle = Scene1.Label(panel, "optionTitle", "");
+		sys.musicTitle = Scene1.Label(panel, "musicTitle", "");
+		sys.seTitle = Scene1.Label(panel, "seTitle", "");
+		sys.healthTitle = Scene1.Label(panel, "healthTitle", "");
+		sys.damageTitle = Scene1.Label(panel, "damageTitle", "");
 		GameObject abort = Scene1.Child(panel, "abort");
 		abort.AddComponent<Button>();
 		sys.abort = abort.AddComponent<Text>();
-		sys.exit = Label(panel, "exit", "");
+		sys.exit = Scene1.Label(panel, "exit", "");
 	}
 
 	// A panel with the Animator that plays "Hide" and the SelfDestroy whose CloseSelf that clip ends on.
 	static GameObject Panel(GameObject root, string name)
 	{
-		GameObject panel = Inactive(Scene1.Child(root, name));
+		GameObject panel = Scene1.Hidden(root, name);
 		panel.AddComponent<Animator>();
 		panel.AddComponent<SelfDestroy>();
 		return panel;
-	}
-
-	static Text Label(GameObject parent, string name, string text)
-	{
-		Text t = Scene1.Child(parent, name).AddComponent<Text>();
-		t.text = text;
-		return t;
-	}
-
-	static GameObject Inactive(GameObject go)
-	{
-		go.SetActive(false);
-		return go;
 	}
 }

@@ -65,15 +65,15 @@ public static partial class Scene3
 		Chara.startLufa = Scene1.Child(Chara.startAnim.gameObject, "StartLufa");
 		Chara.startHerl = Scene1.Child(Chara.startAnim.gameObject, "StartHerl");
 		Chara.spritedeadSum = Scene1.Child(go, "DeadSum");
-		Hidden(Chara.spritedeadSum, "DeadLufa");
-		Hidden(Chara.spritedeadSum, "DeadHerl");
+		Scene1.Hidden(Chara.spritedeadSum, "DeadLufa");
+		Scene1.Hidden(Chara.spritedeadSum, "DeadHerl");
 		Chara.spritedeadSum.SetActive(false);
 		Chara.emotionFrame = Emotion(go);
 		Chara.levelupTextEffect = Scene1.Child(go, "LevelUpText");
 		Chara.levelupTextEffect.AddComponent<Text>();
 		Chara.levelupTextEffect.SetActive(false);
-		Chara.shieldEffect = Hidden(go, "ShieldEffect");
-		Chara.justiceBuffEffect = Hidden(go, "JusticeBuffEffect");
+		Chara.shieldEffect = Scene1.Hidden(go, "ShieldEffect");
+		Chara.justiceBuffEffect = Scene1.Hidden(go, "JusticeBuffEffect");
 		GameObject eyesight = Scene1.Child(go, "Eyesight");
 		Sensor(eyesight, 1f);
 		eyesight.AddComponent<EyesightController>().charadata = Chara;
@@ -106,13 +106,6 @@ public static partial class Scene3
 		Chara.subcharacter.herlSprite = Sprite(sub, "SubHerl");
 	}
 
-	static GameObject Hidden(GameObject parent, string name)
-	{
-		GameObject go = Scene1.Child(parent, name);
-		go.SetActive(false);
-		return go;
-	}
-
 	// A trigger sphere (scaled with its object, as the sight sensors are).
 	static void Sensor(GameObject go, float radius)
 	{
@@ -134,7 +127,7 @@ public static partial class Scene3
 	{
 		GameObject go = Scene1.Child(parent, "Emotion");
 		go.AddComponent<Emotion>();
-		for (int i = 0; i < 3; i++) Hidden(go, "Emotion" + i);
+		for (int i = 0; i < 3; i++) Scene1.Hidden(go, "Emotion" + i);
 		go.SetActive(false);
 		return go;
 	}
@@ -169,7 +162,7 @@ public static partial class Scene3
 		Chara.herlHead = Scene1.Child(MainUI, "HerlHead");
 		Chara.wireSum = Scene1.Child(Chara.lufaBtnSum, "WireSum");
 		leftPad.wire = Chara.wireSum;
-		Chara.chargeSum = Hidden(Chara.herlBtnSum, "ChargeSum");
+		Chara.chargeSum = Scene1.Hidden(Chara.herlBtnSum, "ChargeSum");
 
 		Chara.healthBar = Scene1.Child(MainUI, "HealthBar").AddComponent<Slider>();
 		Chara.healthText = Scene1.Child(MainUI, "HealthText").AddComponent<Text>();
@@ -181,9 +174,9 @@ public static partial class Scene3
 		energy.E1 = Scene1.Child(bars, "E1").AddComponent<Image>();
 		energy.E2 = Scene1.Child(bars, "E2").AddComponent<Image>();
 		energy.E3 = Scene1.Child(bars, "E3").AddComponent<Image>();
-		energy.E4 = Hidden(bars, "E4").AddComponent<Image>();
+		energy.E4 = Scene1.Hidden(bars, "E4").AddComponent<Image>();
 		energy.e3Frame = Scene1.Child(bars, "E3Frame");
-		energy.e4Frame = Hidden(bars, "E4Frame");
+		energy.e4Frame = Scene1.Hidden(bars, "E4Frame");
 		GameObject fervor = Scene1.Child(MainUI, "Fervor");
 		FervorLevel fervorLevel = fervor.AddComponent<FervorLevel>();
 		fervorLevel.fvLevel = Scene1.Child(fervor, "FervorLevel").AddComponent<Text>();
@@ -239,15 +232,15 @@ public static partial class Scene3
 		Creator.arrowTrap = ArrowTrapPrefab;
 		Creator.fireTrap = FireTrapPrefab;
 		Creator.iceTrap = IceTrapPrefab;
-		Director.barrierSum = Hidden(Creator.firstRoom, "FirstRoomBarriers");
-		Director.bossmapBarrierSum = Hidden(Creator.bossMapBase, "BossRoomBarriers");
+		Director.barrierSum = Scene1.Hidden(Creator.firstRoom, "FirstRoomBarriers");
+		Director.bossmapBarrierSum = Scene1.Hidden(Creator.bossMapBase, "BossRoomBarriers");
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject pillar = Scene1.Child(Creator.firstRoom, "Pillar" + i);
 			FirstMapPillar might = pillar.AddComponent<FirstMapPillar>();
 			might.mightNum = i;
-			Hidden(pillar, "Might");
-			Hidden(pillar, "Seal");
+			Scene1.Hidden(pillar, "Might");
+			Scene1.Hidden(pillar, "Seal");
 			might.mightSprite = Scene1.Child(pillar, "MightSprite").AddComponent<SpriteRenderer>();
 			pillar.transform.position = new Vector3(-4f + 2f * i, -3f, 4f);
 		}
@@ -266,7 +259,7 @@ public static partial class Scene3
 		Director.enlightBtn = Scene1.Child(MainUI, "EnlightBtn");
 		Director.enlightBtn.AddComponent<Button>();
 		Director.enlightBtn.AddComponent<Text>().text = "Enlight";
-		Hidden(Director.enlightBtn, "First");
+		Scene1.Hidden(Director.enlightBtn, "First");
 		Director.mapBtn = Scene1.Child(MainUI, "MapBtn").AddComponent<Button>();
 		Director.tombCounter = Scene1.Child(MainUI, "TombCounter");
 		Director.tombText = Scene1.Child(Director.tombCounter, "TombText").AddComponent<Text>();
@@ -275,7 +268,7 @@ public static partial class Scene3
 		Director.side1 = Shade("Side1", true);
 		Director.side2 = Shade("Side2", true);
 		Director.tempdark = Shade("TempDark", false);
-		Director.darkPanel = Hidden(EffectCanvas, "DarkPanel");
+		Director.darkPanel = Scene1.Hidden(EffectCanvas, "DarkPanel");
 		Director.darkPanel.AddComponent<Animator>();
 		Director.charaEyesightObj = Scene1.Child(EffectCanvas, "EyesightMask");
 		Director.startLogo = Logo("StartLogo", "START");
@@ -381,7 +374,7 @@ public static partial class Scene3
 		GameObject room = Rect(panel, "Room", 50, 50);
 		room.AddComponent<Image>();
 		room.AddComponent<Button>();
-		Hidden(room, "HomeMark");
+		Scene1.Hidden(room, "HomeMark");
 		MapRoomInfo cell = room.AddComponent<MapRoomInfo>();
 		cell.mapSum = sum;
 		cell.mapinfoSize = Scene1.Child(info, "RoomSize").AddComponent<Text>();
@@ -409,7 +402,7 @@ public static partial class Scene3
 		Sensor(Candlestick, 2f);
 		CandlestickController stick = Candlestick.AddComponent<CandlestickController>();
 		stick.lightEffect = Scene1.Child(Candlestick, "LightEffect").AddComponent<ParticleSystem>();
-		stick.lightEffect2 = Hidden(Candlestick, "LightEffect2");
+		stick.lightEffect2 = Scene1.Hidden(Candlestick, "LightEffect2");
 		DummyCandlestick = Host.Prefab("DummyCandlestick");
 		DummyCandlestick.AddComponent<SpriteRenderer>();
 		DummyEnemy = Host.Prefab("DummyEnemy");
@@ -431,7 +424,7 @@ public static partial class Scene3
 		Tombstone.GetComponent<Rigidbody>().isKinematic = true;
 		TombstoneController tomb = Tombstone.AddComponent<TombstoneController>();
 		tomb.cristalSpriteRenderer = Scene1.Child(Tombstone, "Crystal").AddComponent<SpriteRenderer>();
-		tomb.castingEffect = Hidden(Tombstone, "CastingEffect");
+		tomb.castingEffect = Scene1.Hidden(Tombstone, "CastingEffect");
 		tomb.summonsensor = Scene1.Child(Tombstone, "SummonSensor");
 		Sensor(tomb.summonsensor, 4f);
 		tomb.summonsensor.AddComponent<SummonSensor>().tombstone = tomb;
@@ -466,12 +459,12 @@ public static partial class Scene3
 		data.hudCanvas = Scene1.Child(go, "HUD");
 		data.healthbarBG = Rect(data.hudCanvas, "HealthBG", 50, 6).AddComponent<Image>();
 		data.healthbarFill = Rect(data.healthbarBG.gameObject, "HealthFill", 50, 6).AddComponent<Image>();
-		data.buffNotice = Hidden(data.hudCanvas, "BuffNotice").AddComponent<Text>();
+		data.buffNotice = Scene1.Hidden(data.hudCanvas, "BuffNotice").AddComponent<Text>();
 		data.buffNotice.gameObject.AddComponent<Animator>();
 		data.buffSum = Scene1.Child(go, "BuffSum");
-		data.enrageEffect = Hidden(go, "EnrageEffect");
+		data.enrageEffect = Scene1.Hidden(go, "EnrageEffect");
 		data.debuffMOJ = Scene1.Child(go, "Debuffs");
-		for (int i = 0; i < 3; i++) Hidden(data.debuffMOJ, "Debuff" + i);
+		for (int i = 0; i < 3; i++) Scene1.Hidden(data.debuffMOJ, "Debuff" + i);
 		return go;
 	}
 
@@ -495,7 +488,7 @@ public static partial class Scene3
 				rat.ghostEffect = Scene1.Child(go, "Ghost").AddComponent<GhostEffect>();
 				rat.ghostEffect.targetSprite = data.spriteRenderer;
 				rat.ghostEffect.targetBody = go.GetComponent<Rigidbody>();
-				rat.ghostEffect.ghostingSprite = Hidden(rat.ghostEffect.gameObject, "GhostSprite").AddComponent<SpriteRenderer>();
+				rat.ghostEffect.ghostingSprite = Scene1.Hidden(rat.ghostEffect.gameObject, "GhostSprite").AddComponent<SpriteRenderer>();
 				rat.ghostEffect.ghostingFrequency = 0.1f;
 				break;
 			case 4:
@@ -533,7 +526,7 @@ public static partial class Scene3
 	{
 		GameObject go = Host.Prefab("ScenarioCanvas");
 		go.AddComponent<Canvas>();
-		Button(Hidden(go, "SkipScenario"), "Btn");
+		Button(Scene1.Hidden(go, "SkipScenario"), "Btn");
 		GameObject talk = Scene1.Child(go, "TalkSum");
 		GameObject typerObject = Scene1.Child(go, "Typer");
 		typerObject.AddComponent<Text>();
@@ -552,7 +545,7 @@ public static partial class Scene3
 
 	static GameObject Portrait(GameObject parent, string name)
 	{
-		GameObject go = Hidden(parent, name);
+		GameObject go = Scene1.Hidden(parent, name);
 		go.AddComponent<Image>();
 		return go;
 	}

@@ -14,7 +14,7 @@ public static partial class Scene3
 		// The hero and the companion are on layer "Ignore Raycast": sight lines end in their bodies.
 		hero.layer = 2;
 		Chara.subcharacter.collidersensor.gameObject.layer = 2;
-		Chara.immortalEffect = Inactive(hero, "ImmortalEffect");
+		Chara.immortalEffect = Scene1.Hidden(hero, "ImmortalEffect");
 
 		// "Aim" follows the pad (AttackDetection): Lufa's punch box, and where the shots leave from.
 		GameObject aim = Scene1.Child(hero, "Aim");
@@ -74,8 +74,8 @@ public static partial class Scene3
 		herl.laserEffect = Shot(aim, "Laser", new Vector3(0.4f, 0.5f, 4f), false);
 		herl.laserEffect.transform.localPosition = new Vector3(0, 0.2f, -2f);
 		herl.laserEffect.AddComponent<AttackDetectionLaser>();
-		herl.chargingBtnEffect = Inactive(Chara.chargeSum, "ChargingBtnEffect");
-		herl.chargeEffect = Inactive(hero, "ChargeEffect");
+		herl.chargingBtnEffect = Scene1.Hidden(Chara.chargeSum, "ChargingBtnEffect");
+		herl.chargeEffect = Scene1.Hidden(hero, "ChargeEffect");
 		herlSkill.inrangeSensor = Zone(hero, "InRangeSensor", 2f);
 		herlSkill.inrangeSensor.AddComponent<EnemyInRangeSensor>();
 
@@ -115,10 +115,10 @@ public static partial class Scene3
 		{
 			GameObject kind = Scene1.Child(icon.iconSum, "Buff" + BuffKinds[i]);
 			kind.AddComponent<Text>().text = BuffKinds[i];
-			Inactive(kind, "Timer").AddComponent<Image>();
+			Scene1.Hidden(kind, "Timer").AddComponent<Image>();
 			kind.SetActive(false);
 		}
-		icon.countText = Inactive(icon.gameObject, "BuffCount").AddComponent<Text>();
+		icon.countText = Scene1.Hidden(icon.gameObject, "BuffCount").AddComponent<Text>();
 	}
 
 	// The fight's prefabs, and the foes' and traps' parts added to the prefabs Scene3 registers.
@@ -158,7 +158,7 @@ public static partial class Scene3
 					Enemy5AtkController bomber = sprite.AddComponent<Enemy5AtkController>();
 					bomber.smashEffect = Zone(Enemies[n], "Smash", 1f);
 					bomber.smashEffect.AddComponent<ADSmash>();
-					bomber.attackArea = Inactive(Enemies[n], "AttackArea");
+					bomber.attackArea = Scene1.Hidden(Enemies[n], "AttackArea");
 					break;
 			}
 		}
@@ -181,24 +181,15 @@ public static partial class Scene3
 	// An inactive object with a trigger sphere (a prefab when parent is null).
 	static GameObject Zone(GameObject parent, string name, float radius)
 	{
-		GameObject go = parent == null ? Host.Prefab(name) : Inactive(parent, name);
-		SphereCollider zone = go.AddComponent<SphereCollider>();
-		zone.isTrigger = true;
-		zone.radius = radius;
-		return go;
-	}
-
-	static GameObject Inactive(GameObject parent, string name)
-	{
-		GameObject go = Scene1.Child(parent, name);
-		go.SetActive(false);
+		GameObject go = parent == null ? Host.Prefab(name) : Scene1.Hidden(parent, name);
+		Sensor(go, radius);
 		return go;
 	}
 
 	// A hit box ahead of the parent (a prefab when parent is null); a moving one has a body.
 	static GameObject Shot(GameObject parent, string name, Vector3 size, bool moving)
 	{
-		GameObject go = parent == null ? Host.Prefab(name) : Inactive(parent, name);
+		GameObject go = parent == null ? Host.Prefab(name) : Scene1.Hidden(parent, name);
 		go.transform.localPosition = new Vector3(0, 0.2f, -0.4f);
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.isTrigger = true;
@@ -227,7 +218,7 @@ public static partial class Scene3
 		bolt.explosiveEffect2.GetComponent<ADRangeAtk2ExplosiveRepeat>().area = Scene1.Child(bolt.explosiveEffect2, "Area");
 		bolt.pinballExplosive = Zone(go, "PinballBlast", 1f);
 		bolt.pinballExplosive.AddComponent<ADPinballExplosive>();
-		bolt.buffparticle = Inactive(go, "PinballParticle");
+		bolt.buffparticle = Scene1.Hidden(go, "PinballParticle");
 		GameObject sensor = Zone(go, "EnemySensor", 1f);
 		sensor.SetActive(true);
 		sensor.AddComponent<Rigidbody>().isKinematic = true;
@@ -238,7 +229,7 @@ public static partial class Scene3
 	// Lufa's launcher: five swords (its first children) fall one by one on the area.
 	static GameObject Launcher(GameObject hero)
 	{
-		GameObject go = Inactive(hero, "Launcher");
+		GameObject go = Scene1.Hidden(hero, "Launcher");
 		AttackDetectionRangeLuncher launcher = go.AddComponent<AttackDetectionRangeLuncher>();
 		for (int i = 0; i < 5; i++)
 		{
@@ -247,7 +238,7 @@ public static partial class Scene3
 			ADSkill2HopeEnpower hit = sword.AddComponent<ADSkill2HopeEnpower>();
 			hit.startParticle = Scene1.Child(sword, "Start");
 			Scene1.Child(hit.startParticle, "SwordSprite").AddComponent<SpriteRenderer>();
-			hit.expParticle = Inactive(sword, "Burst");
+			hit.expParticle = Scene1.Hidden(sword, "Burst");
 		}
 		launcher.area = Scene1.Child(go, "Area");
 		return go;

@@ -1850,8 +1850,8 @@ public class ScenarioDirector : MonoBehaviour
 		while (Time.time < startTime + 2)
 		{
 			dark.color = Color.Lerp(dark.color, Color.clear, (Time.time - startTime)/2);
-            side1.color = Color.Lerp(side1.color, Color.clear, (Time.time - startTime) / 2);
-            side2.color = Color.Lerp(side2.color, Color.clear, (Time.time - startTime) / 2);
+            side1.color = Color.Lerp(dark.color, Color.clear, (Time.time - startTime) / 2);
+            side2.color = Color.Lerp(dark.color, Color.clear, (Time.time - startTime) / 2);
 			yield return null;
 		}
 		dark.gameObject.SetActive (false);

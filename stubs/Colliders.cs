@@ -38,15 +38,13 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		float m_Radius = 0.5f;
-		Vector3 m_Center;
 
 		public float radius { get { return m_Radius; } set { m_Radius = value; Shape.version++; } }
-		public Vector3 center { get { return m_Center; } set { m_Center = value; Shape.version++; } }
 
 		internal override Shape WorldShape()
 		{
 			Vector3 s = transform.lossyScale;
-			Vector3 c = transform.TransformPoint(center);
+			Vector3 c = transform.position;
 			return Shape.Capsule(c, c, radius * MaxScale(s.x, s.y, s.z));
 		}
 	}
@@ -74,16 +72,15 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		Vector3 m_Size = Vector3.one, m_Center;
+		Vector3 m_Size = Vector3.one;
 
 		public Vector3 size { get { return m_Size; } set { m_Size = value; Shape.version++; } }
-		public Vector3 center { get { return m_Center; } set { m_Center = value; Shape.version++; } }
 
 		internal override Shape WorldShape()
 		{
 			Vector3 s = transform.lossyScale;
 			Vector3 half = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)) / 2f;
-			return Shape.Box(transform.TransformPoint(center), transform.rotation, half);
+			return Shape.Box(transform.position, transform.rotation, half);
 		}
 	}
 
@@ -181,24 +178,22 @@ namespace UnityEngine
 			float a = Vector3.Dot(d1, d1), e = Vector3.Dot(d2, d2), f = Vector3.Dot(d2, w);
 			float s, t;
 			if (a <= 1e-12f && e <= 1e-12f) return w.magnitude;
-			if (a <= 1e-12f) { s = 0f; t = Clamp01(f / e); }
+			if (a <= 1e-12f) { s = 0f; t = Mathf.Clamp01(f / e); }
 			else
 			{
 				float c = Vector3.Dot(d1, w);
-				if (e <= 1e-12f) { t = 0f; s = Clamp01(-c / a); }
+				if (e <= 1e-12f) { t = 0f; s = Mathf.Clamp01(-c / a); }
 				else
 				{
 					float b = Vector3.Dot(d1, d2), denom = a * e - b * b;
-					s = denom > 1e-12f ? Clamp01((b * f - c * e) / denom) : 0f;
+					s = denom > 1e-12f ? Mathf.Clamp01((b * f - c * e) / denom) : 0f;
 					t = (b * s + f) / e;
-					if (t < 0f) { t = 0f; s = Clamp01(-c / a); }
-					else if (t > 1f) { t = 1f; s = Clamp01((b - c) / a); }
+					if (t < 0f) { t = 0f; s = Mathf.Clamp01(-c / a); }
+					else if (t > 1f) { t = 1f; s = Mathf.Clamp01((b - c) / a); }
 				}
 			}
 			return ((p1 + d1 * s) - (p2 + d2 * t)).magnitude;
 		}
-
-		static float Clamp01(float v) { return v < 0f ? 0f : v > 1f ? 1f : v; }
 
 		// Least distance from the solid to a point of segment p-q (a convex function along it).
 		static float MinAlong(Shape s, Vector3 p, Vector3 q)

@@ -63,8 +63,8 @@ namespace UnityEngine.EventSystems
 			set { m_Delegates = value; }
 		}
 
-		// The host's: fires every entry of that type, as the event system does for a pointer event.
-		public void Fire(EventTriggerType id, BaseEventData eventData)
+		// Fires every entry of that type, for the pointer handlers below.
+		void Fire(EventTriggerType id, BaseEventData eventData)
 		{
 			List<Entry> list = triggers;
 			for (int i = 0, imax = list.Count; i < imax; ++i)

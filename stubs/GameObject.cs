@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.GameObject): name, tag, active state, components; Find by name or path.
+// Stand-in for the Unity engine (UnityEngine.GameObject): name, tag, active state, components; Find by name.
 using System;
 using System.Collections.Generic;
 
@@ -130,20 +130,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		// The first active scene object of that name; "a/b" walks down from an object named a
-		// ("/a/b": a root named a).
+		// The first active scene object of that name.
 		public static GameObject Find(string name)
 		{
-			bool rootOnly = name.StartsWith("/");
-			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject go in Engine.objects)
-			{
-				if (go.destroyed || go.isPlaceholder || go.name != parts[0] || !go.activeInHierarchy || go.IsAsset) continue;
-				if (rootOnly && go.m_Transform.parent != null) continue;
-				if (parts.Length == 1) return go;
-				Transform t = go.m_Transform.Find(parts[1]);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
+				if (!go.destroyed && !go.isPlaceholder && go.name == name && go.activeInHierarchy && !go.IsAsset) return go;
 			return null;
 		}
 	}

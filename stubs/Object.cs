@@ -39,8 +39,6 @@ namespace UnityEngine
 		}
 
 		// A copy of the object; for a GameObject or Component, of its whole hierarchy (see Cloner).
-		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
-
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object

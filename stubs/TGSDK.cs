@@ -1,4 +1,4 @@
-// Stand-in for the TGSDK ad SDK (Together.TGSDK): records initialise and preload, and "shows" an ad by reporting it finished; no ad network.
+// Stand-in for the TGSDK ad SDK (Together.TGSDK): records the preload, and "shows" an ad by reporting it finished; no ad network.
 using System;
 
 namespace Together
@@ -9,17 +9,10 @@ namespace Together
 		public static Action<string> AdShowFailedCallback;
 		public static Action<string> AdCompleteCallback;
 
-		// The host's: what the game has called so far.
-		public static string InitializedAppId { get; private set; }
-		public static string InitializedChannelId { get; private set; }
+		// The host's: whether the game has asked for an ad to be preloaded.
 		public static bool Preloaded { get; private set; }
-		public static int AdsShown { get; private set; }
 
-		public static void Initialize(string appid, string channelid)
-		{
-			InitializedAppId = appid;
-			InitializedChannelId = channelid;
-		}
+		public static void Initialize(string appid, string channelid) { }
 
 		public static void PreloadAd() { Preloaded = true; }
 
@@ -28,21 +21,17 @@ namespace Together
 		// As a finished ad: shown, then completed.
 		public static void ShowAd(string scene)
 		{
-			AdsShown++;
 			if (AdShowSuccessCallback != null) AdShowSuccessCallback(scene);
 			if (AdCompleteCallback != null) AdCompleteCallback(scene);
 		}
 
-		// The host's: forgets the calls and the callbacks, for the next test.
+		// The host's: forgets the preload and the callbacks, for the next test.
 		public static void Reset()
 		{
 			AdShowSuccessCallback = null;
 			AdShowFailedCallback = null;
 			AdCompleteCallback = null;
-			InitializedAppId = null;
-			InitializedChannelId = null;
 			Preloaded = false;
-			AdsShown = 0;
 		}
 	}
 }

@@ -48,15 +48,13 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		float m_MinValue = 0f;
 		float m_MaxValue = 1f;
 		float m_Value = 0f;
 
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; m_Value = Mathf.Clamp(m_Value, m_MinValue, m_MaxValue); } }
-		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; m_Value = Mathf.Clamp(m_Value, m_MinValue, m_MaxValue); } }
+		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; m_Value = Mathf.Clamp(m_Value, 0f, m_MaxValue); } }
 
-		// Clamped to [minValue, maxValue] as in Unity.
-		public virtual float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); } }
+		// Clamped to [0, maxValue] as in Unity (minValue is left at 0).
+		public virtual float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, 0f, m_MaxValue); } }
 	}
 
 	public class Scrollbar : Selectable

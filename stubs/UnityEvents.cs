@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-
 		// Calls the listeners present when the invoke starts, in the order they were added.
 		public void Invoke(T0 arg0)
 		{

@@ -27,8 +27,8 @@ public class BossTests
 		foreach (Map room in Map.GetCurrentMapList())
 			if (room.MapID == 1 && room.REnemys.Type == bossRoom) Map.TeleportRoom(room.posX, room.posY);
 		World.Press("PrepareUI", "SelectLufa");
-		World.Press("PrepareUI", "Go");
-		Host.Run(4f);
+		Play.Go();
+		Host.Run(1f);
 		return folder;
 	}
 
@@ -116,8 +116,8 @@ public class BossTests
 		Chara.currentCreed[10] = 1;
 		Chara.currentCreed[11] = 50;
 		World.Press("PrepareUI", "SelectLufa");
-		World.Press("PrepareUI", "Go");
-		Host.Run(4f);
+		Play.Go();
+		Host.Run(1f);
 		Die();
 		Assert.Equal("1", Label("Chance"));
 		Assert.True(GameObject.Find("Revive").GetComponent<Button>().interactable);
@@ -167,8 +167,8 @@ public class BossTests
 		Assert.Equal(0, Data.stepNumber);
 		Assert.Equal(2, Map.GetCurrentRoom().MapID);
 
-		World.Press("PrepareUI", "Go");
-		Host.Run(4f);
+		Play.Go();
+		Host.Run(1f);
 		World.Press("UI", "ActiveSystemPanel");
 		World.Press("UI", "BackToMain");
 		World.Press("UI", "ConfirmDoubleCheck");

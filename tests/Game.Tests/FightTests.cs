@@ -377,34 +377,44 @@ public class FightTests
 	}
 
 	[Fact]
-	public void TheMendedJoins()
+	public void AnArrowMarkedFoeTakesAQuarterMoreFromTrapsToo()
 	{
-		// An arrow-marked foe takes 25% more from traps too.
 		Fight(1);
 		EnemyData foe = Foe(-5f);
 		foe.gotDebuff(3, 10);
 		float before = foe.currentHealth;
 		foe.gotTrapDamage(100);
 		Assert.Equal(125, before - foe.currentHealth, 3);
+	}
 
-		// While the enhanced punch lasts, blasts add no more punch stacks.
+	[Fact]
+	public void WhileTheEnhancedPunchLastsBlastsAddNoMorePunchStacks()
+	{
+		Fight(1);
 		Chara.atkTriggerPunch = true;
 		Chara.GetComponent<LufaEpiphany>().Epiphany34();
 		Buffs.GainBuff(7, "PreparePunchEnhence", 0, 0, 3);
 		Chara.GetComponent<LufaEpiphany>().Epiphany34();
 		Assert.True(Buffs.BuffExist("PunchEnhence34"));
-		foe = Foe(-1f);
+		Foe(-1f);
 		Press("LufaSprite", "ExplodeRepeat");
 		Press("LufaSprite", "StopExplode");
 		Host.Step();
 		Assert.False(Buffs.BuffExist("PreparePunchEnhence"));
+	}
 
-		// Herl's hit boost is 1.1, 1.2, 1.3 by its stacks.
+	[Fact]
+	public void HerlsHitBoostIsOnePointOneTwoThreeByItsStacks()
+	{
+		Fight(1);
 		HerlEpiphany herl = Chara.GetComponent<HerlEpiphany>();
 		float[] amounts = Enumerable.Range(0, 4).Select(i => { herl.ArrowAndChargeBoost(); return Amount("ArrownChargeBoost"); }).ToArray();
 		Assert.Equal(new[] { 1.1f, 1.2f, 1.3f, 1.3f }, amounts.Select(a => (float)System.Math.Round(a, 3)));
+	}
 
-		// The fortitude seal counts the health Lufa's recovery heals.
+	[Fact]
+	public void TheFortitudeSealCountsTheHealthLufasRecoveryHeals()
+	{
 		Fight(1, false, d => { d.currentLufa.SetPower3(2); d.activedSeal = 3; });
 		Chara.currentHealth = 100;
 		Host.Run(3f);

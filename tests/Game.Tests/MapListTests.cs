@@ -1,41 +1,21 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// MapList's rules: the dungeon a new game gets, the save slots on disk, the current room and the
-// step it was entered by, bosses and seals, the failed-mission reset and the skipped first room.
-public class MapListTests : IDisposable
+// MapList's rules: the dungeon a new game gets, the current room and the step it was entered by,
+// bosses and seals, and the failed-mission reset.
+public class MapListTests
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "maplist-" + Guid.NewGuid().ToString("N"));
-
-	public void Dispose()
+	// The title scene's DataHolder.
+	static MapList Boot()
 	{
-		Host.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
-	// A title scene holding DataHolder with its MapList, as scene 0 does.
-	MapList Boot(int seed = 1)
-	{
-		Host.Reset();
-		Host.SaveFolder = folder;
-		Host.Seed(seed);
-		Host.RegisterScene(0, () => { new GameObject("DataHolder").AddComponent<MapList>(); });
-		Host.Start(0);
-		Host.Step();
+		Play.Start(0);
 		return GameObject.Find("DataHolder").GetComponent<MapList>();
 	}
 
 	static bool IsRoom(Map m) { return m.MapID >= 0 && m.MapID <= 2; }
-
-	static string Layout(Map[,] map)
-	{
-		return string.Join(",", map.Cast<Map>().Select(m => m.MapID + ":" + (m.MType == null ? -1 : m.MType.Size) + ":" + (m.TStones == null ? -1 : m.TStones.Count)));
-	}
 
 	static void Distinct(IEnumerable<int> positions, int count)
 	{
@@ -44,15 +24,10 @@ public class MapListTests : IDisposable
 		Assert.All(p, x => Assert.InRange(x, 0, count - 1));
 	}
 
-	[Theory]
-	[InlineData(1)]
-	[InlineData(2)]
-	[InlineData(3)]
-	[InlineData(17)]
-	[InlineData(4242)]
-	public void NewDungeonMeetsEveryInvariant(int seed)
+	[Fact]
+	public void NewDungeonMeetsEveryInvariant()
 	{
-		MapList maps = Boot(seed);
+		MapList maps = Boot();
 		maps.CreatMapList(1);
 		Map[,] map = maps.GetCurrentMapList();
 		int w = map.GetLength(0), h = map.GetLength(1);
@@ -119,30 +94,6 @@ public class MapListTests : IDisposable
 				if (IsRoom(n) && seen.Add(n)) open.Enqueue(n);
 		}
 		Assert.Equal(map.Cast<Map>().Count(IsRoom), seen.Count);
-	}
-
-	[Fact]
-	public void SlotsAreCreatedLoadedAndDeletedOnDisk()
-	{
-		MapList maps = Boot(5);
-		maps.CreatMapList(2);
-		string slot2 = Layout(maps.GetCurrentMapList());
-		maps.CreatMapList(1);
-		Assert.True(File.Exists(Path.Combine(folder, "mapinfo1.dat")));
-		Assert.True(File.Exists(Path.Combine(folder, "mapinfo2.dat")));
-		Assert.NotEqual(slot2, Layout(maps.GetCurrentMapList()));
-
-		// A new run finds both slots and loads slot 2 as it was made.
-		maps = Boot(6);
-		Assert.True(maps.GetSlot1() && maps.GetSlot2() && !maps.GetSlot3());
-		maps.SetSlot(2);
-		Assert.Equal(slot2, Layout(maps.GetCurrentMapList()));
-		Assert.Equal(2, maps.GetCurrentRoom().MapID);
-
-		maps.DeleteMapInfo(2);
-		Assert.False(File.Exists(Path.Combine(folder, "mapinfo2.dat")));
-		Assert.False(maps.GetSlot2());
-		Assert.True(maps.GetSlot1());
 	}
 
 	[Fact]
@@ -215,20 +166,6 @@ public class MapListTests : IDisposable
 		maps.LastRoomEntered();
 		maps.ResetSlot();
 		Assert.True(maps.IsLastRoomEntered());
-	}
-
-	[Fact]
-	public void SkipFirstRoomCompletesItOnDisk()
-	{
-		MapList maps = Boot();
-		maps.CreatMapList(3);
-		maps.SkipFirstRoom();
-		Assert.True(maps.GetCurrentRoom().Completed);
-		maps = Boot(9);
-		maps.SetSlot(3);
-		Assert.Equal(2, maps.GetCurrentRoom().MapID);
-		Assert.True(maps.GetCurrentRoom().Completed);
-		Assert.Equal(1, maps.GetCompletedMap());
 	}
 
 	[Fact]

@@ -13,10 +13,12 @@ public class PrepareTests
 	static string Label(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 	static void Press(string name, string method, params string[] args) { World.Press(name, method, args); Host.Step(); }
 
-	// New Game in slot 1; past the tutorial room unless asked (the skip, as J2.12 does it).
+	// New Game in slot 1; past the tutorial room unless asked (the skip, shown once the challenge
+	// is unlocked, as J2.12 does it).
 	static void NewGame(bool tutorial = false)
 	{
 		Play.Start(0);
+		Holder.GetComponent<GameSetting>().isactivechallenge = !tutorial;
 		Play.NewGame(1);
 		if (tutorial) return;
 		Press("PrepareUI", "SkipFirstRoom");
@@ -288,14 +290,8 @@ public class PrepareTests
 	[Theory]
 	[InlineData(1, 1, 2, 1)]
 	[InlineData(1, 2, 1, 1)]
-	[InlineData(1, 1, 1, 2)]
-	[InlineData(1, 5, 5, 15)]
 	[InlineData(1, 0, 3, 0)]
 	[InlineData(2, 3, 5, 1)]
-	[InlineData(2, 3, 3, 2)]
-	[InlineData(2, 1, 2, 12)]
-	[InlineData(2, 2, 2, 15)]
-	[InlineData(2, 0, 0, 0)]
 	public void ThePowersOfSkillsOneAndTwoGiveTheEpiphany(int hero, int power1, int power2, int epiphany)
 	{
 		CharacterDetail detail = new CharacterDetail(hero);

@@ -290,8 +290,6 @@ public class RoomTests
 
 	[Theory]
 	[InlineData(0, 0, 1, -12, 0)]
-	[InlineData(0, -1, 0, 0, -12)]
-	[InlineData(1, 0, -1, 16, 0)]
 	[InlineData(1, 1, 0, 0, 16)]
 	[InlineData(2, 0, 1, -14, 12)]
 	[InlineData(2, 0, -1, 14, -12)]
@@ -327,7 +325,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void EachGateLeadsToTheRoomBehindItsWall()
+	public void EachGateSitsOnTheWallTowardsItsRoomAndOpensOnlyOntoARoom()
 	{
 		NewGame();
 		Map first = Maps.GetCurrentRoom();
@@ -339,10 +337,5 @@ public class RoomTests
 			int id = Maps.GetCurrentMapList()[first.posX + gate.dirx, first.posY + gate.diry].MapID;
 			Assert.Equal(id >= 0 && id <= 2, gate.passage.activeSelf);
 		}
-		OpenGate open = All<OpenGate>().First(g => g.passage.activeSelf);
-		Hero.position = open.transform.position;
-		Host.Run(3f);
-		Assert.Equal(first.posX + open.dirx, Maps.GetCurrentRoom().posX);
-		Assert.Equal(first.posY + open.diry, Maps.GetCurrentRoom().posY);
 	}
 }

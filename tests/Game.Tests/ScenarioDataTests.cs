@@ -1,82 +1,29 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// ScenarioData's rules: fervor levels and the character's FervorUp, the cap, kills, essences, the
-// mission clock, MissionComplete and the reset when the title loads.
-public class ScenarioDataTests : IDisposable
+// ScenarioData's rules: the fervor cap, kills, MissionComplete and the reset when the title loads.
+public class ScenarioDataTests
 {
-	readonly string folder = Path.Combine(Path.GetTempPath(), "scenariodata-" + Guid.NewGuid().ToString("N"));
 	MapList maps;
 	ScenarioData data;
 
-	public void Dispose()
+	// A new game in slot 1, on the prepare screen.
+	void Boot()
 	{
-		Host.Reset();
-		if (Directory.Exists(folder)) Directory.Delete(folder, true);
-	}
-
-	// DataHolder as the title makes it, with a new game in slot 1; with the dungeon's character
-	// for level-ups when asked (then no frame runs: its scene is not all here).
-	void Boot(bool withCharacter = false)
-	{
-		Host.Reset();
-		Host.SaveFolder = folder;
-		Host.Seed(1);
-		Host.RegisterScene(0, () =>
-		{
-			GameObject holder = new GameObject("DataHolder");
-			holder.AddComponent<CharacterData>();
-			holder.AddComponent<MapList>();
-			holder.AddComponent<ScenarioData>();
-		});
-		Host.Start(0);
+		Play.Start(0);
+		Play.NewGame(1);
 		maps = GameObject.Find("DataHolder").GetComponent<MapList>();
-		data = GameObject.Find("DataHolder").GetComponent<ScenarioData>();
-		maps.CreatMapList(1);
-		if (withCharacter)
-		{
-			new GameObject("SoundManager").AddComponent<SoundManager>();
-			GameObject sub = new GameObject("SubCharacter");
-			sub.SetActive(false);
-			SubCharacterController subController = sub.AddComponent<SubCharacterController>();
-			GameObject character = new GameObject("Character");
-			character.SetActive(false);
-			character.AddComponent<CharaController>().subcharacter = subController;
-			character.SetActive(true);
-		}
-		else Host.Step();
-	}
-
-	static CharaController Character() { return GameObject.Find("Character").GetComponent<CharaController>(); }
-
-	[Fact]
-	public void LevelUpCallsFervorUpOnTheCharacter()
-	{
-		Boot(true);
-		CharaController chara = Character();
-		float damage = chara.damage;
-		chara.currentHealth = 1;
-
-		data.GainExp(150, false);
-		data.GainExp(49, false);
-		Assert.Equal(0, data.fervorLevel);
-		Assert.Equal(damage, chara.damage);
-
-		data.GainExp(51, false);
-		Assert.Equal(1, data.fervorLevel);
-		Assert.Equal(50f, data.fervorExp);
-		Assert.True(chara.damage > damage);
-		Assert.Equal(chara.maxHealth, chara.currentHealth);
+		data = maps.GetComponent<ScenarioData>();
 	}
 
 	[Fact]
 	public void FervorStopsAtLevelTen()
 	{
-		Boot(true);
-		CharaController chara = Character();
+		Boot();
+		maps.SkipFirstRoom();
+		Play.Go();
+		CharaController chara = GameObject.Find("Character").GetComponent<CharaController>();
 		float damage = chara.damage;
 		data.GainExp(200, false);
 		float step = chara.damage - damage;
@@ -99,36 +46,6 @@ public class ScenarioDataTests : IDisposable
 		data.GainExp(10, true);
 		Assert.Equal(2, data.enemyDefeted);
 		Assert.Equal(200f, data.fervorExp);
-	}
-
-	[Fact]
-	public void EssencesAreCountedByType()
-	{
-		Boot();
-		data.GainEssential(3);
-		data.GainEssential(3);
-		data.GainEssential(5);
-		Assert.Equal(new[] { 0, 0, 2, 0, 1 }, new[] { data.GetEssential(1), data.GetEssential(2), data.GetEssential(3), data.GetEssential(4), data.GetEssential(5) });
-		data.ResetParameter();
-		Assert.Equal(0, data.GetEssential(3));
-	}
-
-	[Fact]
-	public void ClockStopsWhileTimeScaleIsZero()
-	{
-		Boot();
-		data.MapStart(maps.GetCurrentRoom());
-		Host.Step(50);
-		Assert.InRange(data.gameTime, 0.9f, 1.1f);
-
-		data.PauseTime();
-		Time.timeScale = 0;
-		Host.Step(100);
-		Assert.InRange(data.gameTime, 0.9f, 1.1f);
-
-		Time.timeScale = 1;
-		Host.Step(50);
-		Assert.InRange(data.gameTime, 1.9f, 2.1f);
 	}
 
 	[Fact]

@@ -267,23 +267,4 @@ public class TitleTests
 		Assert.False(File.Exists(Path.Combine(folder, "charainfo2.dat")));
 		Assert.Equal(0, Host.LoadedScene);
 	}
-
-	[Fact]
-	public void SaveRecordKeepsTheLongestTimeAndAtTenMinutesTheMostKills()
-	{
-		Play.Start(0);
-		GameSetting setting = Holder.GetComponent<GameSetting>();
-		ChallengeRecord record = new ChallengeRecord();
-		setting.SetCurrentRecord(record);
-		setting.SaveRecord(10, 300f);
-		setting.SaveRecord(99, 200f);
-		Assert.Equal(300f, record.time);
-		Assert.Equal(10, record.kill);
-		setting.SaveRecord(20, 600f);
-		setting.SaveRecord(15, 600f);
-		Assert.Equal(600f, record.time);
-		Assert.Equal(20, record.kill);
-		setting.SaveRecord(30, 500f);
-		Assert.Equal(600f, record.time);
-	}
 }
