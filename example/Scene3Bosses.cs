@@ -24,9 +24,8 @@ public static partial class Scene3
 			Marks(life, "BossSum", "BossJ", "BossF", "BossW", "BossH", "Boss6");
 			Scene1.Child(life, "LifeSlider").AddComponent<Slider>();
 			Scene1.Child(life, "LifeText").AddComponent<Text>();
-			Director.getsealEffect = Scene1.Child(EffectCanvas, "GetSealEffect");
+			Director.getsealEffect = Scene1.Hidden(EffectCanvas, "GetSealEffect");
 			Marks(Director.getsealEffect, "SealSum", "SealV", "SealJ", "SealF", "SealW", "SealH");
-			Director.getsealEffect.SetActive(false);
 
 			// The boss room's portal: the whole floor, so the boss is summoned once, as the hero comes in.
 			GameObject portal = Scene1.Child(Creator.bossMapBase, "BossRoomPortal");
@@ -41,39 +40,31 @@ public static partial class Scene3
 
 			// The last gate in the first room, its confirm ("ScenarioDirector DoEnterLastRoom"), the final
 			// room's light and pillar, the waves' summoning effect and counter, the clear logo.
-			Director.lastgate = Scene1.Child(Creator.firstRoom, "LastGate");
+			Director.lastgate = Scene1.Hidden(Creator.firstRoom, "LastGate");
 			SphereCollider gate = Director.lastgate.AddComponent<SphereCollider>();
 			gate.isTrigger = true;
 			gate.radius = 1f;
-			GameObject confirm = Scene1.Child(MainUI, "LastGateConfirm");
+			GameObject confirm = Scene1.Hidden(MainUI, "LastGateConfirm");
 			Director.lastgate.AddComponent<LastGate>().confirmbtns = confirm;
 			UI.starttrialtext = Label(confirm, "StartTrialText", "開始最終試煉？");
-			confirm.SetActive(false);
-			Director.lastgate.SetActive(false);
-			Director.finalLight = Scene1.Child(Creator.finalMap, "FinalLight");
-			Director.finalLight.SetActive(false);
+			Director.finalLight = Scene1.Hidden(Creator.finalMap, "FinalLight");
 			Director.finalPillar = Scene1.Child(Creator.finalMap, "FinalPillar");
 			Director.finalPillar.transform.position = new Vector3(0, -3, 0);
 			Director.summonEffect = Host.Prefab("SummonEffect");
 			Director.summonEffect.AddComponent<ParticleSystem>();
 			Director.summonEffect.SetActive(false);
-			GameObject wave = Scene1.Child(MainUI, "WaveNote");
-			Director.waveNote = Label(wave, "WaveText", "");
-			wave.SetActive(false);
+			Director.waveNote = Label(Scene1.Hidden(MainUI, "WaveNote"), "WaveText", "");
 			Director.gameclearLogo = Logo("GameClearLogo", "GAME CLEAR");
 
 			// The challenge run's clock, kill count, countdown and the tombstones' respawn counter.
-			Director.timecounter = Scene1.Child(MainUI, "TimeCounter");
+			Director.timecounter = Scene1.Hidden(MainUI, "TimeCounter");
 			Director.timecounterText = Label(Director.timecounter, "TimeText", "00:00");
-			Director.timecounter.SetActive(false);
-			Director.killcounter = Scene1.Child(MainUI, "KillCounter");
+			Director.killcounter = Scene1.Hidden(MainUI, "KillCounter");
 			Director.killcounterText = Label(Director.killcounter, "KillText", "0");
-			Director.killcounter.SetActive(false);
-			Director.countdown = Scene1.Child(EffectCanvas, "CountDown");
+			Director.countdown = Scene1.Hidden(EffectCanvas, "CountDown");
 			ChallengeCountDown count = Director.countdown.AddComponent<ChallengeCountDown>();
 			count.maintext = Label(Director.countdown, "CountText", "");
 			count.lightimage = Scene1.Child(Director.countdown, "Light").AddComponent<Image>();
-			Director.countdown.SetActive(false);
 			Director.tombcounter = Host.Prefab("RespawnCounter");
 			Director.tombcounter.AddComponent<RespawnCounter>().counter = Label(Director.tombcounter, "Count", "");
 		}
@@ -81,7 +72,7 @@ public static partial class Scene3
 		static void Marks(GameObject parent, string name, params string[] marks)
 		{
 			GameObject sum = Scene1.Child(parent, name);
-			foreach (string mark in marks) Scene1.Child(sum, mark).SetActive(false);
+			foreach (string mark in marks) Scene1.Hidden(sum, mark);
 		}
 
 		static Text Label(GameObject parent, string name, string text)
@@ -98,7 +89,7 @@ public static partial class Scene3
 			GameObject page = Scene1.Child(ui, "ScorePage");
 			ScorePanel score = page.AddComponent<ScorePanel>();
 			score.keySum = Scene1.Child(page, "KeySum");
-			for (int i = 0; i < 3; i++) Scene1.Child(score.keySum, "Key" + i).SetActive(false);
+			for (int i = 0; i < 3; i++) Scene1.Hidden(score.keySum, "Key" + i);
 			score.timetext = Label(page, "TimeLabel", "時間");
 			score.fevertext = Label(page, "FeverLabel", "狂熱");
 			score.killnumtext = Label(page, "KillLabel", "擊殺");
@@ -143,20 +134,18 @@ public static partial class Scene3
 			emergency.chara = Chara;
 			emergency.dietext = Label(go, "DieText", "你倒下了").gameObject;
 			emergency.dietext.SetActive(false);
-			emergency.reviveSum = Scene1.Child(go, "ReviveSum");
+			emergency.reviveSum = Scene1.Hidden(go, "ReviveSum");
 			Label(emergency.reviveSum, "Chance", "");
 			Scene1.Child(emergency.reviveSum, "Revive").AddComponent<Button>();
 			emergency.adReveive = Scene1.Child(emergency.reviveSum, "AdRevive").AddComponent<Button>();
 			emergency.adReveive.interactable = false;
 			emergency.countText = Label(emergency.reviveSum, "CountText", "");
-			emergency.reviveSum.SetActive(false);
 
 			GameObject effect = Host.Prefab("ReviveEffect");
 			LufaAuraTriggerEffect aura = effect.AddComponent<LufaAuraTriggerEffect>();
 			aura.swordImage = Rect(effect, "Sword", 50, 200).AddComponent<Image>();
 			aura.expParticle = Scene1.Child(effect, "Burst").AddComponent<ParticleSystem>();
-			aura.expCollider = Scene1.Child(effect, "Push");
-			aura.expCollider.SetActive(false);
+			aura.expCollider = Scene1.Hidden(effect, "Push");
 			effect.SetActive(false);
 			emergency.reviveEffect = effect;
 		}
@@ -280,17 +269,10 @@ public static partial class Scene3
 			return ghost;
 		}
 
-		static GameObject Off(GameObject parent, string name)
-		{
-			GameObject go = Scene1.Child(parent, name);
-			go.SetActive(false);
-			return go;
-		}
-
 		// An area on the boss that turns on for its special move.
 		static T Area<T>(GameObject boss, string name, float radius) where T : Component
 		{
-			GameObject go = Off(boss, name);
+			GameObject go = Scene1.Hidden(boss, name);
 			SphereCollider area = go.AddComponent<SphereCollider>();
 			area.isTrigger = true;
 			area.radius = radius;
@@ -355,7 +337,7 @@ public static partial class Scene3
 			atk.swingEffect = Swing("Boss3Swing");
 			atk.explosiveEffect = Area<ADBoss3Explosive>(go, "Explosion", 2f).gameObject;
 			atk.explosiveEffect.GetComponent<ADBoss3Explosive>().boss3 = boss;
-			atk.healEffect = Off(go, "Heal");
+			atk.healEffect = Scene1.Hidden(go, "Heal");
 			return go;
 		}
 
@@ -371,7 +353,7 @@ public static partial class Scene3
 			atk.ghostEffect = Ghost(go);
 			GameObject chaser = Volume<ADBoss4Chaser>("Boss4Chaser", 0.4f, false);
 			GameObject zone = Volume<ADBoss4ChaserAoe>("Boss4VoidZone", 1f, false);
-			GameObject bolt = Off(zone, "WisdomBolt");
+			GameObject bolt = Scene1.Hidden(zone, "WisdomBolt");
 			bolt.AddComponent<Rigidbody>().useGravity = false;
 			bolt.AddComponent<SphereCollider>().isTrigger = true;
 			bolt.AddComponent<ADBoss4WisdomAtk>();
@@ -388,7 +370,7 @@ public static partial class Scene3
 			GameObject go = BossBody("BossH", 11);
 			Boss5Controller boss = go.AddComponent<Boss5Controller>();
 			boss.ghostEffect = Ghost(go);
-			boss.summonEffect = Off(go, "Summoning");
+			boss.summonEffect = Scene1.Hidden(go, "Summoning");
 			boss.enemy1 = Enemies[1];
 			boss.enemy2 = Enemies[2];
 			Boss5AtkController atk = go.GetComponent<EnemyData>().spriteRenderer.gameObject.AddComponent<Boss5AtkController>();
@@ -405,10 +387,10 @@ public static partial class Scene3
 			Boss6Controller boss = go.AddComponent<Boss6Controller>();
 			boss.shadow = data.shadow.gameObject;
 			boss.ghostEffect = Ghost(go);
-			boss.gainpowerEffect = Off(go, "GainPower");
+			boss.gainpowerEffect = Scene1.Hidden(go, "GainPower");
 			Marks(boss.gainpowerEffect, "SealSum", "SealV", "SealJ", "SealF", "SealW", "SealH");
-			boss.buffEffect = Off(go, "Buff");
-			boss.justiceBuffEffect = Off(go, "JusticeBuff");
+			boss.buffEffect = Scene1.Hidden(go, "Buff");
+			boss.justiceBuffEffect = Scene1.Hidden(go, "JusticeBuff");
 			boss.power_lights = new List<GameObject>();
 			for (int i = 0; i < 5; i++) boss.power_lights.Add(Host.Prefab("PowerLight" + i));
 			boss.power_lights_generated = new List<GameObject>();
@@ -416,7 +398,7 @@ public static partial class Scene3
 
 			GameObject orb = Body("JusticeOrb", 13, 0.5f);
 			orb.GetComponent<SphereCollider>().isTrigger = true;
-			orb.AddComponent<ADBoss6JusticeOrb>().explosiveEffect = Off(orb, "Explosion");
+			orb.AddComponent<ADBoss6JusticeOrb>().explosiveEffect = Scene1.Hidden(orb, "Explosion");
 			boss.justice_orb = orb;
 			GameObject fortitude = Volume<ADBoss6FortitudeOrb>("FortitudeOrb", 0.5f, true);
 			ADBoss6FortitudeOrb falling = fortitude.GetComponent<ADBoss6FortitudeOrb>();
@@ -426,7 +408,7 @@ public static partial class Scene3
 			boss.fortitude_orb = fortitude;
 			boss.wisdomAtk = Volume<ADBoss6WisdomAtk>("WisdomWave", 1f, false);
 			boss.save_zone = Host.Prefab("SaveZone");
-			for (int i = 0; i < 4; i++) Off(boss.save_zone, "Zone" + i);
+			for (int i = 0; i < 4; i++) Scene1.Hidden(boss.save_zone, "Zone" + i);
 			GameObject frame = Rect(data.hudCanvas, "ManaFrame", 80, 6);
 			boss.manaBar = Rect(frame, "ManaBar", 0, 6).AddComponent<Image>();
 			frame.SetActive(false);
