@@ -38,7 +38,8 @@ public class MapList : MonoBehaviour {
 	}
 
 	public Map[,] GetCurrentMapList () {
-		return mapInfo.map;
+		// A challenge run from the title loads no slot: an empty grid.
+		return mapInfo == null ? new Map[0, 0] : mapInfo.map;
 	}
 
 	public void SetCurrentRoom (int x, int y) {

@@ -85,12 +85,18 @@ namespace UnityEngine
 		{
 			Time.Advance();
 			WakePending();
-			foreach (Component c in components.ToArray())
-				if (c.enableSent && !c.started && !c.destroyed)
-				{
-					c.started = true;
-					if (c.frameMethods.start != null) Messages.Call(c, c.frameMethods.start, null);
-				}
+			// Objects made by a Start are started too before the physics step, as Unity does.
+			for (bool starting = true; starting; )
+			{
+				starting = false;
+				foreach (Component c in components.ToArray())
+					if (c.enableSent && !c.started && !c.destroyed)
+					{
+						starting = true;
+						c.started = true;
+						if (c.frameMethods.start != null) Messages.Call(c, c.frameMethods.start, null);
+					}
+			}
 			fixedDue += Time.deltaTime;
 			while (Time.fixedDeltaTime > 0f && fixedDue + Time.Epsilon >= Time.fixedDeltaTime)
 			{

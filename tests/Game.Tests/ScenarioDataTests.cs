@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// ScenarioData's rules: the fervor cap, kills, MissionComplete and the reset when the title loads.
+// ScenarioData's rules: the fervor cap, kills, the clock, MissionComplete and the reset when the title loads.
 public class ScenarioDataTests
 {
 	MapList maps;
@@ -46,6 +46,23 @@ public class ScenarioDataTests
 		data.GainExp(10, true);
 		Assert.Equal(2, data.enemyDefeted);
 		Assert.Equal(200f, data.fervorExp);
+	}
+
+	// The pause panel calls PauseTime and sets timeScale to 0; only timeScale 1 resumes the clock.
+	[Fact]
+	public void ClockRunsOnScaledTimeAndResumesAfterThePause()
+	{
+		Boot();
+		data.MapStart(maps.GetCurrentRoom());
+		Host.Step(50);
+		Assert.InRange(data.gameTime, 0.9f, 1.1f);
+		data.PauseTime();
+		Time.timeScale = 0;
+		Host.Step(100);
+		Assert.InRange(data.gameTime, 0.9f, 1.1f);
+		Time.timeScale = 1;
+		Host.Step(50);
+		Assert.InRange(data.gameTime, 1.9f, 2.1f);
 	}
 
 	[Fact]

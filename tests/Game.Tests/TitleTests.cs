@@ -232,6 +232,14 @@ public class TitleTests
 		Host.Run(1f);
 		Assert.False(SplashSceen.instance.background.gameObject.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
+		// The scene already active loads again without the loading scene.
+		SplashSceen.instance.LoadScene(2);
+		Host.Step();
+		Assert.Equal(2, Host.LoadedScene);
+		Assert.False(SplashSceen.instance.progressbar.gameObject.activeSelf);
+		Host.Run(2.5f);
+		Assert.False(SplashSceen.instance.background.gameObject.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
