@@ -273,9 +273,7 @@ public static partial class Scene3
 		static T Area<T>(GameObject boss, string name, float radius) where T : Component
 		{
 			GameObject go = Scene1.Hidden(boss, name);
-			SphereCollider area = go.AddComponent<SphereCollider>();
-			area.isTrigger = true;
-			area.radius = radius;
+			Sensor(go, radius);
 			return go.AddComponent<T>();
 		}
 
