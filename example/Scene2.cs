@@ -60,7 +60,7 @@ public static class Scene2
 		SealPanel(ui, root);
 		CreedPanel(ui, root);
 		MapPanel(ui, root);
-		SystemPanel(ui, root);
+		ui.systemPanel = SystemPanel(root);
 	}
 
 	// Skills: Lufa's and Herl's parts with the slots "Skill1".."Skill3" (drop targets) and the
@@ -273,11 +273,11 @@ public static class Scene2
 		}
 	}
 
-	// Options: volumes, toggles, language; the Abort label's object holds its Button.
-	static void SystemPanel(PrepareSceneUIManager ui, GameObject root)
+	// The options panel of the prepare screen and of the dungeon's pause: volumes, toggles, language;
+	// the Abort and Exit labels' objects hold their Buttons.
+	public static GameObject SystemPanel(GameObject root)
 	{
 		GameObject panel = Scene1.Child(root, "SystemPanel");
-		ui.systemPanel = panel;
 		SystemPanelManager2 sys = panel.AddComponent<SystemPanelManager2>();
 		sys.se = Scene1.Child(panel, "SeSlider").AddComponent<Slider>();
 		sys.music = Scene1.Child(panel, "MusicSlider").AddComponent<Slider>();
@@ -288,10 +288,11 @@ public static class Scene2
 		sys.seTitle = Scene1.Label(panel, "seTitle", "");
 		sys.healthTitle = Scene1.Label(panel, "healthTitle", "");
 		sys.damageTitle = Scene1.Label(panel, "damageTitle", "");
-		GameObject abort = Scene1.Child(panel, "abort");
-		abort.AddComponent<Button>();
-		sys.abort = abort.AddComponent<Text>();
+		sys.abort = Scene1.Label(panel, "abort", "");
+		sys.abort.gameObject.AddComponent<Button>();
 		sys.exit = Scene1.Label(panel, "exit", "");
+		sys.exit.gameObject.AddComponent<Button>();
+		return panel;
 	}
 
 	// A panel with the Animator that plays "Hide" and the SelfDestroy whose CloseSelf that clip ends on.

@@ -154,21 +154,7 @@ public static partial class Scene3
 		// and Exit ("UI Abort" / "UI BackToMain", then "UI ConfirmDoubleCheck" or "UI CloseDoubleCheck").
 		static void Pause(GameObject ui)
 		{
-			GameObject panel = Scene1.Child(ui, "SystemPanel");
-			SystemPanelManager2 options = panel.AddComponent<SystemPanelManager2>();
-			options.se = Scene1.Child(panel, "SeSlider").AddComponent<Slider>();
-			options.music = Scene1.Child(panel, "MusicSlider").AddComponent<Slider>();
-			options.showHealth = Label(panel, "ShowHealth", "On");
-			options.showDamage = Label(panel, "ShowDamage", "On");
-			options.optionTitle = Label(panel, "OptionTitle", "");
-			options.musicTitle = Label(panel, "MusicTitle", "");
-			options.seTitle = Label(panel, "SeTitle", "");
-			options.healthTitle = Label(panel, "HealthTitle", "");
-			options.damageTitle = Label(panel, "DamageTitle", "");
-			options.abort = Label(panel, "AbortBtn", "");
-			options.abort.gameObject.AddComponent<Button>();
-			options.exit = Label(panel, "ExitBtn", "");
-			options.exit.gameObject.AddComponent<Button>();
+			GameObject panel = Scene2.SystemPanel(ui);
 			panel.SetActive(false);
 			UI.systempanel = panel;
 			UI.doubleCheck = Scene1.Child(ui, "DoubleCheck");
