@@ -108,6 +108,8 @@ namespace UnityEngine
 			}
 			Broadcast(f => f.update);
 			Scheduler.Run();
+			foreach (Component c in components.ToArray())
+				if (c is Animator && c.enableSent && !c.destroyed) ((Animator)c).Advance(Time.deltaTime);
 			Broadcast(f => f.lateUpdate);
 			EndOfFrame();
 		}

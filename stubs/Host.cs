@@ -2,6 +2,7 @@
 // to register scene builders and prefabs, set the save folder and seed, step frames and reset between tests.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -78,6 +79,39 @@ namespace UnityEngine
 				if (result is IEnumerator && c is MonoBehaviour) ((MonoBehaviour)c).StartCoroutine((IEnumerator)result);
 			}
 			if (!received) throw new MissingMethodException(go.name + " has no component with a method " + method);
+		}
+
+		// Gives the animator a clip: the state `state`, entered when Play names it or while `when` holds (null: only
+		// by Play; terms apart by spaces, all holding: "atk" a bool that is true, "!atk" one that is false,
+		// "atkcount>0" and "atkcount=2" an integer). Its events are added with At. A clone keeps its original's clips.
+		public static AnimClip Clip(Animator animator, string state, string when, float length, bool loop = false)
+		{
+			AnimClip clip = new AnimClip { state = state, when = when, length = length, loop = loop };
+			animator.clips.Add(clip);
+			return clip;
+		}
+
+		public sealed class AnimClip
+		{
+			internal string state, when;
+			internal float length;
+			internal bool loop;
+			internal readonly List<Event> events = new List<Event>();
+
+			internal sealed class Event
+			{
+				internal float time;
+				internal string method;
+				internal object arg;
+			}
+
+			// An animation event: at `time` seconds into the clip, `method` (with arg, the one argument Unity
+			// allows) on the components of the animator's object, as Send calls it.
+			public AnimClip At(float time, string method, object arg = null)
+			{
+				events.Add(new Event { time = time, method = method, arg = arg });
+				return this;
+			}
 		}
 
 		// Build index of the active scene; -1 before any.
