@@ -39,6 +39,11 @@ public static partial class Scene3
 		lufaSkill.auraCollider = Zone(hero, "LufaAura", 1.5f);
 		lufaSkill.auraCollider.AddComponent<AttackDetectionAura>();
 		lufa.skill2MeterEffect = Launcher(hero);
+		// Lufa's clips: the combo (a first swing, then a second while a hit is queued), and her steps.
+		Animator lufaAnim = Chara.lufaSprite.GetComponent<Animator>();
+		Host.Clip(lufaAnim, "Punch", "atkcount>0 !atktwice", 0.4f).At(0f, "AtkStart").At(0.15f, "Damaging").At(0.3f, "StopDamaging").At(0.4f, "AttackCount");
+		Host.Clip(lufaAnim, "Punch2", "atkcount>0 atktwice", 0.4f).At(0.15f, "Damaging2").At(0.4f, "StopAttack");
+		Steps(Chara.lufaSprite);
 
 		// Lufa's epiphanies: the wire, the sensors and blasts they switch on, the phantom.
 		LufaEpiphany lufaEpiphany = hero.GetComponent<LufaEpiphany>();
@@ -78,6 +83,12 @@ public static partial class Scene3
 		herl.chargeEffect = Scene1.Hidden(hero, "ChargeEffect");
 		herlSkill.inrangeSensor = Zone(hero, "InRangeSensor", 2f);
 		herlSkill.inrangeSensor.AddComponent<EnemyInRangeSensor>();
+		// Herl's clips: a shot (arrow, power shot or charged bolt) each turn while atk is on, the idle pose that
+		// frees her to walk, and her steps.
+		Animator herlAnim = Chara.herlSprite.GetComponent<Animator>();
+		Host.Clip(herlAnim, "Shoot", "atk atkcount>0", 0.3f, true).At(0.15f, "CreateBolt").At(0.3f, "AtkEnd");
+		Host.Clip(herlAnim, "Idle", "!atk !run", 1f, true).At(0f, "FreeFromShoot");
+		Steps(Chara.herlSprite).At(0f, "ResetAtk");
 
 		// Herl's epiphanies.
 		HerlEpiphany herlEpiphany = hero.GetComponent<HerlEpiphany>();
@@ -107,6 +118,7 @@ public static partial class Scene3
 			hit.sbc = Chara.subcharacter;
 			hit.atkEffect = Scene1.Child(Scene1.Child(sprite, "EffectPivot"), "AtkEffect").AddComponent<ParticleSystem>();
 		}
+		Strikes(Chara.subcharacter.lufaSprite, Chara.subcharacter.herlSprite);
 
 		// The buff icon template: a child per kind (BuffIcon shows child "type", its timer under it) and the count.
 		BuffIcon icon = Chara.buffManager.buffIcon.GetComponent<BuffIcon>();
@@ -137,28 +149,35 @@ public static partial class Scene3
 			data.explosiveEffect = explosion;
 			data.essential = essential;
 			GameObject sprite = data.spriteRenderer.gameObject;
-			// The foes' animators start ready for the chase.
-			sprite.GetComponent<Animator>().SetBool("interruptable", true);
+			// The foes' animators start ready for the chase; each attack clip plays while atk is on.
+			Animator anim = sprite.GetComponent<Animator>();
+			anim.SetBool("interruptable", true);
 			switch (n)
 			{
-				case 1: sprite.AddComponent<Enemy1AtkController>(); break;
+				case 1:
+					sprite.AddComponent<Enemy1AtkController>();
+					Host.Clip(anim, "Attack", "atk", 1f, true).At(0.1f, "AtkStart").At(0.5f, "Damaging").At(0.9f, "AtkEnd");
+					break;
 				case 2:
 					GameObject arrow = Shot(null, "EnemyArrow", new Vector3(0.3f, 0.3f, 0.3f), true);
 					arrow.transform.position = new Vector3(0, 0.3f, 0);
 					arrow.AddComponent<AttackDetectionArrow>();
 					arrow.SetActive(false);
 					sprite.AddComponent<Enemy2AtkController>().arrow = arrow;
+					Host.Clip(anim, "Draw", "atk", 1f, true).At(0.9f, "AtkEnd");
 					break;
 				case 4:
 					GameObject bolt = Shot(null, "EnemyBolt", new Vector3(0.4f, 0.4f, 0.4f), true);
 					bolt.AddComponent<ADEnemy4Atk>();
 					sprite.AddComponent<Enemy4AtkController>().missleAtk = bolt;
+					Host.Clip(anim, "Cast", "atk", 1.2f, true).At(0.8f, "CastSpell");
 					break;
 				case 5:
 					Enemy5AtkController bomber = sprite.AddComponent<Enemy5AtkController>();
 					bomber.smashEffect = Zone(Enemies[n], "Smash", 1f);
 					bomber.smashEffect.AddComponent<ADSmash>();
 					bomber.attackArea = Scene1.Hidden(Enemies[n], "AttackArea");
+					Host.Clip(anim, "Smash", "atk", 1.2f, true).At(0.1f, "StopStep").At(0.6f, "Attack").At(1f, "ResumeStep").At(1.1f, "AttackEnd");
 					break;
 			}
 		}
@@ -270,9 +289,26 @@ public static partial class Scene3
 		phantom.herlSprite = Sprite(go, name + "Herl");
 		foreach (GameObject sprite in new[] { phantom.lufaSprite, phantom.herlSprite })
 			sprite.AddComponent<PhantomAtkCotroller>().atkEffect = Scene1.Child(Scene1.Child(sprite, "EffectPivot"), "AtkEffect").AddComponent<ParticleSystem>();
+		Strikes(phantom.lufaSprite, phantom.herlSprite);
+		phantom.targetObj = null; // the foe it strikes, none at first
 		phantom.timeFill = Rect(Scene1.Child(go, "TimeBar"), "TimeFill", 50, 6).AddComponent<Image>();
 		go.SetActive(false);
 		return go;
+	}
+
+	// A run clip with the two footsteps.
+	static Host.AnimClip Steps(GameObject sprite)
+	{
+		return Host.Clip(sprite.GetComponent<Animator>(), "Run", "run", 0.5f, true).At(0.1f, "Step1").At(0.35f, "Step2");
+	}
+
+	// The clips of a companion's or phantom's two sprites: Lufa's double strike, Herl's bolt, their steps.
+	static void Strikes(GameObject lufaSprite, GameObject herlSprite)
+	{
+		Host.Clip(lufaSprite.GetComponent<Animator>(), "Attack", "atk", 0.8f, true).At(0f, "AtkStart").At(0.3f, "Damaging1").At(0.5f, "Damaging2").At(0.8f, "AtkEnd");
+		Host.Clip(herlSprite.GetComponent<Animator>(), "Attack", "atk", 0.8f, true).At(0f, "AtkStart").At(0.4f, "CreateBolt").At(0.8f, "AtkEnd");
+		Steps(lufaSprite);
+		Steps(herlSprite);
 	}
 
 	// An essence: bursts out, then homes on the hero, who picks it up.

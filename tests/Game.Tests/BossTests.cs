@@ -28,6 +28,7 @@ public class BossTests
 			if (room.MapID == 1 && room.REnemys.Type == bossRoom) Map.TeleportRoom(room.posX, room.posY);
 		World.Press("PrepareUI", "SelectLufa");
 		Play.Go();
+		Play.CompanionStill();
 		Host.Run(1f);
 		return folder;
 	}
@@ -208,6 +209,7 @@ public class BossTests
 		Map.LastRoomEntered();
 		World.Press("ScenarioDirector", "DoEnterLastRoom");
 		Host.Run(4f);
+		Hero.maxHealth = Hero.currentHealth = 1e5f; // the waves' blows aside
 		for (int w = 0; w < 12; w++)
 		{
 			Host.Run(9f);
@@ -247,6 +249,7 @@ public class BossTests
 		World.Press("Record1", "ShowDetail");
 		World.Press("ChallengePanel", "SetCharacter");
 		Host.Run(3f);
+		Play.CompanionStill();
 		return setting;
 	}
 
@@ -254,6 +257,7 @@ public class BossTests
 	public void ChallengeRunCountsKillsAndTimeRespawnsTombsAndSavesTheRecord()
 	{
 		GameSetting setting = Challenge();
+		Hero.maxHealth = Hero.currentHealth = 1e5f; // the foes' blows aside, to the death below
 		Host.Run(1.5f);
 		Assert.Equal("3", Label("CountText"));
 		Host.Run(5f);

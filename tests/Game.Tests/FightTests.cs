@@ -58,13 +58,12 @@ public class FightTests
 		Fight(1);
 		EnemyData foe = Foe(-0.7f);
 		Press("LufaSprite", "AttackRepeat");
-		Press("LufaSprite", "Damaging");
-		Host.Step();
+		Host.Run(0.16f);
 		Assert.InRange(foe.maxHealth - foe.currentHealth, 140, 170);
 		Assert.Equal(145, Chara.currentEnergy);
 		Assert.Contains(World.Changes(), t => t.StartsWith("FloatNumber(Clone): 1"));
-		Press("LufaSprite", "StopAttack");
 		Press("LufaSprite", "StopAttackRepeat");
+		Host.Run(0.5f);
 
 		float before = foe.currentHealth;
 		Press("LufaSprite", "ExplodeRepeat");
@@ -113,17 +112,14 @@ public class FightTests
 	public void J3_4_HerlShootsChargesAndFiresTheChargedShot()
 	{
 		Fight(1, true);
+		Play.CompanionStill();
 		EnemyData foe = Foe(-1.5f);
 		Chara.currentEnergy = 0;
 		Press("HerlSprite", "ShootRepeat");
-		Press("HerlSprite", "CreateBolt");
-		Host.Run(0.5f);
+		Press("HerlSprite", "StopShootRepeat");
+		Host.Run(0.6f);
 		Assert.InRange(foe.maxHealth - foe.currentHealth, 115, 140);
 		Assert.Equal(5, Chara.currentEnergy);
-		Press("HerlSprite", "StopShootRepeat");
-		Press("HerlSprite", "CreateBolt");
-		Press("HerlSprite", "AtkEnd");
-		Host.Run(0.5f);
 
 		Press("HerlSprite", "StartCharge");
 		Host.Run(1.5f);
@@ -133,8 +129,8 @@ public class FightTests
 
 		float before = foe.currentHealth;
 		Press("HerlSprite", "ChargeShootRepeat");
-		Press("HerlSprite", "CreateBolt");
 		Press("HerlSprite", "StopChargeShoot");
+		Host.Run(0.2f);
 		Assert.Equal(charged - 50, Chara.currentEnergy);
 		Host.Run(1.5f);
 		Assert.InRange(before - foe.currentHealth, 380, 440);
@@ -154,6 +150,7 @@ public class FightTests
 		Assert.InRange(Chara.currentEnergy, 133, 134);
 		Press("HerlSprite", "FreeFromLaser");
 		Assert.Null(GameObject.Find("Laser"));
+		foe.gameObject.SetActive(false);
 
 		Chara.currentHealth = 100;
 		Host.Run(3f);
@@ -168,11 +165,10 @@ public class FightTests
 		Host.Run(2f);
 		Assert.True((foe.transform.position - Chara.transform.position).magnitude < foe.atkRange);
 		Assert.True(foe.spriteRenderer.GetComponent<Animator>().GetBool("atk"));
+		// Its swing clip hits once a second, and it swings again after each.
 		float health = Chara.currentHealth;
-		Host.Send(foe.spriteRenderer.gameObject, "AtkStart");
-		Host.Send(foe.spriteRenderer.gameObject, "Damaging");
-		Host.Send(foe.spriteRenderer.gameObject, "AtkEnd");
-		Assert.InRange(health - Chara.currentHealth, 0.95f * 0.98f * foe.atkDmg, 1.05f * foe.atkDmg);
+		Host.Run(2f);
+		Assert.InRange(health - Chara.currentHealth, 2 * 0.95f * 0.98f * foe.atkDmg, 2 * 1.05f * foe.atkDmg);
 
 		// The rat bites on contact every half second and slows the hero.
 		Fight(3);
@@ -182,17 +178,15 @@ public class FightTests
 		Assert.True(Chara.currentHealth < health);
 		Assert.Equal(Chara.maxSpd * 0.5f, Chara.currentSpd);
 
-		// The spearman's arrow, the archer's three bolts and the bomber's smash, each from its animation event.
-		foreach (var (type, distance, attack, hits) in new[] { (2, -3f, "AtkEnd", 1), (4, -2f, "CastSpell", 3), (5, -0.8f, "Attack", 1) })
+		// The spearman's arrow, the archer's three bolts and the bomber's smash, each from its attack clip.
+		foreach (var (type, distance, hits) in new[] { (2, -3f, 1), (4, -2f, 3), (5, -0.8f, 1) })
 		{
 			Fight(type);
 			foe = Foe(distance);
-			Host.Run(2.5f);
-			Assert.True(foe.spriteRenderer.GetComponent<Animator>().GetBool("atk"));
 			health = Chara.currentHealth;
-			Host.Send(foe.spriteRenderer.gameObject, attack);
-			Host.Run(2f);
-			Assert.InRange(health - Chara.currentHealth, hits * 0.95f * 0.98f * foe.atkDmg, hits * 1.05f * foe.atkDmg);
+			float least = hits * 0.95f * 0.98f * foe.atkDmg;
+			for (int i = 0; i < 300 && health - Chara.currentHealth < least; i++) Host.Step();
+			Assert.True(health - Chara.currentHealth >= least);
 		}
 	}
 
@@ -219,6 +213,7 @@ public class FightTests
 	{
 		Fight(1, false, null, 2);
 		IceTrap trap = All<IceTrap>().Single();
+		foreach (EnemyData foe in All<EnemyData>()) foe.gameObject.SetActive(false);
 		Chara.transform.position = trap.transform.position;
 		float health = Chara.currentHealth;
 		for (int i = 0; i < 500 && Chara.currentHealth == health; i++) Host.Step();
@@ -241,14 +236,13 @@ public class FightTests
 		SubCharacterController sub = Chara.subcharacter;
 		Host.Run(0.5f);
 		Assert.Same(foe.gameObject, phantom.targetObj);
-		Host.Send(phantom.lufaSprite, "AtkStart");
-		Host.Send(phantom.lufaSprite, "Damaging1");
+		Host.Run(0.5f);
 		float health = foe.currentHealth;
 		Assert.True(health < foe.maxHealth);
 		foe.transform.position = sub.transform.position + new Vector3(1, 0, 0);
 		Host.Run(0.5f);
 		Assert.Same(foe.gameObject, sub.targetObj);
-		Host.Send(sub.herlSprite, "CreateBolt");
+		Host.Run(0.5f);
 		Assert.True(foe.currentHealth < health);
 
 		float damage = Chara.damage;
@@ -332,7 +326,7 @@ public class FightTests
 		HerlSkillManager skills = Chara.GetComponent<HerlSkillManager>();
 		Assert.Equal(1, skills.rockmanLevel);
 		Press("HerlSprite", "ChargeShootRepeat");
-		Press("HerlSprite", "CreateBolt");
+		Host.Run(0.2f);
 		Assert.Equal(0, Chara.currentEnergy);
 		AttackDetectionRangeAtk2 bolt = All<AttackDetectionRangeAtk2>().Single(b => b.gameObject.activeSelf);
 		Assert.InRange(bolt.thisDamage, 3 * 4.1f * 0.95f * Chara.damage, 3 * 4.1f * 1.1f * Chara.damage);
@@ -340,7 +334,7 @@ public class FightTests
 		// With the laser power, the shot is the laser.
 		Fight(1, true, d => d.currentHerl.SetPower2(5));
 		Press("HerlSprite", "ChargeShootRepeat");
-		Press("HerlSprite", "CreateBolt");
+		Host.Run(0.2f);
 		Assert.Equal(150, Chara.currentEnergy);
 	}
 

@@ -29,6 +29,13 @@ public static class Play
 		World.Changes();
 	}
 
+	// The companion's clips stopped, so that only the test's own blows wound the foes.
+	public static void CompanionStill()
+	{
+		foreach (Animator clips in GameObject.Find("Character").GetComponent<CharaController>().subcharacter.collidersensor.GetComponentsInChildren<Animator>(true))
+			clips.enabled = false;
+	}
+
 	// From the prepare scene (scene 2) to the dungeon (scene 3) as a player: the rooms to advance, Go,
 	// then the loading scene; scene 3 is loaded and stepped.
 	public static void Go(int rooms = 1)
