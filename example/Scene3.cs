@@ -22,6 +22,9 @@ public static partial class Scene3
 		BuildDirector();
 		BuildFight();
 		BuildBosses();
+		// The hero is turned as the scene holds it, so that Aim's way (AttackDetection) meets the walk's
+		// (CharaController.ReceiveDir); its parts, made unturned, turn with it.
+		Chara.transform.rotation = Quaternion.Euler(0, 90, 0);
 	}
 
 	public static void RegisterPrefabs()

@@ -43,11 +43,11 @@ public class FightTests
 		return Buffs.buffList.Select(b => b.GetComponent<BuffIcon>()).First(b => b.buffName == buff).amount;
 	}
 
-	// The room's first foe, put this far from the hero along z (Aim's default way is -z).
-	static EnemyData Foe(float dz)
+	// The room's first foe, put this far from the hero (Aim's default way is -x: the hero is turned).
+	static EnemyData Foe(float dx, float dz = 0)
 	{
 		EnemyData foe = All<EnemyData>()[0];
-		foe.transform.position = Chara.transform.position + new Vector3(0, 0, dz);
+		foe.transform.position = Chara.transform.position + new Vector3(dx, 0, dz);
 		Host.Step();
 		return foe;
 	}
@@ -160,6 +160,26 @@ public class FightTests
 		Assert.Equal(100 + 0.1f * Chara.maxHealth, Chara.currentHealth, 1);
 	}
 
+	// The pad down-right walks along -z, and turns the punch and the shot that way too.
+	[Fact]
+	public void ThePunchAndTheShotGoWhereThePadPoints()
+	{
+		foreach (bool herl in new[] { false, true })
+		{
+			Fight(1, herl);
+			Press("LeftPad", "OnPointerDown", "200", "0");
+			Host.Run(0.3f);
+			Vector3 walk = Chara.GetComponent<Rigidbody>().velocity;
+			Assert.True(walk.z < 0 && System.Math.Abs(walk.x) < 0.01f);
+			Press("LeftPad", "OnPointerUp", "200", "0");
+			EnemyData foe = Foe(0, -1f);
+			Press(herl ? "HerlSprite" : "LufaSprite", herl ? "ShootRepeat" : "AttackRepeat");
+			Press(herl ? "HerlSprite" : "LufaSprite", herl ? "CreateBolt" : "Damaging");
+			Host.Run(0.3f);
+			Assert.True(foe.currentHealth < foe.maxHealth);
+		}
+	}
+
 	[Fact]
 	public void FoesFindChaseAndHitTheHero()
 	{
@@ -186,7 +206,7 @@ public class FightTests
 		foreach (var (type, distance, attack, hits) in new[] { (2, -3f, "AtkEnd", 1), (4, -2f, "CastSpell", 3), (5, -0.8f, "Attack", 1) })
 		{
 			Fight(type);
-			foe = Foe(distance);
+			foe = Foe(0, distance);
 			Host.Run(2.5f);
 			Assert.True(foe.spriteRenderer.GetComponent<Animator>().GetBool("atk"));
 			health = Chara.currentHealth;
