@@ -27,8 +27,9 @@ public static partial class Scene3
 			Director.getsealEffect = Scene1.Hidden(EffectCanvas, "GetSealEffect");
 			Marks(Director.getsealEffect, "SealSum", "SealV", "SealJ", "SealF", "SealW", "SealH");
 
-			// The boss room's portal: the whole floor, so the boss is summoned once, as the hero comes in.
-			GameObject portal = Scene1.Child(Creator.bossMapBase, "BossRoomPortal");
+			// The boss room's portal: the whole floor, so the boss is summoned once, as the hero comes in;
+			// under the barriers, which stand only while the room is uncleared.
+			GameObject portal = Scene1.Child(Director.bossmapBarrierSum, "BossRoomPortal");
 			BoxCollider floor = portal.AddComponent<BoxCollider>();
 			floor.isTrigger = true;
 			floor.size = new Vector3(40, 4, 40);
