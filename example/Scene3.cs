@@ -363,14 +363,13 @@ public static partial class Scene3
 		return go;
 	}
 
-	// The map panel: its MapRoomLoader makes a cell from the template for each room.
+	// The map panel: its MapRoomLoader makes a cell from the template for each room, named Room<x>_<y>.
 	static MapRoomLoader MapPanel()
 	{
 		GameObject panel = Rect(UI.gameObject, "MapPanel", 900, 600);
 		panel.AddComponent<Animator>();
 		UI.mapPanel = panel;
 		UI.mapsizetext = Scene1.Child(panel, "SizeText").AddComponent<Text>();
-		UI.movetext = Scene1.Child(panel, "MoveText").AddComponent<Text>();
 		GameObject sum = Rect(panel, "MapSum", 0, 0);
 		MapRoomLoader loader = sum.AddComponent<MapRoomLoader>();
 		GameObject info = Rect(panel, "RoomInfoMark", 0, 0);
@@ -386,10 +385,12 @@ public static partial class Scene3
 		cell.er = Rect(info, "ER", 20, 20).GetComponent<RectTransform>();
 		cell.roomInfoMark = info;
 		cell.teleportMark = Rect(panel, "TeleportMark", 0, 0);
+		UI.movetext = Scene1.Child(cell.teleportMark, "MoveText").AddComponent<Text>(); // MOVE: "MapSum Move"
 		cell.playerMark = Rect(panel, "PlayerMark", 0, 0);
 		info.SetActive(false);
 		cell.teleportMark.SetActive(false);
 		room.SetActive(false);
+		room.AddComponent<Scene2.RoomName>();
 		loader.room = room;
 		GameObject mark = Rect(panel, "BossMark", 0, 0);
 		mark.AddComponent<BossMapMark>().mapSum = sum;
