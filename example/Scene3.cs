@@ -259,7 +259,7 @@ public static partial class Scene3
 		Director.uiCanvas = MainUI;
 		Director.effectCanvas = EffectCanvas;
 
-		Director.enlightBtn = Scene1.Child(MainUI, "EnlightBtn");
+		Director.enlightBtn = Scene1.Hidden(MainUI, "EnlightBtn"); // shown near a candlestick
 		Director.enlightBtn.AddComponent<Button>();
 		Director.enlightBtn.AddComponent<Text>().text = "Enlight";
 		Scene1.Hidden(Director.enlightBtn, "First");
