@@ -38,6 +38,15 @@ public static class Scene1
 		return go;
 	}
 
+	// The clip an object's Animator plays each time the object is switched on (its default state): it waits
+	// on "off", a parameter no script sets.
+	public static Host.AnimClip OnShow(GameObject go, string state, float length)
+	{
+		Animator anim = go.GetComponent<Animator>();
+		if (anim == null) anim = go.AddComponent<Animator>();
+		return Host.Clip(anim, state, "!off", length);
+	}
+
 	public static Text Label(GameObject parent, string name, string text)
 	{
 		Text t = Child(parent, name).AddComponent<Text>();

@@ -1,7 +1,8 @@
 // The host's part of scene 3 for the bosses, the mission's end, death, the pause, the last gate and
 // the final trial, the ending and the challenge run: the objects the director and the UI show for
-// them, and the prefabs they load. Players type "ScenarioDirector EndMission", "EmergencyEffect
-// DoAlive", "UI ActiveSystemPanel", "Typer Talking", ... (the handlers the scene's buttons call).
+// them, and the prefabs they load, with the clips whose animation events drive them. Players type
+// "ScenarioDirector EndMission", "EmergencyEffect DoAlive", "UI ActiveSystemPanel", "Typer Talking",
+// ... (the handlers the scene's buttons call).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,6 +64,7 @@ public static partial class Scene3
 			Director.killcounterText = Label(Director.killcounter, "KillText", "0");
 			Director.countdown = Scene1.Hidden(EffectCanvas, "CountDown");
 			ChallengeCountDown count = Director.countdown.AddComponent<ChallengeCountDown>();
+			Scene1.OnShow(Director.countdown, "CountDown", 3.5f).At(3f, "PopLight");
 			count.maintext = Label(Director.countdown, "CountText", "");
 			count.lightimage = Scene1.Child(Director.countdown, "Light").AddComponent<Image>();
 			Director.tombcounter = Host.Prefab("RespawnCounter");
@@ -82,7 +84,7 @@ public static partial class Scene3
 			return label;
 		}
 
-		// The score page: its animation fires ShowPanel ("ScorePage ShowPanel"); Next is
+		// The score page: its clip fires ShowPanel, which counts the numbers up; Next is
 		// "ScenarioDirector EndMission". A key per room cleared, a gauge ("fill", "level") per power.
 		static GameObject ScorePage(GameObject ui)
 		{
@@ -118,7 +120,7 @@ public static partial class Scene3
 			score.nextBtn = Scene1.Child(page, "NextBtn");
 			score.nextBtn.AddComponent<Button>();
 			score.nextBtn.SetActive(false);
-			page.AddComponent<Animator>();
+			Scene1.OnShow(page, "Show", 1f).At(0.2f, "PlayMusic").At(1f, "ShowPanel");
 			page.SetActive(false);
 			return page;
 		}
@@ -176,19 +178,19 @@ public static partial class Scene3
 			Host.RegisterPrefab("Prefeb/Object/BossW", BossW());
 			Host.RegisterPrefab("Prefeb/Object/BossH", BossH());
 			Host.RegisterPrefab("Prefeb/Object/Boss6", Boss6());
-			Host.RegisterPrefab("Prefeb/Object/BossVShow", Show<Boss1ShowSound>("BossVShow"));
-			Host.RegisterPrefab("Prefeb/Object/BossJShow", Show<Boss2ShowSound>("BossJShow"));
-			Host.RegisterPrefab("Prefeb/Object/BossFShow", Show<Boss3ShowSound>("BossFShow"));
-			Host.RegisterPrefab("Prefeb/Object/BossWShow", Show<Boss4ShowSound>("BossWShow"));
-			Host.RegisterPrefab("Prefeb/Object/BossHShow", Show<Boss5ShowSound>("BossHShow"));
+			Host.RegisterPrefab("Prefeb/Object/BossVShow", Show<Boss1ShowSound>("BossVShow", "Fallen", "Sword", "Hand", "Swing"));
+			Host.RegisterPrefab("Prefeb/Object/BossJShow", Show<Boss2ShowSound>("BossJShow", "Fallen", "Charge", "Sword"));
+			Host.RegisterPrefab("Prefeb/Object/BossFShow", Show<Boss3ShowSound>("BossFShow", "Fallen", "Shield", "TakeShield", "Sword"));
+			Host.RegisterPrefab("Prefeb/Object/BossWShow", Show<Boss4ShowSound>("BossWShow", "Fallen", "Sword", "Salute", "Swing"));
+			Host.RegisterPrefab("Prefeb/Object/BossHShow", Show<Boss5ShowSound>("BossHShow", "Fallen", "Sword", "Shield"));
 			GameObject bishop = Host.Prefab("DummyBishop");
 			Sprite(bishop, "Bishop");
 			Host.RegisterPrefab("Prefeb/Object/DummyBishop", bishop);
 
-			// The challenge's score page: its animation fires ReadyShowScore ("ChallengeScorePage(Clone)
-			// ReadyShowScore"), which shows the kills and time after a second of flicker.
+			// The challenge's score page: its clip fires ReadyShowScore, which shows the kills and time
+			// after a second of flicker.
 			GameObject page = Host.Prefab("ChallengeScorePage");
-			page.AddComponent<Animator>();
+			Scene1.OnShow(page, "Show", 1f).At(0.2f, "PlayMusic").At(1f, "ReadyShowScore");
 			ChallengePage challenge = page.AddComponent<ChallengePage>();
 			challenge.killText = Label(page, "KillText", "");
 			challenge.timeText = Label(page, "TimeText", "");
@@ -215,12 +217,29 @@ public static partial class Scene3
 			Host.RegisterPrefab("Prefeb/UI/Ending", ending);
 		}
 
-		static GameObject Show<T>(string name) where T : Component
+		// A boss's entrance, whose clip plays its sounds over the 3 s before the director removes it.
+		static GameObject Show<T>(string name, params string[] sounds) where T : Component
 		{
 			GameObject go = Host.Prefab(name);
-			go.AddComponent<Animator>();
 			go.AddComponent<T>();
+			Host.AnimClip clip = Scene1.OnShow(go, "Show", 3f);
+			for (int i = 0; i < sounds.Length; i++) clip.At(0.3f + 0.8f * i, sounds[i]);
 			return go;
+		}
+
+		// A clip on the Animator of the attack controller's object (the boss's sprite), which gets its events.
+		static Host.AnimClip Clip(Component atk, string state, string when, float length)
+		{
+			return Host.Clip(atk.GetComponent<Animator>(), state, when, length);
+		}
+
+		// The swing of bosses V, J, F and H: the step pauses for the wind-up, the blow lands, AtkEnd frees
+		// the boss for the chase. The walk resumes the step too, should a swing be cut before its ResumeStep.
+		static void Melee(Component atk, string damaging)
+		{
+			Clip(atk, "Attack", "atk", 0.8f).At(0f, "PauseStep").At(0.2f, "AtkStart").At(0.45f, damaging)
+				.At(0.6f, "ResumeStep").At(0.8f, "AtkEnd");
+			Clip(atk, "Run", "run", 0.5f).At(0f, "ResumeStep");
 		}
 
 		// An attack volume: a trigger that its script hurts the hero with, moved by its Rigidbody.
@@ -279,6 +298,7 @@ public static partial class Scene3
 			Boss1Controller boss = go.AddComponent<Boss1Controller>();
 			Boss1AtkController atk = go.GetComponent<EnemyData>().spriteRenderer.gameObject.AddComponent<Boss1AtkController>();
 			atk.swingEffect = Swing("Boss1Swing");
+			Melee(atk, "Damaging");
 			boss.attackcontroller = atk;
 			boss.ghostEffect = Ghost(go);
 			boss.whirlwindEffect = Area<ADWhirlWind>(go, "WhirlWind", 1f).gameObject;
@@ -302,6 +322,10 @@ public static partial class Scene3
 			atk.explosiveEffect = Volume<ADBoss2Explosive>("Boss2Explosion", 1f, true);
 			atk.shockwaveEffect = Volume<ADBoss2Shockwave>("Boss2Shockwave", 0.8f, false);
 			atk.chopEffect = Volume<ADBoss2Chop>("Boss2Chop", 0.8f, false);
+			Scene1.OnShow(atk.explosiveEffect, "Explode", 1.5f).At(1.5f, "CloseSelf");
+			Melee(atk, "Damaging");
+			// The special's clip sets off the chain of explosions on the hero.
+			Clip(atk, "Special", "special", 9.5f).At(0.5f, "Explosive");
 			return go;
 		}
 
@@ -322,6 +346,11 @@ public static partial class Scene3
 			atk.explosiveEffect = Area<ADBoss3Explosive>(go, "Explosion", 2f).gameObject;
 			atk.explosiveEffect.GetComponent<ADBoss3Explosive>().boss3 = boss;
 			atk.healEffect = Scene1.Hidden(go, "Heal");
+			Melee(atk, "Damaging1");
+			// The special: the shield thrown down, the heal until the controller's HealEnd (9 s), the shield
+			// taken back.
+			Clip(atk, "Special", "special", 11.5f).At(0.2f, "ThrowShield").At(0.6f, "SpecialEnd").At(1f, "HealStart")
+				.At(10.5f, "TakeShield").At(11f, "ShieldSlam");
 			return go;
 		}
 
@@ -344,6 +373,11 @@ public static partial class Scene3
 			zone.GetComponent<ADBoss4ChaserAoe>().wisdombolt = bolt;
 			chaser.GetComponent<ADBoss4Chaser>().aoeEffect = zone;
 			atk.chaserEffect = chaser;
+			// A slice, then (AtkEnd sets "atkdagger") a stab, or the chaser thrown after the slide.
+			Clip(atk, "Slice", "atk !atkdagger", 0.6f).At(0.1f, "Targeting").At(0.35f, "Slice").At(0.6f, "AtkEnd");
+			Clip(atk, "Stab", "atk atkdagger", 0.7f).At(0.1f, "Targeting").At(0.2f, "ChargingEffect").At(0.45f, "Stab")
+				.At(0.7f, "DaggerEnd");
+			Clip(atk, "Special", "special", 2f).At(0.3f, "ShowLight").At(1.2f, "ShowVoidZone");
 			return go;
 		}
 
@@ -360,6 +394,8 @@ public static partial class Scene3
 			Boss5AtkController atk = go.GetComponent<EnemyData>().spriteRenderer.gameObject.AddComponent<Boss5AtkController>();
 			atk.swingEffect = Swing("Boss5Swing");
 			atk.boss5 = boss;
+			Melee(atk, "Damaging");
+			Clip(atk, "Special", "special", 1.5f).At(0.1f, "SpecialStart");
 			return go;
 		}
 
@@ -418,6 +454,9 @@ public static partial class Scene3
 			atk.basic_atkEffect = Volume<ADBoss6Atk>(name + "Bolt", 0.4f, false);
 			atk.phantom_atkEffect = Volume<ADBoss6PhantomAtk>(name + "PhantomBolt", 0.4f, false);
 			atk.valor_atkEffect = Volume<ADBoss6ValorAtk>(name + "ValorBeam", 0.5f, false);
+			// AtkBreak sets "ready" at once, or once a valor beam's aim is taken; then the bolt or beam.
+			Clip(atk, "Attack", "atk !ready", 0.4f).At(0.1f, "AtkStart").At(0.3f, "AtkBreak");
+			Clip(atk, "Cast", "atk ready", 0.5f).At(0.2f, "Damaging").At(0.5f, "AtkEnd");
 			return atk;
 		}
 	}

@@ -83,10 +83,10 @@ public class BossTests
 		string folder = Mission(1);
 		Host.Run(8f);
 		Kill();
-		Host.Run(11f);
+		Host.Run(8f);
 		Chara.currentFaith = 480;
 		for (int i = 0; i < 3; i++) Data.GainEssential(1);
-		World.Press("ScorePage", "ShowPanel");
+		Host.Run(5f);
 		Assert.Equal(500, Chara.currentFaith);
 		Assert.Equal(2, Chara.currentLufa.powerExp[0]);
 		Assert.Equal(3, Chara.currentLufa.powerExp[1]);
@@ -208,6 +208,7 @@ public class BossTests
 		Map.LastRoomEntered();
 		World.Press("ScenarioDirector", "DoEnterLastRoom");
 		Host.Run(4f);
+		Hero.EndMissionImmortal();  // the bosses of the even waves swing at her
 		for (int w = 0; w < 12; w++)
 		{
 			Host.Run(9f);
@@ -254,6 +255,7 @@ public class BossTests
 	public void ChallengeRunCountsKillsAndTimeRespawnsTombsAndSavesTheRecord()
 	{
 		GameSetting setting = Challenge();
+		Hero.currentHealth = Hero.maxHealth = 1e5f;  // the foes' hits, until she dies below
 		Host.Run(1.5f);
 		Assert.Equal("3", Label("CountText"));
 		Host.Run(5f);
@@ -267,9 +269,7 @@ public class BossTests
 		Host.Run(32f);
 		Assert.Equal(4, Enemies.Count(e => e.enemyType == 6));
 		Die();
-		Host.Run(1f);
-		World.Press("ChallengeScorePage(Clone)", "ReadyShowScore");
-		Host.Run(1.5f);
+		Host.Run(2.5f);
 		Assert.Equal("1", Label("KillText"));
 		string[] time = Label("TimeText").Split(':');
 		Assert.Equal(1, setting.recordlist[0].kill);
