@@ -18,6 +18,8 @@ public static class Scene0
 		Scene1.Child(ui, "Background").AddComponent<MainMenuAccelerateEffect>();
 		manager.opCanvas = Scene1.Child(ui, "opCanvas");
 		manager.opCanvas.AddComponent<LogoSoundEffect>();
+		// The opening's clip: its sound, then it closes as the title's logo comes (6.5 s).
+		Scene1.OnShow(manager.opCanvas, "Opening", 6.5f).At(0.5f, "PlaySound").At(6.5f, "CloseSelf");
 		manager.logo = Scene1.Hidden(ui, "logo");
 		manager.startText = Scene1.Label(ui, "startText", "");
 		manager.continueText = Scene1.Label(ui, "continueText", "");
@@ -89,11 +91,9 @@ public static class Scene0
 		slot.AddComponent<ChallengeSlotData>();
 		slot.AddComponent<RecordButton>().loader = loader;
 
-		GameObject page = Scene1.Hidden(panel, "detailpage");
+		// CloseDetailPage plays the page's "Hide".
+		GameObject page = Scene2.Panel(panel, "detailpage");
 		loader.detailpage = page;
-		page.AddComponent<Animator>();
-		// The "Hide" clip would end on this animation event: "detailpage CloseSelf".
-		page.AddComponent<SelfDestroy>();
 		loader.lufadetail = Scene1.Child(page, "lufadetail");
 		loader.herldetail = Scene1.Child(page, "herldetail");
 		loader.sealsum = Scene1.Child(page, "sealsum");

@@ -3,7 +3,6 @@
 // The prepare screen's buttons call PrepareSceneUIManager's handlers: a player types "PrepareUI <Method>";
 // the panels' buttons are "SkillPanel SetSkill 1", "SealPanel SelectSeal 2", "Creed1 IncreseLevel",
 // "Ads ShowingAds", "Room12_13 ClickRoom", "MapSum Move", "SystemPanel ChangeHealthBar" ...
-// A panel's "Hide" clip would end on the animation event "<Panel> CloseSelf".
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -296,10 +295,10 @@ public static class Scene2
 	}
 
 	// A panel with the Animator that plays "Hide" and the SelfDestroy whose CloseSelf that clip ends on.
-	static GameObject Panel(GameObject root, string name)
+	public static GameObject Panel(GameObject root, string name)
 	{
 		GameObject panel = Scene1.Hidden(root, name);
-		panel.AddComponent<Animator>();
+		Host.Clip(panel.AddComponent<Animator>(), "Hide", null, 0.3f).At(0.3f, "CloseSelf");
 		panel.AddComponent<SelfDestroy>();
 		return panel;
 	}

@@ -330,8 +330,8 @@ public static partial class Scene3
 	{
 		GameObject go = Scene1.Child(EffectCanvas, name);
 		go.AddComponent<Text>().text = text;
-		go.AddComponent<Animator>();
 		go.AddComponent<LogoSoundEffect>();
+		Scene1.OnShow(go, "Logo", 2.5f).At(0.1f, "PlaySound").At(2.5f, "CloseSelf");
 		go.SetActive(false);
 		return go;
 	}

@@ -47,6 +47,7 @@ public static partial class Scene3
 		lufaEpiphany.wireHandle = Wire();
 		lufaEpiphany.dotSensor = Zone(hero, "SoulHarvest", 2f);
 		lufaEpiphany.dotSensor.AddComponent<DotSensor>();
+		Scene1.OnShow(lufaEpiphany.dotSensor, "Harvest", 0.5f).At(0.5f, "CloseSelf");
 		lufaEpiphany.enRecoveryAura = Zone(hero, "EnergyAura", 2f);
 		lufaEpiphany.enRecoveryAura.AddComponent<EnergyRecoverySensor>().area = Scene1.Child(lufaEpiphany.enRecoveryAura, "Area");
 		lufaEpiphany.electroSensor = Chara.electroSensor = Zone(hero, "Electro", 2f);
@@ -218,6 +219,7 @@ public static partial class Scene3
 		bolt.explosiveEffect2.GetComponent<ADRangeAtk2ExplosiveRepeat>().area = Scene1.Child(bolt.explosiveEffect2, "Area");
 		bolt.pinballExplosive = Zone(go, "PinballBlast", 1f);
 		bolt.pinballExplosive.AddComponent<ADPinballExplosive>();
+		Scene1.OnShow(bolt.pinballExplosive, "Blast", 0.25f).At(0.25f, "CloseSelf");
 		bolt.buffparticle = Scene1.Hidden(go, "PinballParticle");
 		GameObject sensor = Zone(go, "EnemySensor", 1f);
 		sensor.SetActive(true);
