@@ -228,18 +228,26 @@ public static partial class Scene3
 		}
 
 		// A clip on the Animator of the attack controller's object (the boss's sprite), which gets its events.
-		static Host.AnimClip Clip(Component atk, string state, string when, float length)
+		static Host.AnimClip Clip(Component atk, string state, string when, float length, bool loop = false)
 		{
-			return Host.Clip(atk.GetComponent<Animator>(), state, when, length);
+			return Host.Clip(atk.GetComponent<Animator>(), state, when, length, loop);
 		}
 
 		// The swing of bosses V, J, F and H: the step pauses for the wind-up, the blow lands, AtkEnd frees
-		// the boss for the chase. The walk resumes the step too, should a swing be cut before its ResumeStep.
+		// the boss for the chase; it loops, for a boss that swings again before the clip has ended. The walk
+		// resumes the step too, should a swing be cut before its ResumeStep.
 		static void Melee(Component atk, string damaging)
 		{
-			Clip(atk, "Attack", "atk", 0.8f).At(0f, "PauseStep").At(0.2f, "AtkStart").At(0.45f, damaging)
+			Clip(atk, "Attack", "atk", 0.9f, true).At(0f, "PauseStep").At(0.2f, "AtkStart").At(0.45f, damaging)
 				.At(0.6f, "ResumeStep").At(0.8f, "AtkEnd");
 			Clip(atk, "Run", "run", 0.5f).At(0f, "ResumeStep");
+		}
+
+		// An attack volume that reports to its boss: a template inside the boss, so each copy reports to its own.
+		static T Inside<T>(GameObject volume, GameObject boss) where T : Component
+		{
+			volume.transform.SetParent(boss.transform);
+			return volume.GetComponent<T>();
 		}
 
 		// An attack volume: a trigger that its script hurts the hero with, moved by its Rigidbody.
@@ -363,6 +371,7 @@ public static partial class Scene3
 			Boss4AtkController atk = go.GetComponent<EnemyData>().spriteRenderer.gameObject.AddComponent<Boss4AtkController>();
 			atk.sliceEffect = Swing("Boss4Slice");
 			atk.stabEffect = Volume<ADStab>("Boss4Stab", 0.4f, false);
+			Inside<ADStab>(atk.stabEffect, go).boss4 = boss;
 			atk.ghostEffect = Ghost(go);
 			GameObject chaser = Volume<ADBoss4Chaser>("Boss4Chaser", 0.4f, false);
 			GameObject zone = Volume<ADBoss4ChaserAoe>("Boss4VoidZone", 1f, false);
@@ -415,6 +424,7 @@ public static partial class Scene3
 			for (int i = 0; i < 5; i++) boss.power_lights.Add(Host.Prefab("PowerLight" + i));
 			boss.power_lights_generated = new List<GameObject>();
 			boss.boss6Atkcontroller = Bishop(data, "Boss6");
+			Inside<ADBoss6Atk>(boss.boss6Atkcontroller.basic_atkEffect, go).boss6 = boss;
 
 			GameObject orb = Body("JusticeOrb", 13, 0.5f);
 			orb.GetComponent<SphereCollider>().isTrigger = true;
