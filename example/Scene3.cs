@@ -333,8 +333,8 @@ public static partial class Scene3
 	{
 		GameObject go = Scene1.Child(EffectCanvas, name);
 		go.AddComponent<Text>().text = text;
-		go.AddComponent<Animator>();
 		go.AddComponent<LogoSoundEffect>();
+		Scene1.OnShow(go, "Logo", 2.5f).At(0.1f, "PlaySound").At(2.5f, "CloseSelf");
 		go.SetActive(false);
 		return go;
 	}
@@ -363,11 +363,13 @@ public static partial class Scene3
 		return go;
 	}
 
-	// The map panel: its MapRoomLoader makes a cell from the template for each room, named Room<x>_<y>.
+	// The map panel: its MapRoomLoader makes a cell from the template for each room, named Room<x>_<y>;
+	// its "Hide" ends in SelfDestroy's CloseSelf.
 	static MapRoomLoader MapPanel()
 	{
 		GameObject panel = Rect(UI.gameObject, "MapPanel", 900, 600);
-		panel.AddComponent<Animator>();
+		Host.Clip(panel.AddComponent<Animator>(), "Hide", null, 0.3f).At(0.3f, "CloseSelf");
+		panel.AddComponent<SelfDestroy>();
 		UI.mapPanel = panel;
 		UI.mapsizetext = Scene1.Child(panel, "SizeText").AddComponent<Text>();
 		GameObject sum = Rect(panel, "MapSum", 0, 0);
