@@ -60,7 +60,7 @@ namespace UnityEngine
 			{
 				float to = time + dt;
 				float stop = Math.Min(to, clip.length);
-				foreach (Host.AnimClip.Event e in clip.events.ToArray())
+				foreach (Host.AnimClip.Event e in clip.events)
 					if ((fresh ? e.time >= time : e.time > time) && e.time <= stop && current == clip && !destroyed) Fire(e);
 				fresh = false;
 				if (to < clip.length || clip.length <= 0f) { time = to; return; }
@@ -71,16 +71,15 @@ namespace UnityEngine
 			}
 		}
 
-		// Bool terms hold while true ("!name": while false), "name>N" and "name=N" compare an integer.
+		// Every term of the clip's condition holds.
 		bool Holds(Host.AnimClip clip)
 		{
-			foreach (string term in clip.when.Split(' '))
+			foreach (Host.AnimClip.Term t in clip.when)
 			{
-				int i = term.IndexOfAny(new[] { '>', '=' }), value;
-				if (i < 0) { if (GetBool(term.TrimStart('!')) == term.StartsWith("!")) return false; continue; }
-				ints.TryGetValue(term.Substring(0, i), out value);
-				int n = int.Parse(term.Substring(i + 1));
-				if (term[i] == '>' ? value <= n : value != n) return false;
+				int value;
+				if (t.op == ' ' || t.op == '!') { if (GetBool(t.name) == (t.op == '!')) return false; continue; }
+				ints.TryGetValue(t.name, out value);
+				if (t.op == '>' ? value <= t.value : value != t.value) return false;
 			}
 			return true;
 		}

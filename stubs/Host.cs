@@ -86,17 +86,33 @@ namespace UnityEngine
 		// "atkcount>0" and "atkcount=2" an integer). Its events are added with At. A clone keeps its original's clips.
 		public static AnimClip Clip(Animator animator, string state, string when, float length, bool loop = false)
 		{
-			AnimClip clip = new AnimClip { state = state, when = when, length = length, loop = loop };
+			AnimClip clip = new AnimClip { state = state, length = length, loop = loop };
+			if (when != null)
+				clip.when = Array.ConvertAll(when.Split(' '), term =>
+				{
+					int i = term.IndexOfAny(new[] { '>', '=' });
+					if (i < 0) return new AnimClip.Term { name = term.TrimStart('!'), op = term[0] == '!' ? '!' : ' ' };
+					return new AnimClip.Term { name = term.Substring(0, i), op = term[i], value = int.Parse(term.Substring(i + 1)) };
+				});
 			animator.clips.Add(clip);
 			return clip;
 		}
 
 		public sealed class AnimClip
 		{
-			internal string state, when;
+			internal string state;
+			internal Term[] when;  // null: entered only by Play
 			internal float length;
 			internal bool loop;
 			internal readonly List<Event> events = new List<Event>();
+
+			// A parameter and its test: ' ' a bool that is true, '!' one that is false, '>' and '=' an integer.
+			internal struct Term
+			{
+				internal string name;
+				internal char op;
+				internal int value;
+			}
 
 			internal sealed class Event
 			{
