@@ -287,7 +287,8 @@ public static partial class Scene3
 	}
 
 	// A room base with a gate on each wall. A gate stands 2.5 beyond the spot where the hero enters
-	// from that side (SetStartPosition), so the hero never appears inside the passage.
+	// from that side (SetStartPosition), so the hero never appears inside the passage; it is turned
+	// with its wall; its door fills the wall's opening while it is shut, and a wall ends the passage.
 	static GameObject RoomBase(string name, int size)
 	{
 		GameObject room = new GameObject(name);
@@ -299,7 +300,8 @@ public static partial class Scene3
 			OpenGate open = gate.AddComponent<OpenGate>();
 			open.dirx = dx[d];
 			open.diry = dy[d];
-			open.door = Scene1.Child(gate, "Door");
+			open.door = Solid(Scene1.Child(gate, "Door"), new Vector3(2, 4, 3));
+			Solid(Scene1.Child(gate, "End"), new Vector3(1, 4, 3)).transform.localPosition = new Vector3(1.5f, 0, 0);
 			open.passage = Scene1.Child(gate, "Passage");
 			BoxCollider trigger = open.passage.AddComponent<BoxCollider>();
 			trigger.isTrigger = true;
@@ -307,9 +309,49 @@ public static partial class Scene3
 			open.passage.AddComponent<ChangeMap>();
 			open.passage.SetActive(false);
 			gate.transform.position = Spawn(size, -dx[d], -dy[d]) + 2.5f * new Vector3(dy[d], 0, -dx[d]);
+			gate.transform.rotation = Quaternion.Euler(0, 90 * d, 0);
 		}
+		Walls(room, size);
 		room.SetActive(false);
 		return room;
+	}
+
+	// The walls ("Building", solid), the same on each side turned 90° about y: 2 thick and 4 high on the
+	// gates' line, so the inner face stands 1.5 beyond Spawn() and the opening (3 wide, about the gate)
+	// is as deep as the passage. MapCreator's spots lie within 11 of the middle in a small room (the
+	// first room's barriers reach 13), 13 in a medium one, and the final trial's within 4 (size -1: no
+	// gates, inner face 9.5). The big room's gates are 12 off the middle of its sides (Spawn()); its
+	// spots lie within 13 but for the arms in the middle of each side, out to 19 and 3 to either side:
+	// the arms are 9 wide and 5 deep.
+	static void Walls(GameObject room, int size)
+	{
+		float line = size < 2 ? 14.5f + 4 * size : 16.5f, gate = size < 2 ? 0 : -12;
+		float[] edges = size == 2 ? new[] { -line - 1, gate - 1.5f, gate + 1.5f, -4.5f, 4.5f, line + 1 }
+			: size >= 0 ? new[] { -line - 1, -1.5f, 1.5f, line + 1 } : new[] { -line - 1, line + 1 };
+		for (int d = 0; d < 4; d++)
+		{
+			Quaternion turn = Quaternion.Euler(0, 90 * d, 0);
+			for (int i = 0; i < edges.Length; i += 2)
+				Wall(room, turn, new Vector3(line, 0, (edges[i] + edges[i + 1]) / 2), new Vector3(2, 4, edges[i + 1] - edges[i]));
+			if (size < 2) continue;
+			Wall(room, turn, new Vector3(line + 5, 0, 0), new Vector3(2, 4, 9));
+			Wall(room, turn, new Vector3(line + 3.5f, 0, 5.5f), new Vector3(5, 4, 2));
+			Wall(room, turn, new Vector3(line + 3.5f, 0, -5.5f), new Vector3(5, 4, 2));
+		}
+	}
+
+	static void Wall(GameObject room, Quaternion turn, Vector3 at, Vector3 size)
+	{
+		GameObject wall = Solid(Scene1.Child(room, "Wall"), size);
+		wall.transform.position = turn * at;
+		wall.transform.rotation = turn;
+	}
+
+	static GameObject Solid(GameObject go, Vector3 size)
+	{
+		go.tag = "Building";
+		go.AddComponent<BoxCollider>().size = size;
+		return go;
 	}
 
 	// Where ScenarioDirector.SetStartPosition puts the hero who entered a room of this size going (x, y).

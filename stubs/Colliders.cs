@@ -111,6 +111,18 @@ namespace UnityEngine
 			return new Shape { isBox = true, center = center, half = half, axes = axes, min = center - e, max = center + e };
 		}
 
+		// The same solid moved by step.
+		internal Shape Moved(Vector3 step)
+		{
+			Shape s = (Shape)MemberwiseClone();
+			s.a += step;
+			s.b += step;
+			s.center += step;
+			s.min += step;
+			s.max += step;
+			return s;
+		}
+
 		static Vector3 Min(Vector3 p, Vector3 q) { return new Vector3(Math.Min(p.x, q.x), Math.Min(p.y, q.y), Math.Min(p.z, q.z)); }
 		static Vector3 Max(Vector3 p, Vector3 q) { return new Vector3(Math.Max(p.x, q.x), Math.Max(p.y, q.y), Math.Max(p.z, q.z)); }
 

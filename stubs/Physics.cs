@@ -1,5 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine.Physics, Rigidbody, ForceMode, RaycastHit, Collision): plain physics, no
-// collision response. Bodies move by their velocity; overlapping colliders get trigger or collision messages.
+// Stand-in for the Unity engine (UnityEngine.Physics, Rigidbody, ForceMode, RaycastHit, Collision): plain physics.
+// Bodies move by their velocity; overlapping colliders get trigger or collision messages. The one collision response:
+// a moving body's solid (non-trigger) colliders do not step into a solid collider with no body (a wall, a barrier, a
+// shut door), and touch it instead.
 using System;
 using System.Collections.Generic;
 
@@ -152,17 +154,21 @@ namespace UnityEngine
 		// contact, otherwise it is a collision and needs a non-kinematic body.
 		internal static void Simulate(float dt)
 		{
+			UpdateWorld();
+			List<int> walls = new List<int>();
+			for (int i = 0; i < cols.Count; i++)
+				if (attached[i] == null && !cols[i].isTrigger) walls.Add(i);
+			Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>();
 			foreach (Rigidbody rb in Engine.bodies)
 			{
 				if (rb.isKinematic || !Takes(rb)) continue;
 				if (rb.useGravity) rb.velocity += gravity * dt;
-				if (rb.velocity.sqrMagnitude > 0f) rb.transform.position += rb.velocity * dt;
+				if (rb.velocity.sqrMagnitude > 0f) Move(rb, rb.velocity * dt, walls, now);
 			}
 
 			UpdateWorld();
 			int n = cols.Count;
 			List<Rigidbody> bodies = attached;
-			Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>();
 			for (int i = 0; i < n; i++)
 			{
 				if (bodies[i] == null) continue;
@@ -185,6 +191,46 @@ namespace UnityEngine
 			foreach (KeyValuePair<(Collider, Collider), bool> p in before)
 				if (!now.ContainsKey(p.Key) && p.Key.Item1.enabled && Takes(p.Key.Item1) && p.Key.Item2.enabled && Takes(p.Key.Item2))
 					Notify(p.Key, p.Value, "Exit");
+		}
+
+		// The step is taken whole, or else along each axis that keeps the body's solid colliders out of the walls they
+		// are clear of, so that it slides along them; a wall it is stopped at is touched (a collision contact).
+		static void Move(Rigidbody rb, Vector3 step, List<int> walls, Dictionary<(Collider, Collider), bool> touched)
+		{
+			List<int> own = new List<int>();
+			for (int i = 0; i < cols.Count && walls.Count > 0; i++)
+				if (attached[i] == rb && !cols[i].isTrigger) own.Add(i);
+			if (!Enters(own, step, walls, touched))
+			{
+				rb.transform.position += step;
+				return;
+			}
+			Vector3 moved = Vector3.zero;
+			for (int k = 0; k < 3; k++)
+			{
+				Vector3 axis = Vector3.zero;
+				axis[k] = step[k];
+				if (axis[k] != 0f && !Enters(own, moved + axis, walls, touched)) moved = moved + axis;
+			}
+			rb.transform.position += moved;
+		}
+
+		static bool Enters(List<int> own, Vector3 step, List<int> walls, Dictionary<(Collider, Collider), bool> touched)
+		{
+			bool enters = false;
+			foreach (int i in own)
+			{
+				Shape then = shapes[i].Moved(step);
+				foreach (int w in walls)
+				{
+					(Collider, Collider) pair = Pair(cols[i], cols[w]);
+					if (ignored.Contains(pair) || LayersIgnored(cols[i], cols[w]) || !then.BoundsOverlap(shapes[w]) || !then.Overlaps(shapes[w])) continue;
+					if (shapes[i].BoundsOverlap(shapes[w]) && shapes[i].Overlaps(shapes[w])) continue;
+					touched[pair] = false;
+					enters = true;
+				}
+			}
+			return enters;
 		}
 
 		static void Notify((Collider, Collider) pair, bool trigger, string phase)

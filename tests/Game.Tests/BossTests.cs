@@ -78,6 +78,25 @@ public class BossTests
 		Assert.NotNull(GameObject.Find("ScorePage"));
 	}
 
+	// J's chain blasts throw the hero as she walks to and fro; the walls keep her in the room, on its floor,
+	// so J is summoned once.
+	[Fact]
+	public void JsBlastsThrowTheHeroAgainstTheWallsNotOutOfTheRoom()
+	{
+		Mission(1);
+		Host.Run(8f);
+		Hero.maxHealth = Hero.currentHealth = 1e6f;
+		float farthest = 0;
+		for (int i = 0; i < 80; i++)
+		{
+			World.Press("LeftPad", "OnPointerDown", i % 8 < 4 ? "0" : "200", i % 8 < 4 ? "200" : "0");
+			Host.Run(0.25f);
+			farthest = System.Math.Max(farthest, System.Math.Max(System.Math.Abs(Hero.transform.position.x), System.Math.Abs(Hero.transform.position.z)));
+		}
+		Assert.InRange(farthest, 16f, 17.5f);
+		Assert.Equal("BossJ(Clone)", Boss.name);
+	}
+
 	[Fact]
 	public void ScorePageGivesPowersAndFaithThenNextGoesToPrepare()
 	{

@@ -180,6 +180,24 @@ public class RoomTests
 		Assert.True(Hero.position.magnitude > 10f);
 	}
 
+	// The arrow leaves the wall that the trap's rays find and crosses the trap, so it hits her; it ends at
+	// the far wall.
+	[Fact]
+	public void TheArrowTrapShootsFromTheWallAcrossTheHeroStandingOnIt()
+	{
+		NewGame();
+		Regular(0, 0, new int[0], new[] { 2 }, new[] { 0 });
+		Enter();
+		foreach (EnemyData foe in All<EnemyData>()) foe.gameObject.SetActive(false);
+		CharaController hero = Hero.GetComponent<CharaController>();
+		Hero.position = All<ArrowTrap>().Single().transform.position;
+		float health = hero.currentHealth;
+		for (int i = 0; i < 1000 && hero.currentHealth == health; i++) Host.Step();
+		Assert.InRange(health - hero.currentHealth, 29, 30);
+		Host.Run(5f);
+		Assert.Empty(All<Arrow>());
+	}
+
 	[Fact]
 	public void J3_14_TheMapShowsTheRooms()
 	{
