@@ -455,9 +455,7 @@ public static partial class Scene3
 		DummyCandlestick.AddComponent<SpriteRenderer>();
 		DummyEnemy = Host.Prefab("DummyEnemy");
 		DummyEnemy.AddComponent<SpriteRenderer>();
-		Barrier = Host.Prefab("Barrier");
-		Barrier.tag = "Building";
-		Barrier.AddComponent<BoxCollider>().size = new Vector3(1, 2, 6);
+		Barrier = Solid(Host.Prefab("Barrier"), new Vector3(1, 2, 6));
 		ArrowTrapPrefab = TrapPrefab("ArrowTrap");
 		ArrowTrap trap = ArrowTrapPrefab.AddComponent<ArrowTrap>();
 		trap.sprite = ArrowTrapPrefab.GetComponentInChildren<SpriteRenderer>();

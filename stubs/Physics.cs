@@ -154,16 +154,26 @@ namespace UnityEngine
 		// contact, otherwise it is a collision and needs a non-kinematic body.
 		internal static void Simulate(float dt)
 		{
+			// The solid colliders: the walls (no body), and each body's own.
 			UpdateWorld();
 			List<int> walls = new List<int>();
+			Dictionary<Rigidbody, List<int>> solids = new Dictionary<Rigidbody, List<int>>();
 			for (int i = 0; i < cols.Count; i++)
-				if (attached[i] == null && !cols[i].isTrigger) walls.Add(i);
+			{
+				if (cols[i].isTrigger) continue;
+				if (attached[i] == null) walls.Add(i);
+				else if (solids.ContainsKey(attached[i])) solids[attached[i]].Add(i);
+				else solids[attached[i]] = new List<int> { i };
+			}
 			Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>();
 			foreach (Rigidbody rb in Engine.bodies)
 			{
 				if (rb.isKinematic || !Takes(rb)) continue;
 				if (rb.useGravity) rb.velocity += gravity * dt;
-				if (rb.velocity.sqrMagnitude > 0f) Move(rb, rb.velocity * dt, walls, now);
+				if (rb.velocity.sqrMagnitude == 0f) continue;
+				List<int> own;
+				if (walls.Count > 0 && solids.TryGetValue(rb, out own)) Move(rb, rb.velocity * dt, own, walls, now);
+				else rb.transform.position += rb.velocity * dt;
 			}
 
 			UpdateWorld();
@@ -195,11 +205,8 @@ namespace UnityEngine
 
 		// The step is taken whole, or else along each axis that keeps the body's solid colliders out of the walls they
 		// are clear of, so that it slides along them; a wall it is stopped at is touched (a collision contact).
-		static void Move(Rigidbody rb, Vector3 step, List<int> walls, Dictionary<(Collider, Collider), bool> touched)
+		static void Move(Rigidbody rb, Vector3 step, List<int> own, List<int> walls, Dictionary<(Collider, Collider), bool> touched)
 		{
-			List<int> own = new List<int>();
-			for (int i = 0; i < cols.Count && walls.Count > 0; i++)
-				if (attached[i] == rb && !cols[i].isTrigger) own.Add(i);
 			if (!Enters(own, step, walls, touched))
 			{
 				rb.transform.position += step;
