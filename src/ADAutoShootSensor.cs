@@ -28,11 +28,11 @@ public class ADAutoShootSensor : MonoBehaviour
         float startTime = Time.time;
         while (Time.time < startTime + 0.3f)
         {
-            // Grows the area from zero to 1.6 over 0.3 seconds; the last frame can stop short of
-            // the full size.
+            // Grows the area from zero to 1.6 over 0.3 seconds, then sets the full size.
             area.transform.localScale = Vector3.Lerp(Vector3.zero, new Vector3(1.6f, 1.6f, 1.6f), (Time.time - startTime) / 0.3f);
             yield return null;
         }
+        area.transform.localScale = new Vector3(1.6f, 1.6f, 1.6f);
     }
 
     private void DisableSelf()

@@ -35,9 +35,9 @@ public class ADBoss4ChaserAoe : MonoBehaviour {
         // Normalizing gives every bolt a speed of 2 in a random flat direction.
         Vector3 dir = new Vector3(dot.x, 0, dot.y).normalized * 2f;//回傳三維
         wisdombolt.GetComponent<Rigidbody>().velocity = dir;//給予速度一致，方向不一致
-        // buffcount is read before it is incremented, so the first bolt carries zero damage, the
-        // second 1x, the third 2x.
-        wisdombolt.GetComponent<ADBoss4WisdomAtk>().thisDamage = thisDamage * buffcount;//給予增加的值
+        // buffcount is read before it is incremented, so the first bolt carries 1x, the second
+        // 2x, the third 3x.
+        wisdombolt.GetComponent<ADBoss4WisdomAtk>().thisDamage = thisDamage * (buffcount + 1);//給予增加的值
         wisdombolt.SetActive(true);//啟動
         buffEffect.Play();//啟動效果
         buffcount++;//數量增加

@@ -35,7 +35,7 @@ public class AttackDetection : MonoBehaviour
 			// For example, pad (1,0) becomes (0.707, 0.707).
 			dir.x=LeftPad.atkDirRatio.x*halfSqrt2+LeftPad.atkDirRatio.y*negHalfSqrt2;
 			dir.y=LeftPad.atkDirRatio.x*halfSqrt2+LeftPad.atkDirRatio.y*halfSqrt2;
-			transform.localPosition= new Vector3(0.4f*dir.x,transform.position.y,0.4f*dir.y);
+			transform.localPosition= new Vector3(0.4f*dir.x,transform.localPosition.y,0.4f*dir.y);
 			float rotAngle;
 			Vector2 refDir= new Vector2(0,-1);
 	

@@ -56,10 +56,11 @@ public class Boss1Controller: MonoBehaviour
     /// </summary>
     public void GainBuff(float amount)
     {
-        // After phase 2 starts, further damage no longer raises atkDmg or the counter.
+        // After phase 2 starts, further damage no longer raises atkDmg; the counter, reset at the
+        // change, goes on growing for the vacuum's pull.
+        damage_amount += amount;
         if(activePhase2 == false)
         {
-            damage_amount += amount;
             data.atkDmg = data.maxDmg * (2 - data.currentHealth / data.maxHealth);
             if(damage_amount >= (data.maxHealth * 0.5f))
             {
@@ -80,7 +81,7 @@ public class Boss1Controller: MonoBehaviour
         anim.enabled = false;
         normalaction = false;
         Stay();
-        CancelInvoke("DoSpecialMove");
+        CancelInvoke();
         if (IsInvoking("ThrowBomb"))
         {
             CancelInvoke("ThrowBomb");

@@ -52,6 +52,8 @@ public class Boss3Controller : MonoBehaviour {
 		Stay ();
 
 		CancelInvoke ("DoSpecialMove");
+		CancelInvoke ("RangeAttack");
+		data.spriteRenderer.GetComponent<Boss3AtkController> ().CancelInvoke ("SelfHeal");
 		this.StopAllCoroutines ();
 	}
 
@@ -113,11 +115,11 @@ public class Boss3Controller : MonoBehaviour {
 
 		aura_counter++;
 
-		// Direction is fixed once; the loop ends only within 0.05 units, then the position is
-		// snapped so the boss sits exactly at the origin.
+		// Direction is fixed once; the loop ends within 0.05 units of the origin along it, or past
+		// it, then the position is snapped so the boss sits exactly at the origin.
 		Vector3 dir = (Vector3.zero - this.transform.position).normalized;
 
-		while ((Vector3.zero - this.transform.position).magnitude > 0.05f)
+		while (Vector3.Dot (Vector3.zero - this.transform.position, dir) > 0.05f)
 		{
 			Move (dir);
 			yield return null;

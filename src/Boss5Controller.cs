@@ -53,14 +53,15 @@ public class Boss5Controller : MonoBehaviour
     private bool disable_done;
 
     /// <summary>
-    /// Stops the speed ramp and every coroutine, so a summon wave in progress is abandoned partway.
+    /// Stops the speed ramp and the summon wave, so a wave in progress is abandoned partway; the
+    /// buff effects are still removed.
     /// </summary>
     public void Disable()
     {
         CancelInvoke("IncreseAtkSpeed");
         normalaction = false;
         Stay();
-        StopAllCoroutines();
+        StopCoroutine("SpecialMove");
     }
 
     /// <summary>
@@ -250,7 +251,7 @@ public class Boss5Controller : MonoBehaviour
     }
     /// <summary>
     /// Called by each helper as it dies; on the last one the boss returns to melee range 1 and base
-    /// speed 1.
+    /// speed 1, out of berserk.
     /// </summary>
     public void CompanionDie()
     {
@@ -258,6 +259,8 @@ public class Boss5Controller : MonoBehaviour
         if (summonCounter == 0)
         {
             isRange = false;
+            isBerzerk = false;
+            ghostEffect.DisableGhost();
             data.atkRange = 1f;
             atkRate = 1.5f;
 

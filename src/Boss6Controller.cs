@@ -75,14 +75,18 @@ public class Boss6Controller : MonoBehaviour
 
   /// <summary>
   /// Raises atkDmg by ratio for 15 seconds; e.g. ratio 0.3 on 100 gives 130. The old value is
-  /// stored in tempDamage, so a second call before the cancel stores the already buffed value and
-  /// that is what gets restored.
+  /// stored in tempDamage; a buff still running is ended first, so a second call refreshes it.
   /// </summary>
   public void GainJusticeBuff(float ratio)
   {
     justiceBuffEffect.SetActive(true);
     StartCoroutine("ShowJusticeBuff");
     buffEffect.SetActive(true);
+    if (IsInvoking("CancelJusticeBuff"))
+    {
+      CancelInvoke("CancelJusticeBuff");
+      data.atkDmg = tempDamage;
+    }
     tempDamage = data.atkDmg;
     data.atkDmg *= (1 + ratio);
     Invoke("CancelJusticeBuff", 15);

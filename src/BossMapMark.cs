@@ -19,6 +19,7 @@ public class BossMapMark : MonoBehaviour
         posX = x;
         posY = y;
         bossRoom = room;
+        gameObject.SetActive(true);
     }
     void Update()
     {

@@ -469,9 +469,15 @@ public class CharaController : MonoBehaviour {
     {
         justiceBuffEffect.SetActive(true);
         StartCoroutine("ShowJusticeBuff");
-        // Saves the unbuffed damage for CancelJusticeBuff to restore after 15 seconds. A FervorUp
-        // that lands during those 15 seconds adds to the buffed value, and that increase is lost
-        // when the saved value is written back.
+        // Saves the unbuffed damage for CancelJusticeBuff to restore after 15 seconds; a buff still
+        // running is ended first, so a second one refreshes it. A FervorUp that lands during those
+        // 15 seconds adds to the buffed value, and that increase is lost when the saved value is
+        // written back.
+        if (IsInvoking("CancelJusticeBuff"))
+        {
+            CancelInvoke("CancelJusticeBuff");
+            damage = tempDamage;
+        }
         tempDamage = damage;
         damage *= 1 + ratio;
         Invoke("CancelJusticeBuff", 15f);
@@ -658,7 +664,7 @@ public class CharaController : MonoBehaviour {
         if(skill1EN < 0)
         {
             skill1Consumed = true;
-            GainEnergy(skill1EN);
+            GainEnergy(-skill1EN);
         }
         else if (currentEnergy >= skill1EN)
         {
@@ -1010,7 +1016,7 @@ public class CharaController : MonoBehaviour {
                 GameObject.Find("ScenarioDirector").GetComponent<ScenarioDirector>().atkArrow.SetActive(false);
                 rigid.isKinematic = true;
                 GetComponent<Collider>().isTrigger = true;
-                if(!scenarioData.isChallenge)
+                if(scenarioData == null || !scenarioData.isChallenge)
                 {
                     SoundManager.instance.PlaySingleUISFX(deadSound);
                 }

@@ -104,7 +104,14 @@ public class CharacterData : MonoBehaviour {
 		string path = Path.Combine(Application.persistentDataPath,"charainfo"+count+".dat");
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = File.Open(path, FileMode.Open);
-		SavedCharacterInfo data = (SavedCharacterInfo)bf.Deserialize(file);
+		SavedCharacterInfo data;
+		try {
+			data = (SavedCharacterInfo)bf.Deserialize(file);
+		} catch (System.Exception) {
+			// A corrupt or cut-short file is read as an empty slot.
+			file.Close ();
+			return null;
+		}
 
 		currentCount = count;
 		file.Close ();

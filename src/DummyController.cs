@@ -154,9 +154,9 @@ public class DummyController : MonoBehaviour
         else if (heading.x == 0 && heading.z > 0)
             dir = 7;
         else if (heading.x == 0 && heading.z < 0)
-            dir = 2;
+            dir = 3;
         else if (heading.x > 0 && heading.z == 0)
-            dir = 4;
+            dir = 5;
         else if (heading.x < 0 && heading.z == 0)
             dir = 1;
         // A zero heading matches no branch and sets Dir to 0.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,6 +13,8 @@ public class EliteSensor : MonoBehaviour
 
   private int buffCount = 0;
   private float basicAtk;
+  // The enemies counted in, so that one killed or hidden inside, which sends no exit, is counted out.
+  private List<Collider> counted = new List<Collider>();
 
   private void OnEnable()
   {
@@ -26,14 +29,26 @@ public class EliteSensor : MonoBehaviour
     if (col.tag == "Enemy" && buffCount < 5)
     {
       buffCount++;
+      counted.Add(col);
       data.atkDmg = basicAtk * (1 + 0.05f * buffCount);
       buffNotice.text = "+" + buffCount;
       buffNotice.GetComponent<Animator>().Play("PopText");
     }
   }
 
+  private void Update()
+  {
+    foreach (Collider col in counted.FindAll(c => c == null || !c.gameObject.activeInHierarchy || c.GetComponent<EnemyData>().IsSelfDestruction()))
+    {
+      counted.Remove(col);
+      if (col != null)
+        OnTriggerExit(col);
+    }
+  }
+
   private void OnTriggerExit(Collider col)
   {
+    counted.Remove(col);
     if (col.tag == "Enemy" && buffCount > 0)
     {
       buffCount--;

@@ -223,7 +223,7 @@ public class EmergencyEffect : MonoBehaviour
         else if(chara.isDead && !isshow)
         {
             isshow = true;
-            if (!sce_data.isChallenge)
+            if (sce_data == null || !sce_data.isChallenge)
             {
                 dietext.SetActive(true);
             }

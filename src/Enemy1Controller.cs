@@ -191,9 +191,9 @@ public class Enemy1Controller : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        // The trigger collider is the notice radius. The IsInvoking check stops a re-entry from
-        // adding a second chase timer.
-        if (col.CompareTag("Player") && !this.IsInvoking("SpotEnemy"))
+        // The trigger collider is the notice radius. The IsInvoking checks stop a re-entry from
+        // adding a second chase timer, and the player from turning a sacrifice walk into a chase.
+        if (col.CompareTag("Player") && !this.IsInvoking("SpotEnemy") && !IsInvoking("WalkToTarget"))
         {        
             InvokeRepeating("SpotEnemy", 0, 0.1f);            //캐릭터 발견시 추적함수
         }
@@ -201,7 +201,7 @@ public class Enemy1Controller : MonoBehaviour
 
     private void OnTriggerExit(Collider col)
     {
-        if (col.CompareTag("Player"))
+        if (col.CompareTag("Player") && !IsInvoking("WalkToTarget"))
         {
             // Leaving the radius drops the chase and the block timer, and wandering restarts at
             // once.

@@ -208,7 +208,7 @@ public class Enemy2Controller : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.CompareTag("Player") && !this.IsInvoking("SpotEnemy"))
+        if (col.CompareTag("Player") && !this.IsInvoking("SpotEnemy") && !IsInvoking("WalkToTarger"))
         {
             InvokeRepeating("SpotEnemy", 0, 0.1f);            //캐릭터 발견시 추적함수
         }
@@ -216,9 +216,13 @@ public class Enemy2Controller : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        if (col.CompareTag("Player"))
+        if (col.CompareTag("Player") && !IsInvoking("WalkToTarger"))
         {
             this.CancelInvoke("SpotEnemy");
+            // A dodge, pending or running, ends with the chase tick that would have ended it.
+            this.CancelInvoke("Dodging");
+            data.currentSpd = data.maxSpd;
+            isDodge = false;
             if (!IsInvoking("Wandering"))
             {
                 InvokeRepeating("Wandering", 0, 0.1f);

@@ -168,6 +168,9 @@ public class Enemy3Controller : MonoBehaviour
 
             if (IsInvoking("Attack"))
             { CancelInvoke("Attack"); }
+            // A charge under way ends too, so it does not drive the wandering body.
+            StopCoroutine("AttackProcess");
+            ghostEffect.DisableGhost();
             CancelInvoke("SpotEnemy");
             if (!IsInvoking("Wandering"))
             {

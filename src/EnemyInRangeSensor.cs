@@ -15,8 +15,10 @@ public class EnemyInRangeSensor : MonoBehaviour
         chara = GameObject.Find("Character").GetComponent<CharaController>();
         collide = GetComponent<Collider>();
         // The collider toggles every 0.5 s; re-enabling it makes OnTriggerEnter fire again for
-        // enemies already inside, so each on-phase recounts.
-        InvokeRepeating("ColliderControl", 0.5f, 0.5f);
+        // enemies already inside, so each on-phase recounts. A timer kept from an earlier enable
+        // goes on, so that they do not stack.
+        if (!IsInvoking("ColliderControl"))
+            InvokeRepeating("ColliderControl", 0.5f, 0.5f);
     }
 
     private void ColliderControl()

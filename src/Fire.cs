@@ -3,7 +3,7 @@ using UnityEngine;
 public class Fire : MonoBehaviour
 {
 	public AudioClip fireSound;
-	public float fireDmg = 50f;
+	public float fireDmg = 25f;
 
 	public FireTrap firetrap;
 

@@ -123,7 +123,14 @@ public class GameSetting : MonoBehaviour {
 		
 		BinaryFormatter formatter = new BinaryFormatter ();
 		FileStream stream = File.Open (path, FileMode.Open);
-		Setting _s = (Setting)formatter.Deserialize (stream);
+		Setting _s;
+		try {
+			_s = (Setting)formatter.Deserialize (stream);
+		} catch (System.Exception) {
+			// A corrupt or older file leaves the defaults, and the next save writes over it.
+			stream.Close ();
+			return;
+		}
 		isactivechallenge = _s.isactivechallenge;
 		selectedLanguage = _s.selectedLanguage;
 		seVolume = _s.seVolume;

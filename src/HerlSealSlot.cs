@@ -17,10 +17,9 @@ public class HerlSealSlot : MonoBehaviour, IDropHandler {
     void Start () {
         if(GameObject.Find("DataHolder"))
         {
-            // Creates an empty GameObject even when no saved seal is restored.
-            GameObject seal = new GameObject();
+            GameObject seal = null;
             data = GameObject.Find("DataHolder").GetComponent<CharacterData>();
-            if (data.activedSeal > 0)
+            if (data.activedSeal > 0 && data.activedSeal <= 5)
             {
                 switch (data.activedSeal)
                 {

@@ -21,13 +21,11 @@ public class LufaSealSlot : MonoBehaviour, IDropHandler
 	{
 	if(GameObject.Find("DataHolder"))
 		{
-			// This empty object stays in the scene if activedSeal is above 5, and it is then
-			// parented and shown.
-			GameObject source=new GameObject();
+			GameObject source=null;
 			data = GameObject.Find("DataHolder").GetComponent<CharacterData>();
 
 			// Seal ids 1 to 5 map to prefabs v, j, f, w, h.
-			if(data.activedSeal>0)
+			if(data.activedSeal>0 && data.activedSeal<=5)
 			{
 				switch(data.activedSeal)
 				{

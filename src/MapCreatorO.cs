@@ -48,7 +48,8 @@ public class MapCreatorO : MonoBehaviour {
 				dirArray [0] = -4;
 			}else if(!xinRange() && spawnPx <0){
 				dirArray [2]= -4;
-			}else if(!zinRange() && spawnPz < 0){
+			}
+			if(!zinRange() && spawnPz < 0){
 				dirArray [1]= -4;
 			}else if(!zinRange() && spawnPz >0){
 				dirArray [3]= -4;

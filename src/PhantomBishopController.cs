@@ -29,6 +29,8 @@ public class PhantomBishopController : MonoBehaviour
 		anim = data.spriteRenderer.GetComponent<Animator> ();
 		ResetAtk ();
 		// Spread points back toward the origin: positive x or z flips that axis negative.
+		atkrangeX = 1f;
+		atkrangeZ = 1f;
 		if (transform.position.z > 0f) {
 			atkrangeZ = -1f;
 		}

@@ -176,10 +176,10 @@ public class PhantomController : MonoBehaviour {
 			dir=7;
 		}
 		else if (heading.x==0 && heading.z<0){
-			dir=2;
+			dir=3;
 		}
 		else if (heading.x>0 && heading.z==0){
-			dir=4;
+			dir=5;
 		}
 		else if (heading.x<0 && heading.z==0){
 			dir=1;

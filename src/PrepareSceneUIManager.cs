@@ -401,16 +401,14 @@ public class PrepareSceneUIManager : MonoBehaviour {
 	}
 
 	void Start () {
-		// These lookups run before the DataHolder check below, so a missing DataHolder throws
-		// here.
-		maplist = GameObject.Find ("DataHolder").GetComponent<MapList> ();
-		gamesetting = GameObject.Find ("DataHolder").GetComponent<GameSetting> ();
 		// The seal panel is turned on at start.
 		sealPanel.SetActive (true);
 		systemPanel.SetActive (false);
 
 
 		if (GameObject.Find ("DataHolder")) {
+			maplist = GameObject.Find ("DataHolder").GetComponent<MapList> ();
+			gamesetting = GameObject.Find ("DataHolder").GetComponent<GameSetting> ();
 
 			//如果需要設計教學
 			if (maplist.GetCurrentRoom().MapID == 2 && !maplist.GetCurrentRoom().Completed) {

@@ -71,6 +71,8 @@ public class SealManagment : MonoBehaviour {
 	public void GainHeal(float amount){
 		if (fortitudeEnable) {
 						fortitudeBuffAmount+=(amount/chara.maxHealth);
+						if(fortitudeBuffAmount>0.3f)
+							fortitudeBuffAmount=0.3f;
 						if(!IsInvoking ("FortitudeClose")){
 								SoundManager.instance.PlaySingleSFX(activeFortitude);
 							fortitudeEffect.Play();

@@ -155,7 +155,7 @@ public class SkillPanelController : MonoBehaviour
     public void ResetBtn()
     {
         skillText.text = initiateText;
-        titleText.text = "說明";
+        titleText.text = language == 2 ? "DETAIL" : "說明";
         mightPanel.SetActive(false);
         // With 0 selected, NextSkill, PreviousSkill and SetSkill all do nothing.
         skillSelected = 0;

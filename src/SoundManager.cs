@@ -20,6 +20,8 @@ public class SoundManager : MonoBehaviour
 	public AudioSource[] typingSources;
 	public AudioClip deadSound;
 	public List<AudioSource> sfxSources;
+	// The volume a running fade-out started from, or -1 while none runs.
+	private float fadeOutVolume = -1f;
 
 	public void PlayDeadSound()
 	{
@@ -171,11 +173,12 @@ public class SoundManager : MonoBehaviour
 
 	/// <summary>
 	/// Lerps music volume to 0 over 2 seconds, then stops and restores the starting volume so the
-	/// next track plays at the normal level.
+	/// next track plays at the normal level; a track played before then ends the fade.
 	/// </summary>
 	IEnumerator VolumeFadeOut()
 	{
 		float currentVolume = musicSource.volume;
+		fadeOutVolume = currentVolume;
 		float startTime = Time.time;
 		while (Time.time < startTime + 2f)
 		{
@@ -185,6 +188,7 @@ public class SoundManager : MonoBehaviour
 
 		musicSource.Stop();
 		musicSource.volume = currentVolume;
+		fadeOutVolume = -1f;
 	}
 
 	/// <summary>
@@ -193,6 +197,12 @@ public class SoundManager : MonoBehaviour
 	/// </summary>
 	public void PlaySingleMusic(AudioClip clip, bool fadein, bool isloop)
 	{
+		if (fadeOutVolume >= 0f)
+		{
+			StopCoroutine("VolumeFadeOut");
+			musicSource.volume = fadeOutVolume;
+			fadeOutVolume = -1f;
+		}
 		if (fadein)
 		{
 			StartCoroutine("VolumeFadeIn");
@@ -203,8 +213,7 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ramps from 0 back to the volume at call time over 2 seconds; the loop can end just short of
-	/// the full level.
+	/// Ramps from 0 back to the volume at call time over 2 seconds, then sets that level.
 	/// </summary>
 	IEnumerator VolumeFadeIn()
 	{
@@ -217,6 +226,7 @@ public class SoundManager : MonoBehaviour
 			musicSource.volume = Mathf.Lerp(0f, currentVolume, (Time.time - startTime) / 2f);
 			yield return null;
 		}
+		musicSource.volume = currentVolume;
 	}
 
 	/// <summary>

@@ -107,6 +107,7 @@ public class SystemPanelManager2 : MonoBehaviour
         {
             lng = 2;
         }
+        SetOption();
     }
 
     private void SetHealthBar()

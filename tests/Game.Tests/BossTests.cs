@@ -342,6 +342,59 @@ public class BossTests
 		Assert.Equal(0, boss.GetComponent<Boss5Controller>().summonCounter);
 	}
 
+	// A sacrifice walks on to Hope when the hero leaves and comes near again, rather than turning on her.
+	[Fact]
+	public void ASacrificeKeepsWalkingToHopeWhenTheHeroComesNear()
+	{
+		Mission(4);
+		Host.Run(8f);
+		EnemyData boss = Boss;
+		boss.gotDamage(6000);
+		Host.Run(3.5f);
+		EnemyData walker = Enemies.First(e => e.isSummoned && e.enemyType == 1);
+		walker.gotDamage(walker.maxHealth * 0.6f);
+		Vector3 way = (boss.transform.position - walker.transform.position).normalized;
+		Hero.transform.position = walker.transform.position - way * 30f;
+		Host.Run(0.5f);
+		Hero.transform.position = walker.transform.position - way * 3f;
+		float left = (boss.transform.position - walker.transform.position).magnitude;
+		for (int i = 0; i < 5; i++)
+		{
+			Host.Run(0.2f);
+			Assert.True((boss.transform.position - walker.transform.position).magnitude < left);
+			left = (boss.transform.position - walker.transform.position).magnitude;
+		}
+	}
+
+	// A boss killed in the midst of its special move stops it: Valor's whirlwind, Fortitude's strikes.
+	[Fact]
+	public void ABossKilledInItsSpecialMoveStopsIt()
+	{
+		Mission(0);
+		Host.Run(8f);
+		Hero.maxHealth = Hero.currentHealth = 1e6f;
+		EnemyData boss = Boss;
+		for (int i = 0; i < 100 && !boss.GetComponent<Boss1Controller>().whirlwindEffect.activeSelf; i++) Host.Run(0.2f);
+		Host.Run(3f);
+		boss.gotDamage(1e7f);
+		Host.Step();
+		Vector3 at = boss.transform.position;
+		Host.Run(0.5f);
+		Assert.Equal(at, boss.transform.position);
+
+		Mission(2);
+		Host.Run(8f);
+		Hero.maxHealth = Hero.currentHealth = 1e6f;
+		boss = Boss;
+		for (int i = 0; i < 150 && boss.GetComponent<Boss3Controller>().shielded; i++) Host.Run(0.2f);
+		Host.Run(3f);
+		boss.gotDamage(1e7f);
+		Host.Step();
+		int marks = Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("TargetMark"));
+		Host.Run(0.9f);
+		Assert.Equal(marks, Object.FindObjectsOfType<Transform>().Count(t => t.name.StartsWith("TargetMark")));
+	}
+
 	[Fact]
 	public void ARecordKeepsTheLongestTimeAndAtTenMinutesTheMostKills()
 	{

@@ -241,6 +241,14 @@ public class FightTests
 		Assert.Equal(Chara.maxSpd * 0.5f, Chara.currentSpd);
 		Host.Run(3f);
 		Assert.Equal(Chara.maxSpd, Chara.currentSpd);
+
+		// The fire trap's flames burn 50 at their first pulse.
+		Fight(1, false, null, 1);
+		foreach (EnemyData foe in All<EnemyData>()) foe.gameObject.SetActive(false);
+		Chara.transform.position = All<FireTrap>().Single().transform.position;
+		health = Chara.currentHealth;
+		for (int i = 0; i < 1000 && Chara.currentHealth == health; i++) Host.Step();
+		Assert.InRange(health - Chara.currentHealth, 0.98f * 50, 50);
 	}
 
 	[Fact]
@@ -374,6 +382,22 @@ public class FightTests
 		Chara.GainFortitudeEssential();
 		Host.Run(5.1f);
 		Assert.Equal(100 + 0.05f * Chara.maxHealth, Chara.currentHealth, 2);
+	}
+
+	// The justice orb's buff gained again while it lasts is refreshed, and its end leaves the damage as it was.
+	[Fact]
+	public void AJusticeBuffGainedAgainIsRefreshedAndEndsAtTheBaseDamage()
+	{
+		Fight(1);
+		float damage = Chara.damage;
+		Chara.GainJusticeBuff(0.3f);
+		Host.Run(5f);
+		Chara.GainJusticeBuff(0.3f);
+		Assert.Equal(damage * 1.3f, Chara.damage, 3);
+		Host.Run(10.5f);
+		Assert.Equal(damage * 1.3f, Chara.damage, 3);
+		Host.Run(5f);
+		Assert.Equal(damage, Chara.damage, 3);
 	}
 
 	[Fact]

@@ -212,7 +212,9 @@ public class PrepareTests
 		Assert.Equal(0.8f, SoundManager.instance.musicSource.volume);
 		Press("SystemPanel", "ChangeHealthBar");
 		Press("SystemPanel", "ChangeLanguage", "1");
+		Assert.Equal("SYSTEM", Label("optionTitle"));
 		Press("SystemPanel", "ChangeLanguage", "1");
+		Assert.Equal("系統", Label("optionTitle"));
 		Assert.Equal("Off", Label("showHealth"));
 		Press("SystemPanel", "Confirm");
 		GameSetting setting = Holder.GetComponent<GameSetting>();

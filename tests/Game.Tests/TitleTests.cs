@@ -242,6 +242,35 @@ public class TitleTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 
+	// A corrupt settings file leaves the defaults and a corrupt slot reads as empty; the start goes on.
+	[Fact]
+	public void CorruptSettingsAndSlotFilesReadAsDefaultsAndAnEmptySlot()
+	{
+		string folder = Play.Start(0);
+		Slot(1);
+		Slot(2);
+		File.WriteAllText(Path.Combine(folder, "gamesetting.dat"), "broken");
+		File.WriteAllText(Path.Combine(folder, "charainfo1.dat"), "broken");
+		Restart(folder);
+		Assert.Equal("新遊戲", Label("startText"));
+		Assert.False(Holder.GetComponent<CharacterData>().GetSlot1());
+		Assert.True(Holder.GetComponent<CharacterData>().GetSlot2());
+	}
+
+	// Music played while a fade-out runs goes on at the set volume, which its fade-in reaches.
+	[Fact]
+	public void MusicPlayedDuringAFadeOutKeepsPlayingAtTheSetVolume()
+	{
+		Play.Start(0);
+		Host.Run(7.1f);
+		SoundManager.instance.MusicFadeOut();
+		Host.Run(1f);
+		SoundManager.instance.PlaySingleMusic(Title.bgm_intro, true, true);
+		Host.Run(3f);
+		Assert.True(SoundManager.instance.musicSource.isPlaying);
+		Assert.Equal(0.3f, SoundManager.instance.musicSource.volume);
+	}
+
 	[Fact]
 	public void SlotIsCreatedOnlyWhenNeitherFileExists()
 	{
