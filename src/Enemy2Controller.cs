@@ -221,8 +221,11 @@ public class Enemy2Controller : MonoBehaviour
             this.CancelInvoke("SpotEnemy");
             // A dodge, pending or running, ends with the chase tick that would have ended it.
             this.CancelInvoke("Dodging");
-            data.currentSpd = data.maxSpd;
-            isDodge = false;
+            if (isDodge)
+            {
+                data.currentSpd = data.maxSpd;
+                isDodge = false;
+            }
             if (!IsInvoking("Wandering"))
             {
                 InvokeRepeating("Wandering", 0, 0.1f);
