@@ -82,14 +82,6 @@ public class Boss1Controller: MonoBehaviour
         normalaction = false;
         Stay();
         CancelInvoke();
-        if (IsInvoking("ThrowBomb"))
-        {
-            CancelInvoke("ThrowBomb");
-        }
-        if (IsInvoking("GripMove"))
-        {
-            CancelInvoke("GripMove");
-        }
         StopAllCoroutines();
     }
 

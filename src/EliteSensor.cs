@@ -38,10 +38,12 @@ public class EliteSensor : MonoBehaviour
 
   private void Update()
   {
-    foreach (Collider col in counted.FindAll(c => c == null || !c.gameObject.activeInHierarchy || c.GetComponent<EnemyData>().IsSelfDestruction()))
+    for (int i = counted.Count - 1; i >= 0; i--)
     {
-      counted.Remove(col);
-      if (col != null)
+      Collider col = counted[i];
+      if (col == null)
+        counted.RemoveAt(i);
+      else if (!col.gameObject.activeInHierarchy || col.GetComponent<EnemyData>().IsSelfDestruction())
         OnTriggerExit(col);
     }
   }
