@@ -43,10 +43,10 @@ public class Enemy2Controller : MonoBehaviour
         rigid.velocity = Vector3.zero;
         // Repeats every 0.1 s until stopped elsewhere. The string must match the method name below
         // exactly.
-        InvokeRepeating("WalkToTarger", 0, 0.1f);         //대상을 향해 점점 근접
+        InvokeRepeating("WalkToTarget", 0, 0.1f);         //대상을 향해 점점 근접
     }
 
-    void WalkToTarger()
+    void WalkToTarget()
     {
         Vector3 dir = (data.sacrificeTarger.transform.position - transform.position).normalized;
         Move(dir);
@@ -208,7 +208,7 @@ public class Enemy2Controller : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.CompareTag("Player") && !this.IsInvoking("SpotEnemy") && !IsInvoking("WalkToTarger"))
+        if (col.CompareTag("Player") && !this.IsInvoking("SpotEnemy") && !IsInvoking("WalkToTarget"))
         {
             InvokeRepeating("SpotEnemy", 0, 0.1f);            //캐릭터 발견시 추적함수
         }
@@ -216,7 +216,7 @@ public class Enemy2Controller : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        if (col.CompareTag("Player") && !IsInvoking("WalkToTarger"))
+        if (col.CompareTag("Player") && !IsInvoking("WalkToTarget"))
         {
             this.CancelInvoke("SpotEnemy");
             // A dodge, pending or running, ends with the chase tick that would have ended it.

@@ -588,7 +588,7 @@ public class HerlAttackController : MonoBehaviour {
     void EnergyDetectionMnS()
     {
         int maxcount = (int) (chara.maxEnergy / consumedEnergy);
-        int min1count = (int) (Mathf.CeilToInt(chara.currentEnergy / consumedEnergy));
+        int min1count = Mathf.CeilToInt(chara.currentEnergy / consumedEnergy);
         int otherEnergy = maxcount - min1count;
 
         if (otherEnergy > 0 && !chara.buffManager.BuffExist("SunBuff"))

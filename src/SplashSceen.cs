@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SceneManagement; // Add this for SceneManager
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class SplashSceen: MonoBehaviour

@@ -19,15 +19,15 @@ public class SystemPanelManager1 : MonoBehaviour
     public Text seTitle;
     public Text healthTitle;
     public Text damageTitle;
-    private bool sH;
-    private bool sD;
-    private int lng = 1;
+    private bool showHealthBar;
+    private bool showDamageNumber;
+    private int selectedLanguage = 1;
     /// <summary>
-    /// Only lng 1 and 2 have label sets. Any other value leaves the labels unchanged.
+    /// Only selectedLanguage 1 and 2 have label sets. Any other value leaves the labels unchanged.
     /// </summary>
     private void SetOption()
     {
-        if (lng == 1)
+        if (selectedLanguage == 1)
         {
             optionTitle.text = "系統";
             musicTitle.text = "BGM";
@@ -36,7 +36,7 @@ public class SystemPanelManager1 : MonoBehaviour
             damageTitle.text = "傷害數字";
 
         }
-        else if (lng == 2)
+        else if (selectedLanguage == 2)
         {
             optionTitle.text = "SYSTEM";
             musicTitle.text = "BGM";
@@ -51,13 +51,13 @@ public class SystemPanelManager1 : MonoBehaviour
     //.text things
     public void ChangeHealthBar()
     {
-        if (sH)
+        if (showHealthBar)
         {
-            sH = false;
+            showHealthBar = false;
         }
-        else if (!sH)
+        else if (!showHealthBar)
         {
-            sH = true;
+            showHealthBar = true;
         }
         SetHealthBar();
 
@@ -65,35 +65,35 @@ public class SystemPanelManager1 : MonoBehaviour
 
     public void ChangeDmgNum()
     {
-        if (sD)
+        if (showDamageNumber)
         {
-            sD = false;
+            showDamageNumber = false;
         }
-        else if (!sD)
+        else if (!showDamageNumber)
         {
-            sD = true;
+            showDamageNumber = true;
         }
         SetDmgNumber();
     }
     
     private void SetHealthBar()
     {
-        if(sH)
+        if(showHealthBar)
         {
             showHealth.text = "On";
         }
-        else if(!sH)
+        else if(!showHealthBar)
         {
             showHealth.text = "Off";
         }
     }
     private void SetDmgNumber()
     {
-        if (sD)
+        if (showDamageNumber)
         {
             showDamage.text = "On";
         }
-        else if (!sD)
+        else if (!showDamageNumber)
         {
             showDamage.text = "Off";
         }
@@ -108,9 +108,9 @@ public class SystemPanelManager1 : MonoBehaviour
     {
         se.value = setting.seVolume;
         music.value = setting.musicVolume;
-        sH = setting.showHealthBar;
-        sD = setting.showDamageNumber;
-        lng = setting.selectedLanguage;
+        showHealthBar = setting.showHealthBar;
+        showDamageNumber = setting.showDamageNumber;
+        selectedLanguage = setting.selectedLanguage;
 
         SetDmgNumber();
         SetHealthBar();
@@ -156,9 +156,9 @@ public class SystemPanelManager1 : MonoBehaviour
         {
             setting.seVolume = se.value;
             setting.musicVolume = music.value;
-            setting.showHealthBar=sH;
-            setting.showDamageNumber = sD;
-            setting.selectedLanguage = lng;
+            setting.showHealthBar=showHealthBar;
+            setting.showDamageNumber = showDamageNumber;
+            setting.selectedLanguage = selectedLanguage;
             setting.SaveSetting();
         }
 

@@ -13,8 +13,8 @@ public class SystemPanelManager2 : MonoBehaviour
     public Slider music;
     public Text showHealth;
     public Text showDamage;
-    private bool sH=true;
-    private bool sD=true;
+    private bool showHealthBar=true;
+    private bool showDamageNumber=true;
 
     //language things
     public Text optionTitle;
@@ -27,11 +27,11 @@ public class SystemPanelManager2 : MonoBehaviour
     /// <summary>
     /// Stays 0 when no DataHolder is found, and SetOption then changes no labels.
     /// </summary>
-    private int lng;
+    private int selectedLanguage;
 
     private void SetOption()
     {
-        if (lng == 1)
+        if (selectedLanguage == 1)
         {
             optionTitle.text = "系統";
             musicTitle.text = "BGM";
@@ -42,7 +42,7 @@ public class SystemPanelManager2 : MonoBehaviour
             exit.text = "離開";
 
         }
-        else if (lng == 2)
+        else if (selectedLanguage == 2)
         {
             optionTitle.text = "SYSTEM";
             musicTitle.text = "BGM";
@@ -53,7 +53,7 @@ public class SystemPanelManager2 : MonoBehaviour
             exit.text = "EXIT";
 
         }
-        else if (lng == 3)
+        else if (selectedLanguage == 3)
         {
             optionTitle.text = "システム";
             musicTitle.text = "BGM";
@@ -68,13 +68,13 @@ public class SystemPanelManager2 : MonoBehaviour
     //.text things
     public void ChangeHealthBar()
     {
-        if (sH)
+        if (showHealthBar)
         {
-            sH = false;
+            showHealthBar = false;
         }
-        else if (!sH)
+        else if (!showHealthBar)
         {
-            sH = true;
+            showHealthBar = true;
         }
         SetHealthBar();
 
@@ -82,13 +82,13 @@ public class SystemPanelManager2 : MonoBehaviour
 
     public void ChangeDmgNum()
     {
-        if (sD)
+        if (showDamageNumber)
         {
-            sD = false;
+            showDamageNumber = false;
         }
-        else if (!sD)
+        else if (!showDamageNumber)
         {
-            sD = true;
+            showDamageNumber = true;
         }
         SetDmgNumber();
     }
@@ -98,36 +98,36 @@ public class SystemPanelManager2 : MonoBehaviour
     /// </summary>
     public void ChangeLanguage(int i)
     {
-        lng += i;
-        if (lng > 2)
+        selectedLanguage += i;
+        if (selectedLanguage > 2)
         {
-            lng = 1;
+            selectedLanguage = 1;
         }
-        else if (lng < 1)
+        else if (selectedLanguage < 1)
         {
-            lng = 2;
+            selectedLanguage = 2;
         }
         SetOption();
     }
 
     private void SetHealthBar()
     {
-        if(sH)
+        if(showHealthBar)
         {
             showHealth.text = "On";
         }
-        else if(!sH)
+        else if(!showHealthBar)
         {
             showHealth.text = "Off";
         }
     }
     private void SetDmgNumber()
     {
-        if (sD)
+        if (showDamageNumber)
         {
             showDamage.text = "On";
         }
-        else if (!sD)
+        else if (!showDamageNumber)
         {
             showDamage.text = "Off";
         }
@@ -138,9 +138,9 @@ public class SystemPanelManager2 : MonoBehaviour
     {
         se.value = setting.seVolume;
         music.value = setting.musicVolume;
-        sH = setting.showHealthBar;
-        sD = setting.showDamageNumber;
-        lng = setting.selectedLanguage;
+        showHealthBar = setting.showHealthBar;
+        showDamageNumber = setting.showDamageNumber;
+        selectedLanguage = setting.selectedLanguage;
 
         SetDmgNumber();
         SetHealthBar();
@@ -170,17 +170,17 @@ public class SystemPanelManager2 : MonoBehaviour
         {
             setting.seVolume = se.value;
             setting.musicVolume = music.value;
-            setting.showHealthBar=sH;
-            setting.showDamageNumber = sD;
-            setting.selectedLanguage = lng;
+            setting.showHealthBar=showHealthBar;
+            setting.showDamageNumber = showDamageNumber;
+            setting.selectedLanguage = selectedLanguage;
             setting.SaveSetting();
         }
         // Applied to every enemy present, even when there is no GameSetting to save to.
         EnemyData[] datas = FindObjectsOfType<EnemyData>();
         foreach(EnemyData data in datas)
         {
-            data.ShowHealthBar(sH);
-            data.ShowDamageNumber(sD);
+            data.ShowHealthBar(showHealthBar);
+            data.ShowDamageNumber(showDamageNumber);
         }
 
         gameObject.SetActive(false);

@@ -53,7 +53,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J3_3_LufaPunchesBlastsAndDrawsTheWire()
+	public void LufaPunchesBlastsAndDrawsTheWire()
 	{
 		Fight(1);
 		EnemyData foe = Foe(-0.7f);
@@ -79,7 +79,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J3_3_LufasSavedPowersAndTheEpiphanyButton()
+	public void LufasSavedPowersAndTheEpiphanyButton()
 	{
 		Fight(1, false, d => { d.currentLufa.SetPower1(2); d.currentLufa.SetPower2(3); d.currentLufa.SetPower3(5); });
 		LufaSkillManager skills = Chara.GetComponent<LufaSkillManager>();
@@ -109,7 +109,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J3_4_HerlShootsChargesAndFiresTheChargedShot()
+	public void HerlShootsChargesAndFiresTheChargedShot()
 	{
 		Fight(1, true);
 		Play.CompanionStill();
@@ -137,7 +137,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J3_4_HerlsEpiphanyButtonLaserAndSelfHeal()
+	public void HerlsEpiphanyButtonLaserAndSelfHeal()
 	{
 		Fight(1, true, d => { d.currentHerl.SetPower1(2); d.currentHerl.SetPower2(5); });
 		Press("HerlButtonC", "OnPointerDown");
@@ -211,7 +211,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J3_7_AKilledEliteDropsEssencesTheHeroPicksUp()
+	public void AKilledEliteDropsEssencesTheHeroPicksUp()
 	{
 		Fight(1);
 		EnemyData foe = Foe(-3f);
@@ -229,7 +229,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void J3_8_TrapsArmOnACycleAndHurtOrSlowTheHero()
+	public void TrapsArmOnACycleAndHurtOrSlowTheHero()
 	{
 		Fight(1, false, null, 2);
 		IceTrap trap = All<IceTrap>().Single();

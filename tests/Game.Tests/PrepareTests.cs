@@ -14,7 +14,7 @@ public class PrepareTests
 	static void Press(string name, string method, params string[] args) { World.Press(name, method, args); Host.Step(); }
 
 	// New Game in slot 1; past the tutorial room unless asked (the skip, shown once the challenge
-	// is unlocked, as J2.12 does it).
+	// is unlocked).
 	static void NewGame(bool tutorial = false)
 	{
 		Play.Start(0);

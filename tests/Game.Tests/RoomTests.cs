@@ -65,7 +65,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_1_BuildsTheRoomFromTheCurrentMap()
+	public void BuildsTheRoomFromTheCurrentMap()
 	{
 		NewGame(false);
 		Enter();
@@ -102,7 +102,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_2_LeftPadMovesTheHeroAndTheCameraFollows()
+	public void LeftPadMovesTheHeroAndTheCameraFollows()
 	{
 		NewGame();
 		Enter();
@@ -124,7 +124,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_5_TheCandlestickLightsTheRoom()
+	public void TheCandlestickLightsTheRoom()
 	{
 		NewGame();
 		Regular(1, 0, new[] { 0, 1 }, new int[0], new[] { 0, 0, 0, 0 });
@@ -141,7 +141,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_6_DestroyingTheTombsOfALitRoomCompletesIt()
+	public void DestroyingTheTombsOfALitRoomCompletesIt()
 	{
 		NewGame();
 		Map room = Regular(2, 3, new[] { 4, 5, 6 }, new[] { 1 }, new[] { 0, 1, 2 });
@@ -158,7 +158,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_9_WalkingIntoAnOpenGateEntersTheNextRoom()
+	public void WalkingIntoAnOpenGateEntersTheNextRoom()
 	{
 		NewGame();
 		Map first = Maps.GetCurrentRoom();
@@ -199,7 +199,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_14_TheMapShowsTheRooms()
+	public void TheMapShowsTheRooms()
 	{
 		NewGame();
 		Enter();
@@ -216,7 +216,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_15_TheFirstRoomsStoryAndTutorialCompleteTheRoom()
+	public void TheFirstRoomsStoryAndTutorialCompleteTheRoom()
 	{
 		NewGame(false);
 		Enter();
@@ -266,7 +266,7 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void J3_19_TheHudShowsHealthEnergyFervorAndDamageNumbers()
+	public void TheHudShowsHealthEnergyFervorAndDamageNumbers()
 	{
 		NewGame();
 		Holder.GetComponent<GameSetting>().showDamageNumber = false;
