@@ -23,7 +23,8 @@ public class ADBoss6ValorAtk : MonoBehaviour {
         // Emission follows z scale: a scale of 3 gives 15.
         fem.rate = new ParticleSystem.MinMaxCurve(5f * transform.localScale.z);
         bem.rate = new ParticleSystem.MinMaxCurve(5f * transform.localScale.z);
-        // The collider toggles each second, so at most one hit every two seconds.
+        // The collider toggles each second and a hit turns it off, so a hero standing in the fire
+        // is hit once a second.
         InvokeRepeating("ColliderControl", 1f, 1f);
         Invoke("DestroySelf", 10f);//時間到摧毀
     }

@@ -38,7 +38,7 @@ public class ADHerlAreaAtk : MonoBehaviour
                 hitCount++;
                 if (!chara.buffManager.BuffExist("AreaBoostCharge"))
                 {
-                    chara.buffManager.GainBuff(7, "AreaBoostCharge", 5, 0, 1);
+                    chara.buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "AreaBoostCharge", 5, 0, 1);
                 }
                 else if (chara.buffManager.BuffExist("AreaBoostCharge"))
                 {

@@ -22,11 +22,11 @@ public class ADSkill2HopeEnpower : MonoBehaviour
         sprite = startParticle.transform.GetChild(0).GetComponent<SpriteRenderer>();
         chara = GameObject.Find("Character").GetComponent<CharaController>();
 		rigid = GetComponent<Rigidbody>();
-		Vector2 dir = Random.insideUnitCircle;
+		Vector2 point = Random.insideUnitCircle;
 		// Starts 3 units above a random point in the unit circle and later snaps to the same point
 		// on the ground.
-		transform.localPosition = new Vector3(dir.x,3,dir.y);
-		targetPos =  new Vector3(dir.x,0,dir.y);
+		transform.localPosition = new Vector3(point.x,3,point.y);
+		targetPos =  new Vector3(point.x,0,point.y);
 		// Vector3.down*-3 points upward; the object's fall depends on the Rigidbody's gravity.
 		rigid.velocity = Vector3.down*-3;
         StartCoroutine("ShowSword");
@@ -68,7 +68,7 @@ public class ADSkill2HopeEnpower : MonoBehaviour
                 {
                     if (!chara.buffManager.BuffExist("ShockWaveStack"))
                     {
-                        chara.buffManager.GainBuff(7, "ShockWaveStack", 0, 0, 1);
+                        chara.buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "ShockWaveStack", 0, 0, 1);
                     }
                     else if (chara.buffManager.GetCount("ShockWaveStack") < 15)
                     {

@@ -17,7 +17,7 @@ public class ArrowTrap : MonoBehaviour {
     private Color showcolor;
     private Color darkcolor;
     private Collider col;
-    private Vector3 maxSpd;
+    private Vector3 arrowVelocity;
 
 
     void Awake()
@@ -91,12 +91,12 @@ public class ArrowTrap : MonoBehaviour {
                     startPos = new Vector3(this.transform.position.x + hitN.distance - 0.5f, 0.6f, this.transform.position.z);
                     // The speed always points away from the chosen wall, back through the trap, at
                     // 7 units per second.
-                    maxSpd = new Vector3(-7f, 0f, 0f);
+                    arrowVelocity = new Vector3(-7f, 0f, 0f);
                     break;
                 case 1:
                     activedArrow = arrowS;
                     startPos = new Vector3(this.transform.position.x - hitW.distance + 0.5f, 0.6f, this.transform.position.z);
-                    maxSpd = new Vector3(7f, 0f, 0f);
+                    arrowVelocity = new Vector3(7f, 0f, 0f);
                     break;
             }
         }
@@ -107,12 +107,12 @@ public class ArrowTrap : MonoBehaviour {
                 case 0:
                     activedArrow = arrowE;
                     startPos = new Vector3(this.transform.position.x, 0.6f, this.transform.position.z - hitE.distance + 0.5f);
-                    maxSpd = new Vector3(0f, 0f, 7f);
+                    arrowVelocity = new Vector3(0f, 0f, 7f);
                     break;
                 case 1:
                     activedArrow = arrowW;
                     startPos = new Vector3(this.transform.position.x, 0.6f, this.transform.position.z + hitS.distance - 0.5f);
-                    maxSpd = new Vector3(0f, 0f, -7f);
+                    arrowVelocity = new Vector3(0f, 0f, -7f);
                     break;
             }
         }
@@ -123,7 +123,7 @@ public class ArrowTrap : MonoBehaviour {
         SetDirection();
         SoundManager.instance.PlaySingleSFX(shotSound);
         GameObject arrowobj = (GameObject)Instantiate(activedArrow, startPos, Quaternion.Euler(0f, 0f, 0f));
-        arrowobj.GetComponent<Rigidbody>().velocity = maxSpd;
+        arrowobj.GetComponent<Rigidbody>().velocity = arrowVelocity;
         arrowobj.transform.position = startPos;
         arrowobj.SetActive(true);
     }

@@ -34,7 +34,7 @@ public class AttackDetectionAOE : MonoBehaviour
                 chara.atkCount++;
                 if (!chara.buffManager.BuffExist("PreparePunchEnhence"))
                 {
-                    chara.buffManager.GainBuff(7, "PreparePunchEnhence", 0, 0, 1);
+                    chara.buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "PreparePunchEnhence", 0, 0, 1);
                 }
                 else 
                 {

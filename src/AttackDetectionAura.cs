@@ -44,7 +44,7 @@ public class AttackDetectionAura : MonoBehaviour {
 			if (chara.atkTriggerPunch && !chara.buffManager.BuffExist ("PunchEnhence34") && chara.atkCount < 30) {
 				chara.atkCount++;
 				if (!chara.buffManager.BuffExist ("PreparePunchEnhence")) {
-					chara.buffManager.GainBuff (7, "PreparePunchEnhence", 0f, 0f, 1);
+					chara.buffManager.GainBuff (BuffManager.Buff.BuffType.Depict, "PreparePunchEnhence", 0f, 0f, 1);
 				} else {
 					chara.buffManager.RefreshBuff ("PreparePunchEnhence", false, 0f, 1);
 				}
@@ -76,7 +76,7 @@ public class AttackDetectionAura : MonoBehaviour {
 
 				if (chara.shockwaveSwitch) {
 					if (!chara.buffManager.BuffExist ("ShockWaveStack")) {
-						chara.buffManager.GainBuff (7, "ShockWaveStack", 0f, 0f, 1);
+						chara.buffManager.GainBuff (BuffManager.Buff.BuffType.Depict, "ShockWaveStack", 0f, 0f, 1);
 					} else if (chara.buffManager.GetCount("ShockWaveStack") < 15) {
 						chara.buffManager.RefreshBuff ("ShockWaveStack", false, 0f, 1);
 					}

@@ -459,10 +459,10 @@ public class Boss1Controller: MonoBehaviour
 
     void Move(Vector3 dir)
     {
-        Vector3 rayDir = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
+        Vector3 origin = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
         // Raycast checks 1 unit ahead along the current velocity from 0.5 above the feet; with
         // zero velocity the cast has no direction to hit along.
-        if (!Physics.Raycast(rayDir, GetComponent<Rigidbody>().velocity, 1))
+        if (!Physics.Raycast(origin, GetComponent<Rigidbody>().velocity, 1))
         {
             anim.SetBool("atk", false);
             GetComponent<Rigidbody>().velocity = dir * data.currentSpd;

@@ -20,7 +20,7 @@ public class Boss2AtkController : MonoBehaviour
     private Animator anim;
     private Vector3 dir;
     private bool isShockwave;
-    private float explosivecount;
+    private float explosiveMultiplier;
 
     void PauseStep()
     {
@@ -47,15 +47,15 @@ public class Boss2AtkController : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         for(int i = 0; i < 5; i++)
         {
-            explosivecount += 0.5f;
+            explosiveMultiplier += 0.5f;
             SoundManager.instance.PlaySingleSFX(chargeSound);
-            explosiveEffect.GetComponent<ADBoss2Explosive>().thisDamage = data.atkDmg * explosivecount;
+            explosiveEffect.GetComponent<ADBoss2Explosive>().thisDamage = data.atkDmg * explosiveMultiplier;
             Instantiate(explosiveEffect, character.transform.position, Quaternion.Euler(0f, 0f, 0f));
             yield return new WaitForSeconds(1.5f);
         }
         // The next attack's Damaging spawns a shockwave instead of a chop.
         isShockwave = true;
-        explosivecount = 0;
+        explosiveMultiplier = 0;
     }
     
     void AtkStart()

@@ -243,10 +243,10 @@ public class Boss2Controller : MonoBehaviour {
 
     void Move(Vector3 dir)
     {
-        Vector3 rayDir = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
+        Vector3 origin = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
         // Raycast checks 1 unit ahead along the current velocity; movement is skipped when
         // something is that close.
-        if (!Physics.Raycast(rayDir, GetComponent<Rigidbody>().velocity, 1))
+        if (!Physics.Raycast(origin, GetComponent<Rigidbody>().velocity, 1))
         {
             GetComponent<Rigidbody>().velocity = dir * data.currentSpd;
             anim.SetBool("run", true);

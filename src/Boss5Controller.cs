@@ -70,9 +70,9 @@ public class Boss5Controller : MonoBehaviour
     /// </summary>
     public void CleanAllSummons()
     {
-        EnemyData[] gameObjects = FindObjectsOfType<EnemyData>();
+        EnemyData[] enemies = FindObjectsOfType<EnemyData>();
 
-        foreach (EnemyData enemy in gameObjects)
+        foreach (EnemyData enemy in enemies)
         {
             if(enemy.enemyType == 1 || enemy.enemyType == 2)
             {
@@ -298,7 +298,7 @@ public class Boss5Controller : MonoBehaviour
                 summonCount++;
 
                 damage_amount = 0f;
-                // Started by name so StopAllCoroutines in Disable can halt it.
+                // Started by name so StopCoroutine("SpecialMove") in Disable can halt it.
                 StartCoroutine("SpecialMove");
             }
         }
@@ -514,10 +514,10 @@ public class Boss5Controller : MonoBehaviour
     void Move(Vector3 dir)
     {
         //calculate for obstruct
-        Vector3 atkPoint = new Vector3(transform.position.x, transform.position.y + .5f, transform.position.z);
+        Vector3 origin = new Vector3(transform.position.x, transform.position.y + .5f, transform.position.z);
         // The obstacle ray is cast along the current velocity, not the new direction, for 1 unit
         // from half a unit above the feet.
-        if (!Physics.Raycast(atkPoint, GetComponent<Rigidbody>().velocity, 1.0f))
+        if (!Physics.Raycast(origin, GetComponent<Rigidbody>().velocity, 1.0f))
         {
             anim.SetBool("atk", false);
             GetComponent<Rigidbody>().velocity = dir * data.currentSpd;

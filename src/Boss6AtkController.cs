@@ -45,7 +45,8 @@ public class Boss6AtkController : MonoBehaviour
 
     void AimingCharacter()
     {
-        // dir is flattened from the boss root to the hero, so it includes any height difference.
+        // dir runs from the boss root to the hero and is not flattened, so it includes any height
+        // difference.
         dir = (character.transform.position - data.gameObject.transform.position).normalized;
         Facing(dir);
     }

@@ -289,7 +289,7 @@ public class Boss6Controller : MonoBehaviour
       temp_zone.transform.GetChild(index).gameObject.SetActive(true);
       StartCoroutine("CloseZone", temp_zone.transform.GetChild(index).gameObject);
       // The wave starts 4 units back along the opposite of its move direction and is rotated 90
-      // degrees for odd indices.
+      // degrees for even indices.
       Vector3 startPos = new Vector3(-wisdom_atkDir[index].x * 4, wisdom_atkDir[index].y, -wisdom_atkDir[index].z * 4);
       GameObject temp_wave = (GameObject)Instantiate(wisdomAtk, startPos, Quaternion.Euler(0, 90 * ((index + 1) % 2), 0));
       temp_wave.GetComponent<ADBoss6WisdomAtk>().thisDamage = data.atkDmg * 2;
@@ -614,8 +614,8 @@ public class Boss6Controller : MonoBehaviour
     Vector3 heading = (character.transform.position - transform.position).normalized;
     // The sign of the cross product's y tells on which side of the heading the obstacle lies,
     // choosing the side to sidestep towards.
-    Vector3 head = Vector3.Cross(heading, data.stuckObj - transform.position).normalized;
-    if (head.y < 0)
+    Vector3 cross = Vector3.Cross(heading, data.stuckObj - transform.position).normalized;
+    if (cross.y < 0)
       dirTrigger = -1;
     else
       dirTrigger = 1;

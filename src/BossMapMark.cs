@@ -46,13 +46,13 @@ public class BossMapMark : MonoBehaviour
             }
             else
             {
-            float speed = 0f;
-            float altitude = 0f;
+            float edgeX = 0f;
+            float edgeY = 0f;
             // Unit direction scaled to an ellipse of 420 by 300; a room straight to the right
             // gives (420, 0).
-            speed = direction.x * 420f;
-            altitude = direction.y * 300f;
-            transform.localPosition = new Vector3(speed, altitude, 0);
+            edgeX = direction.x * 420f;
+            edgeY = direction.y * 300f;
+            transform.localPosition = new Vector3(edgeX, edgeY, 0);
             }
             return;
         }

@@ -17,16 +17,16 @@ public class BuffManager : MonoBehaviour {
 	public void GainBuff(int type, string name, float time, float amount, int count = 0) {
 		// Copies the template icon under the same parent; the new buff joins buffList and is found
 		// by name.
-		var iicon = (GameObject)Instantiate (buffIcon, Vector3.zero, Quaternion.identity);
-		iicon.GetComponent<BuffIcon> ().type = type;
-		iicon.GetComponent<BuffIcon> ().buffName = name;
-		iicon.GetComponent<BuffIcon> ().uptime = time;
-		iicon.GetComponent<BuffIcon> ().amount = amount;
-		iicon.GetComponent<BuffIcon> ().count = count;
-		iicon.transform.SetParent (buffIcon.transform.parent);
-		iicon.transform.localScale = new Vector3 (1f, 1f, 1f);
-		iicon.SetActive (true);
-		buffList.Add (iicon);
+		var icon = (GameObject)Instantiate (buffIcon, Vector3.zero, Quaternion.identity);
+		icon.GetComponent<BuffIcon> ().type = type;
+		icon.GetComponent<BuffIcon> ().buffName = name;
+		icon.GetComponent<BuffIcon> ().uptime = time;
+		icon.GetComponent<BuffIcon> ().amount = amount;
+		icon.GetComponent<BuffIcon> ().count = count;
+		icon.transform.SetParent (buffIcon.transform.parent);
+		icon.transform.localScale = new Vector3 (1f, 1f, 1f);
+		icon.SetActive (true);
+		buffList.Add (icon);
 	}
 
 	/// <summary>
@@ -64,8 +64,8 @@ public class BuffManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns the first buff with this name, or 0 if none exists, so a missing buff reads as no
-	/// stacks.
+	/// Returns the count of the first buff with this name, or 0 if none exists, so a missing buff
+	/// reads as no stacks.
 	/// </summary>
 	public int GetCount(string name) {
 		int t = 0;

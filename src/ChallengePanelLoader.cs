@@ -368,11 +368,11 @@ public class ChallengePanelLoader : MonoBehaviour
 	{
 		slot.GetComponent<ChallengeSlotData> ().record = record;
 
-		int mightlv1 = record.detail.activePower1;
+		int activePower1 = record.detail.activePower1;
 
 
-		int mightlv2 = record.detail.activePower2;
-		int mightlv3 = record.detail.activePower3;
+		int activePower2 = record.detail.activePower2;
+		int activePower3 = record.detail.activePower3;
 
 		// Child 0 is the default portrait and child 1 the alternative; records with
 		// characterNumber 1 keep the template's state.
@@ -384,14 +384,14 @@ public class ChallengePanelLoader : MonoBehaviour
 
 		// Each MightN holder has one child per power id 1 to 5, so id 3 turns on child 2; id 0
 		// shows nothing.
-		if(mightlv1 > 0)
-			slot.transform.FindChild ("Might1").transform.GetChild (mightlv1 - 1).gameObject.SetActive (true);
+		if(activePower1 > 0)
+			slot.transform.FindChild ("Might1").transform.GetChild (activePower1 - 1).gameObject.SetActive (true);
 	
-		if(mightlv2 > 0)
-			slot.transform.FindChild ("Might2").transform.GetChild (mightlv2 - 1).gameObject.SetActive (true);
+		if(activePower2 > 0)
+			slot.transform.FindChild ("Might2").transform.GetChild (activePower2 - 1).gameObject.SetActive (true);
 		
-		if(mightlv3 > 0)
-			slot.transform.FindChild ("Might3").transform.GetChild (mightlv3 - 1).gameObject.SetActive (true);
+		if(activePower3 > 0)
+			slot.transform.FindChild ("Might3").transform.GetChild (activePower3 - 1).gameObject.SetActive (true);
 	}
 
 	/// <summary>
@@ -410,7 +410,7 @@ public class ChallengePanelLoader : MonoBehaviour
 	public void LufaSkill1()
 	{
 		// The skill file is laid out in blocks of seven lines: a base line then one line per power
-		// id 0 to 6 offsets; here lines 0 to 6, with line 1+id for the power variant.
+		// id 0 to 5; here lines 0 to 6, with line 1+id for the power variant.
 		skillString = skillDetail[0].ToString().Split(";"[0]);
 		mightString = skillDetail[currentrecord.detail.activePower1 + 1].ToString().Split(";"[0]);
 		skilltitleText.text = skillString[0];

@@ -600,7 +600,7 @@ public class CharaController : MonoBehaviour {
             {
                 if (!buffManager.BuffExist("ShockWaveStack"))
                 {
-                    buffManager.GainBuff(7, "ShockWaveStack", 0, 0, 1);
+                    buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "ShockWaveStack", 0, 0, 1);
                 }
                 else if (buffManager.GetCount("ShockWaveStack") < 15)
                 {
@@ -617,7 +617,7 @@ public class CharaController : MonoBehaviour {
                     skill1EnConsumed -= 50;
                     if (!buffManager.BuffExist("FreeAoe"))
                     {
-                        buffManager.GainBuff(7, "FreeAoe", 0, 0, 2);
+                        buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "FreeAoe", 0, 0, 2);
                     }
                     else if (buffManager.GetCount("FreeAoe") < 6)
                     {
@@ -1068,7 +1068,7 @@ public class CharaController : MonoBehaviour {
     {
         // Heals basichealRatio of maxHealth for every 5 energy, floored, capped at maxhealRatio of
         // maxHealth and at missing health. Example: en 5, ratio 0.05, maxHealth 400 heals 20.
-        float heal = Mathf.FloorToInt((float)en/ 5 * maxHealth * basichealRatio);
+        float heal = Mathf.FloorToInt(en/ 5 * maxHealth * basichealRatio);
         if(heal > maxHealth * maxhealRatio)
         {
             heal = maxHealth * maxhealRatio;

@@ -14,7 +14,7 @@ public class CharacterData : MonoBehaviour {
 	public int currentFaith;
 	public int activedSeal;
 
-	int currentCount;
+	int currentSlot;
 	int activeCharacter;
 	SavedCharacterInfo SaveSlot1;
 	SavedCharacterInfo SaveSlot2;
@@ -82,7 +82,7 @@ public class CharacterData : MonoBehaviour {
 		activeCharacter=select;
 	}
 	public void SaveCharacterInfo(){
-		string path = Path.Combine(Application.persistentDataPath,"charainfo"+currentCount+".dat");
+		string path = Path.Combine(Application.persistentDataPath,"charainfo"+currentSlot+".dat");
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = File.Create (path);
 		SavedCharacterInfo data = new SavedCharacterInfo();
@@ -100,8 +100,8 @@ public class CharacterData : MonoBehaviour {
 	
 	}
 	
-	public SavedCharacterInfo LoadCharacterInfo(int count){
-		string path = Path.Combine(Application.persistentDataPath,"charainfo"+count+".dat");
+	public SavedCharacterInfo LoadCharacterInfo(int slot){
+		string path = Path.Combine(Application.persistentDataPath,"charainfo"+slot+".dat");
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = File.Open(path, FileMode.Open);
 		SavedCharacterInfo data;
@@ -113,13 +113,13 @@ public class CharacterData : MonoBehaviour {
 			return null;
 		}
 
-		currentCount = count;
+		currentSlot = slot;
 		file.Close ();
 		return data;
 	}
-	public void SetSlot(int count){
-		currentCount = count;
-		if (count==1) {
+	public void SetSlot(int slot){
+		currentSlot = slot;
+		if (slot==1) {
 						currentLufa = SaveSlot1.lufa;
 			currentHerl = SaveSlot1.herl;
 			currentCreed=SaveSlot1.creed;
@@ -127,7 +127,7 @@ public class CharacterData : MonoBehaviour {
 			currentFaith=SaveSlot1.faith;
 			activedSeal=SaveSlot1.activedSeal;
 				}
-		else if (count==2) {
+		else if (slot==2) {
 			currentLufa = SaveSlot2.lufa;
 			currentHerl = SaveSlot2.herl;
 			currentCreed=SaveSlot2.creed;
@@ -135,7 +135,7 @@ public class CharacterData : MonoBehaviour {
 			currentFaith=SaveSlot2.faith;
 			activedSeal=SaveSlot2.activedSeal;
 				}
-		else if (count==3) {
+		else if (slot==3) {
 			currentLufa = SaveSlot3.lufa;
 			currentHerl = SaveSlot3.herl;
 			currentCreed=SaveSlot3.creed;
@@ -144,16 +144,16 @@ public class CharacterData : MonoBehaviour {
 			activedSeal=SaveSlot3.activedSeal;
 				}
 	}
-	public void CreateCharacter(int count){
+	public void CreateCharacter(int slot){
 		
-		string path = Path.Combine(Application.persistentDataPath,"charainfo"+count+".dat");
+		string path = Path.Combine(Application.persistentDataPath,"charainfo"+slot+".dat");
 		BinaryFormatter bf = new BinaryFormatter();
 		FileStream file = File.Create (path);
 		SavedCharacterInfo data = new SavedCharacterInfo();
 
 		bf.Serialize (file, data);
 		file.Close ();
-		currentCount = count;
+		currentSlot = slot;
 		currentLufa = data.lufa;
 		currentHerl = data.herl;
 		currentCreed=data.creed;
@@ -161,13 +161,13 @@ public class CharacterData : MonoBehaviour {
 		currentFaith=data.faith;
 		activedSeal=data.activedSeal;
 
-		if (count==1) {
+		if (slot==1) {
 			SaveSlot1=data;
 		}
-		else if (count==2) {
+		else if (slot==2) {
 			SaveSlot2=data;
 		}
-		else if (count==3) {
+		else if (slot==3) {
 			SaveSlot3=data;
 		}
 	}

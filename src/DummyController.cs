@@ -86,17 +86,17 @@ public class DummyController : MonoBehaviour
     }
 
     /// <summary>
-    /// The Update loop does the walking; f is the facing applied on arrival and disappear
+    /// The Update loop does the walking; facing is applied on arrival and disappear
     /// deactivates the object then.
     /// </summary>
-    public void MoveTo(Vector3 des, int f, bool disappear)
+    public void MoveTo(Vector3 des, int facing, bool disappear)
     {
         activeAnim.gameObject.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
         startAnim.gameObject.SetActive(false);
         doMove = true;
         destination = des;
         disappearAfterMove = disappear;
-        faceDir = f;
+        faceDir = facing;
     }
 
     public void Facing(float dir)
@@ -114,39 +114,39 @@ public class DummyController : MonoBehaviour
         int dir = 0;
         // z of 0 gives Infinity or NaN here, but those cases fall through to the axis-aligned
         // branches below.
-        float tempdata = Mathf.Abs(heading.x / heading.z);
+        float slope = Mathf.Abs(heading.x / heading.z);
         if (heading.x > 0 && heading.z > 0)
         {
-            if (tempdata > 2.4)
+            if (slope > 2.4)
                 dir = 5;
-            else if (tempdata < 0.6)
+            else if (slope < 0.6)
                 dir = 7;
             else
                 dir = 6;
         }
         else if (heading.x > 0 && heading.z < 0)
         {
-            if (tempdata > 2.4)
+            if (slope > 2.4)
                 dir = 5;
-            else if (tempdata < 0.6)
+            else if (slope < 0.6)
                 dir = 3;
             else
                 dir = 4;
         }
         else if (heading.x < 0 && heading.z < 0)
         {
-            if (tempdata > 2.4)
+            if (slope > 2.4)
                 dir = 1;
-            else if (tempdata < 0.6)
+            else if (slope < 0.6)
                 dir = 3;
             else
                 dir = 2;
         }
         else if (heading.x < 0 && heading.z > 0)
         {
-            if (tempdata > 2.4)
+            if (slope > 2.4)
                 dir = 1;
-            else if (tempdata < 0.6)
+            else if (slope < 0.6)
                 dir = 7;
             else
                 dir = 8;

@@ -57,10 +57,10 @@ public class ElectroSensor : MonoBehaviour
             {
                 SoundManager.instance.PlaySingleSFX(thunderSound);
                 electroCount++;
-                GameObject _t = Instantiate(electroEffect);
-                _t.transform.localPosition = col.gameObject.transform.localPosition;
-                _t.transform.localRotation = Quaternion.Euler(0, 90, 0);
-                _t.SetActive(true);
+                GameObject effect = Instantiate(electroEffect);
+                effect.transform.localPosition = col.gameObject.transform.localPosition;
+                effect.transform.localRotation = Quaternion.Euler(0, 90, 0);
+                effect.SetActive(true);
 
                 col.GetComponent<EnemyData>().gotDamage(chara.GetDamage(0));
             }

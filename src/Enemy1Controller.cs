@@ -132,10 +132,10 @@ public class Enemy1Controller : MonoBehaviour
             float distance = (character.transform.position - transform.position).magnitude; //캐릭터와의 거리
             Vector3 dir = (character.transform.position - transform.position).normalized;   //캐릭터방향 단위벡터
             //레이 쏠 위치
-            Vector3 charPos = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
+            Vector3 selfPos = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
             Vector3 victimPos = new Vector3(character.transform.position.x, character.transform.position.y + 0.5f, character.transform.position.z);
             //레이히트 없음 && 캐릭터 생존 중
-            if (!Physics.Linecast(charPos, victimPos) && !character.GetComponent<CharaController>().isDead)
+            if (!Physics.Linecast(selfPos, victimPos) && !character.GetComponent<CharaController>().isDead)
             {
                 // Only the first tick after spotting cancels Wandering, so the block timer and the
                 // spot sound start once per sighting.
@@ -166,7 +166,7 @@ public class Enemy1Controller : MonoBehaviour
                 }
             }
             //사이에 벽 있고 캐릭터 생존 중
-            else if (Physics.Linecast(charPos, victimPos) && !character.GetComponent<CharaController>().isDead)
+            else if (Physics.Linecast(selfPos, victimPos) && !character.GetComponent<CharaController>().isDead)
             {
                 // With a wall in between it falls back to wandering, but SpotEnemy keeps ticking,
                 // so a clear line of sight resumes the chase.
@@ -293,32 +293,32 @@ public class Enemy1Controller : MonoBehaviour
         // A ratio |x/z| above 1 means the heading is nearer the x axis: Dir 3 for +x, 1 for -x;
         // otherwise 4 for +z, 2 for -z. A ratio of exactly 1 matches no branch and leaves Dir
         // unchanged.
-        float cosNum = Mathf.Abs(heading.x / heading.z);
+        float slope = Mathf.Abs(heading.x / heading.z);
 
         //1사분면
-        if (heading.x >= 0 && heading.z >= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        if (heading.x >= 0 && heading.z >= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 3);
-        else if (heading.x >= 0 && heading.z >= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x >= 0 && heading.z >= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 4);
 
 
         //4사분면
-        else if (heading.x >= 0 && heading.z <= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x >= 0 && heading.z <= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 3);
-        else if (heading.x >= 0 && heading.z <= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x >= 0 && heading.z <= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 2);
 
 
         //3사분면
-        else if (heading.x <= 0 && heading.z <= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x <= 0 && heading.z <= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 1);
-        else if (heading.x <= 0 && heading.z <= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x <= 0 && heading.z <= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 2);
 
         //2사분면
-        else if (heading.x <= 0 && heading.z >= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x <= 0 && heading.z >= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 1);
-        else if (heading.x <= 0 && heading.z >= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x <= 0 && heading.z >= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 4);
     }
 

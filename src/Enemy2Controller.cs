@@ -102,14 +102,14 @@ public class Enemy2Controller : MonoBehaviour
             float distance = (character.transform.position - transform.position).magnitude; //캐릭터와의 거리
             Vector3 dir = (character.transform.position - transform.position).normalized;   //캐릭터방향 단위벡터
             //레이 쏠 위치
-            Vector3 charPos = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
+            Vector3 selfPos = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
             Vector3 victimPos = new Vector3(character.transform.position.x, character.transform.position.y + 0.5f, character.transform.position.z);
             //도망
             if (isDodge)
             {
                 // The dodge ends beyond 2 units, or when a wall is within 1 unit behind; speed
                 // goes back to maxSpd.
-                if (distance > 2.0f || Physics.Raycast(charPos, -dir, 1.0f))//멀어지면 원래대로
+                if (distance > 2.0f || Physics.Raycast(selfPos, -dir, 1.0f))//멀어지면 원래대로
                 {
                     data.currentSpd = data.maxSpd; //원래 속도로
                     Stay();
@@ -126,7 +126,7 @@ public class Enemy2Controller : MonoBehaviour
             //레이히트 없음 && 캐릭터 생존 중 && 도망중 아님
             else if (!isDodge)
             {
-                if (!Physics.Linecast(charPos, victimPos) && !character.GetComponent<CharaController>().isDead)
+                if (!Physics.Linecast(selfPos, victimPos) && !character.GetComponent<CharaController>().isDead)
                 {
                     if (this.IsInvoking("Wandering")) //배회 함수를 false , 정지
                     {
@@ -137,7 +137,7 @@ public class Enemy2Controller : MonoBehaviour
                     }
                     Facing(dir);
                     //마법 사정거리에 들어옴 && 도망중이 아님 && 벽없음
-                    if (distance < 1.0f && !isDodge && !Physics.Raycast(charPos, -dir, 1.0f))
+                    if (distance < 1.0f && !isDodge && !Physics.Raycast(selfPos, -dir, 1.0f))
                     {
                         if (!this.IsInvoking("Dodging"))
                             Invoke("Dodging", 2.0f);//도망2초 후 시작
@@ -172,7 +172,7 @@ public class Enemy2Controller : MonoBehaviour
                     }
                 }
                 //레이히트 있음 && 캐릭터 생존 중
-                else if (Physics.Linecast(charPos, victimPos) && !character.GetComponent<CharaController>().isDead)
+                else if (Physics.Linecast(selfPos, victimPos) && !character.GetComponent<CharaController>().isDead)
                 {
                     // There is no block here. With a wall in between it falls back to wandering
                     // while SpotEnemy keeps ticking.
@@ -326,32 +326,32 @@ public class Enemy2Controller : MonoBehaviour
     {
         // A ratio |x/z| above 1 picks Dir 3 or 1 for x; otherwise 4 or 2 for z. A ratio of exactly
         // 1 leaves Dir unchanged.
-        float cosNum = Mathf.Abs(heading.x / heading.z);
+        float slope = Mathf.Abs(heading.x / heading.z);
 
         //1사분면
-        if (heading.x >= 0 && heading.z >= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        if (heading.x >= 0 && heading.z >= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 3);
-        else if (heading.x >= 0 && heading.z >= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x >= 0 && heading.z >= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 4);
 
 
         //4사분면
-        else if (heading.x >= 0 && heading.z <= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x >= 0 && heading.z <= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 3);
-        else if (heading.x >= 0 && heading.z <= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x >= 0 && heading.z <= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 2);
 
 
         //3사분면
-        else if (heading.x <= 0 && heading.z <= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x <= 0 && heading.z <= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 1);
-        else if (heading.x <= 0 && heading.z <= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x <= 0 && heading.z <= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 2);
 
         //2사분면
-        else if (heading.x <= 0 && heading.z >= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x <= 0 && heading.z >= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 1);
-        else if (heading.x <= 0 && heading.z >= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x <= 0 && heading.z >= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 4);
     }
 

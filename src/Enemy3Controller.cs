@@ -214,7 +214,7 @@ public class Enemy3Controller : MonoBehaviour
     {
         isChasing = false;
         data.objSound.PlaySound(atkSound);
-        // Started by name, so the StopAllCoroutines in Disable ends it.
+        // Started by name, so StopCoroutine("AttackProcess") can end it.
         StartCoroutine("AttackProcess");
     }
     IEnumerator AttackProcess()
@@ -265,32 +265,32 @@ public class Enemy3Controller : MonoBehaviour
     ////몸체 기능
     void Facing(Vector3 heading)
     {
-        float cosNum = Mathf.Abs(heading.x / heading.z);
+        float slope = Mathf.Abs(heading.x / heading.z);
 
         //1사분면
-        if (heading.x >= 0 && heading.z >= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        if (heading.x >= 0 && heading.z >= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 3);
-        else if (heading.x >= 0 && heading.z >= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x >= 0 && heading.z >= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 4);
 
 
         //4사분면
-        else if (heading.x >= 0 && heading.z <= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x >= 0 && heading.z <= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 3);
-        else if (heading.x >= 0 && heading.z <= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x >= 0 && heading.z <= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 2);
 
 
         //3사분면
-        else if (heading.x <= 0 && heading.z <= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x <= 0 && heading.z <= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 1);
-        else if (heading.x <= 0 && heading.z <= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x <= 0 && heading.z <= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 2);
 
         //2사분면
-        else if (heading.x <= 0 && heading.z >= 0 && cosNum.CompareTo(1) == 1) //x축에 가까운 경우
+        else if (heading.x <= 0 && heading.z >= 0 && slope.CompareTo(1) == 1) //x축에 가까운 경우
             anim.SetFloat("Dir", 1);
-        else if (heading.x <= 0 && heading.z >= 0 && cosNum.CompareTo(1) == -1) //z축에 가까운 경우
+        else if (heading.x <= 0 && heading.z >= 0 && slope.CompareTo(1) == -1) //z축에 가까운 경우
             anim.SetFloat("Dir", 4);
     }
 

@@ -303,7 +303,7 @@ public class Enemy4Controller : MonoBehaviour
             dirTrigger = 1;
         }
 
-        Vector3 nCross = Vector3.Cross(heading,Vector3.up) * dirTrigger;
+        Vector3 sideDir = Vector3.Cross(heading,Vector3.up) * dirTrigger;
 
         // If something lies within 1 unit along the current velocity, the enemy stops rather than
         // sidestepping into it.
@@ -319,9 +319,9 @@ public class Enemy4Controller : MonoBehaviour
 
             rigid.velocity = heading * data.currentSpd;
             // This overwrites the previous line, so only the sideways velocity takes effect.
-            rigid.velocity = nCross * data.currentSpd * 0.7f;
+            rigid.velocity = sideDir * data.currentSpd * 0.7f;
 
-            Facing(nCross);
+            Facing(sideDir);
         }
     }
 

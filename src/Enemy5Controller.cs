@@ -99,7 +99,6 @@ public class Enemy5Controller : MonoBehaviour
         }
         else
         {
-            // The distance check comes before the line of sight test below.
             float dist = (character.transform.position - transform.position).magnitude;
             Vector3 heading = (character.transform.position - transform.position).normalized;
 
@@ -210,7 +209,7 @@ public class Enemy5Controller : MonoBehaviour
             dirTrigger = 1;
         }
 
-        Vector3 nCross = Vector3.Cross(heading,Vector3.up) * dirTrigger;
+        Vector3 sideDir = Vector3.Cross(heading,Vector3.up) * dirTrigger;
 
         if(Physics.Raycast(transform.position,rigid.velocity,1))
         {
@@ -224,9 +223,9 @@ public class Enemy5Controller : MonoBehaviour
 
             rigid.velocity = heading * data.currentSpd;
             // This overwrites the previous line, so only the sideways velocity remains.
-            rigid.velocity = nCross * data.currentSpd * 0.7f;
+            rigid.velocity = sideDir * data.currentSpd * 0.7f;
 
-            Facing(nCross);
+            Facing(sideDir);
         }
     }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Every 0.5 s gives energy 5 plus 2 per enemy seen in the last window and sets the aura stack to 1
+/// Every 1 s gives energy 5 plus 2 per enemy seen in the last window and sets the aura stack to 1
 /// plus that count.
 /// </summary>
 public class EnergyRecoverySensor : MonoBehaviour

@@ -588,29 +588,29 @@ public class HerlAttackController : MonoBehaviour {
     void EnergyDetectionMnS()
     {
         int maxcount = (int) (chara.maxEnergy / consumedEnergy);
-        int min1count = Mathf.CeilToInt(chara.currentEnergy / consumedEnergy);
-        int otherEnergy = maxcount - min1count;
+        int filledSlots = Mathf.CeilToInt(chara.currentEnergy / consumedEnergy);
+        int emptySlots = maxcount - filledSlots;
 
-        if (otherEnergy > 0 && !chara.buffManager.BuffExist("SunBuff"))
+        if (emptySlots > 0 && !chara.buffManager.BuffExist("SunBuff"))
         {
             chara.buffManager.GainBuff(1, "SunBuff", 0, 1.1f, 1);
         }
-        else if (otherEnergy >= 0 && otherEnergy - chara.buffManager.GetCount("SunBuff") != 0)
+        else if (emptySlots >= 0 && emptySlots - chara.buffManager.GetCount("SunBuff") != 0)
         {
-            int otherbuffEnergy = chara.buffManager.GetCount("SunBuff");
+            int sunStacks = chara.buffManager.GetCount("SunBuff");
             // The last argument is the change in stacks, so the stack count converges to
-            // otherEnergy.
-            chara.buffManager.RefreshBuff("SunBuff", false, 1 + (otherEnergy * 0.1f), otherEnergy - otherbuffEnergy);
+            // emptySlots.
+            chara.buffManager.RefreshBuff("SunBuff", false, 1 + (emptySlots * 0.1f), emptySlots - sunStacks);
         }
 
-        if (min1count > 0 && !chara.buffManager.BuffExist("MoonBuff"))
+        if (filledSlots > 0 && !chara.buffManager.BuffExist("MoonBuff"))
         {
             chara.buffManager.GainBuff(2, "MoonBuff", 0, 1.05f, 1);
         }
-        else if (min1count >= 0 && min1count - chara.buffManager.GetCount("MoonBuff") != 0)
+        else if (filledSlots >= 0 && filledSlots - chara.buffManager.GetCount("MoonBuff") != 0)
         {
-            int min1buffEnergy = chara.buffManager.GetCount("MoonBuff");
-            chara.buffManager.RefreshBuff("MoonBuff", false, 1 + (min1count * 0.1f), min1count - min1buffEnergy);
+            int moonStacks = chara.buffManager.GetCount("MoonBuff");
+            chara.buffManager.RefreshBuff("MoonBuff", false, 1 + (filledSlots * 0.1f), filledSlots - moonStacks);
         }
     }
 
@@ -638,7 +638,7 @@ public class HerlAttackController : MonoBehaviour {
     {
         if (!chara.buffManager.BuffExist("ArrowBoost"))
         {
-            chara.buffManager.GainBuff(7, "ArrowBoost", 0, 0, 2);
+            chara.buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "ArrowBoost", 0, 0, 2);
         }
         else
         {

@@ -157,7 +157,7 @@ public class HerlEpiphany : MonoBehaviour {
         {
             buffEffect.Play();
             SoundManager.instance.PlaySingleSFX(buffSound);
-            chara.buffManager.GainBuff(7, "ReloadSystem", 0f, 0, 15);
+            chara.buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "ReloadSystem", 0f, 0, 15);
         }
         else
         {
@@ -248,9 +248,9 @@ public class HerlEpiphany : MonoBehaviour {
     {
         // Drains 50 energy every 3 s, once per physics step; the buff is removed when energy
         // reaches 0.
-        float fillValue = 50 * Time.fixedDeltaTime / 3;
+        float drainValue = 50 * Time.fixedDeltaTime / 3;
 
-        if (chara.currentEnergy - fillValue <= 0)
+        if (chara.currentEnergy - drainValue <= 0)
         {
             chara.currentEnergy = 0;
             CancelInvoke("ShenLongBuff");
@@ -258,7 +258,7 @@ public class HerlEpiphany : MonoBehaviour {
         }
         else
         {
-            chara.currentEnergy -= fillValue;
+            chara.currentEnergy -= drainValue;
         }
 
     }
@@ -269,7 +269,7 @@ public class HerlEpiphany : MonoBehaviour {
         SoundManager.instance.PlaySingleSFX(buffSound);
         if (!chara.GetComponentInChildren<HerlAttackController>().powershootSwitch)
         {
-            chara.buffManager.GainBuff(7, "PowerShooting", 0f, 0, 0);
+            chara.buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "PowerShooting", 0f, 0, 0);
             chara.GetComponentInChildren<HerlAttackController>().powershootSwitch = true;
         }
         else

@@ -58,14 +58,13 @@ public class HerlSkillManager : MonoBehaviour
                 epi_might1.color = new Color(0, 1, 0, 1f);
                 break;
             case 4:
-                int range = GameObject.Find("DataHolder").GetComponent<CharacterData>().currentHerl.powerLevel[4];
+                int level = GameObject.Find("DataHolder").GetComponent<CharacterData>().currentHerl.powerLevel[4];
                 GetComponentInChildren<HerlAttackController>().consumedEnergy = 25.0f;
                 // Scales whatever chargeTime already holds, so running this twice compounds it. At
-                // level 4 the factor is 1.5 - 0.2 = 1.3, a 30% longer charge; only from level 10
+                // level 4 the factor is 1.5 - 0.2 = 1.3, a 30% longer charge; only above level 10
                 // does it shorten the charge.
-                GetComponentInChildren<HerlAttackController>().chargeTime *= (1.5f - 0.05f*range);
-                // Restarts the current charge at the new length so the first charge uses the
-                // adjusted time.
+                GetComponentInChildren<HerlAttackController>().chargeTime *= (1.5f - 0.05f*level);
+                // ChargeEnergy sets currentchargeTime again from chargeTime on every tick.
                 GetComponentInChildren<HerlAttackController>().currentchargeTime = GetComponentInChildren<HerlAttackController>().chargeTime;
                 might1.color = new Color(0, 0.3f, 1, 1f);
                 epi_might1.color = new Color(0, 0.3f, 1, 1f);

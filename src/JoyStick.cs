@@ -151,7 +151,7 @@ public class JoyStick : MonoBehaviour
 	
 	/// <summary>
 	/// Returns 0 at the centre, 2 down, 4 right, 6 up, 8 left, and 1, 3, 5, 7 for the diagonals,
-	/// counted clockwise from lower left.
+	/// counted anticlockwise from lower left.
 	/// </summary>
 	public int getInputDirection(float inputx, float inputy)
 	{

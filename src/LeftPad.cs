@@ -108,12 +108,12 @@ public class LeftPad : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointe
 		if(phyScreenRatio>1.4f)
 		{
 			RectTransform lpadRect=transform.GetComponent<RectTransform>();
-			Vector3 pos=new Vector3(transform.localScale.x * 1.3f,transform.localScale.y * 1.3f,1);
+			Vector3 scale=new Vector3(transform.localScale.x * 1.3f,transform.localScale.y * 1.3f,1);
 			Vector2 sizeDelta=new Vector2(lpadRect.sizeDelta.x * 1.3f,lpadRect.sizeDelta.y * 1.3f);
 			
 			lpadRect.sizeDelta=sizeDelta;
-			lufabtnSum.transform.localScale=pos;
-			herlbtnSum.transform.localScale=pos;
+			lufabtnSum.transform.localScale=scale;
+			herlbtnSum.transform.localScale=scale;
 		}
 		
 		touchZone=lPad.GetComponent<RectTransform>().rect;

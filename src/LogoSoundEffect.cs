@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Its private methods have no callers here.
+/// PlaySound and CloseSelf are the logo clip's animation events.
 /// </summary>
 public class LogoSoundEffect : MonoBehaviour
 {

@@ -203,7 +203,7 @@ public class LufaEpiphany : MonoBehaviour {
             if (enNeed == 0) enNeed = 50;
             chara.currentEnergy -= enNeed;
             // Duration 20 matches the Invoke below that turns the aura off.
-            buffManager.GainBuff(7, "EnRecoveryAura", 20, 0, 1);
+            buffManager.GainBuff(BuffManager.Buff.BuffType.Depict, "EnRecoveryAura", 20, 0, 1);
             enRecoveryAura.SetActive(true);
        
             Invoke("StopEpiphany23", 20.0f);

@@ -83,9 +83,9 @@ public class LufaSkillManager : MonoBehaviour {
             case 4:
                 chara.skill1EN = 0;
                 lufaAtk.isDebuff = true;
-                int index4 = GameObject.Find("DataHolder").GetComponent<CharacterData>().currentLufa.powerLevel[4];
+                int level = GameObject.Find("DataHolder").GetComponent<CharacterData>().currentLufa.powerLevel[4];
                 // Level 2 gives a bonus of 0.30.
-                chara.skill2Bonus = 0.2f + (index4 * 0.05f);
+                chara.skill2Bonus = 0.2f + (level * 0.05f);
                 might1.color = new Color(0, 0.3f, 1.0f, 1.0f);
                 epi_might1.color = new Color(0, 0.3f, 1.0f, 1.0f);
                 break;

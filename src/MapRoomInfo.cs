@@ -96,11 +96,11 @@ public class MapRoomInfo : MonoBehaviour {
 				}
 
 				//定義最後一個遇到的索引值
-				int a = maplist.GetCurrentMapList ()[posX, posY].TStones.Count - 1;
+				int lastIndex = maplist.GetCurrentMapList ()[posX, posY].TStones.Count - 1;
 
 				//取得最後遇到的差距
 				int first = maplist.GetCurrentMapList ()[posX, posY].TStones [0].FoeType;
-				int last = maplist.GetCurrentMapList ()[posX, posY].TStones [a].FoeType;
+				int last = maplist.GetCurrentMapList ()[posX, posY].TStones [lastIndex].FoeType;
 				int random = maplist.GetCurrentMapList ()[posX, posY].REnemys.Type;
 			
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Drives the phantom's attacks on its current target; the methods with no callers in these files
-/// look meant for animation events.
+/// are the attack clips' animation events.
 /// </summary>
 public class PhantomAtkCotroller : MonoBehaviour {
 

@@ -124,12 +124,12 @@ public class PhantomController : MonoBehaviour {
 	
 	void FacingCharacter(Vector3 heading){
 		int dir=0;
-		float c= Mathf.Abs(heading.x/heading.z);
+		float ratio= Mathf.Abs(heading.x/heading.z);
 		if (heading.x>0 && heading.z>0){
-			if (c>2.4){
+			if (ratio>2.4){
 				dir=5;
 			}
-			else if (c<0.6){
+			else if (ratio<0.6){
 				dir=7;
 			}
 			else{
@@ -137,11 +137,11 @@ public class PhantomController : MonoBehaviour {
 			}
 		}
 		else if (heading.x>0 && heading.z<0){
-			if (c>2.4){
+			if (ratio>2.4){
 				dir=5;
 			}
 			
-			else if(c<0.6){
+			else if(ratio<0.6){
 				dir=3;
 			}
 			else{
@@ -149,11 +149,11 @@ public class PhantomController : MonoBehaviour {
 			}
 		}
 		else if (heading.x<0 && heading.z<0){
-			if (c>2.4){
+			if (ratio>2.4){
 				dir=1;
 			}
 			
-			else if(c<0.6){
+			else if(ratio<0.6){
 				dir=3;
 			}
 			else{
@@ -161,11 +161,11 @@ public class PhantomController : MonoBehaviour {
 			}
 		}
 		else if (heading.x<0 && heading.z>0){
-			if (c>2.4){
+			if (ratio>2.4){
 				dir=1;
 			}
 			
-			else if(c<0.6){
+			else if(ratio<0.6){
 				dir=7;
 			}
 			else{

@@ -1962,8 +1962,7 @@ public class ScenarioDirector : MonoBehaviour
 		mapBtn.interactable = true;
 		mapCompleted = true;
 		data.MapComplete ();
-		// The immortality from the mission is ended, and any enemies left are removed, before the
-		// map is counted as complete.
+		// The immortality from the mission is ended, and any enemies left are removed.
 		character.GetComponent<CharaController> ().EndMissionImmortal ();
 		DestroyAllEnemy();
 		maproomloader.RefreshAllInfo ();

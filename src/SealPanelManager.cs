@@ -130,9 +130,9 @@ public class SealPanelManager : MonoBehaviour {
 	/// Marks the already-active seal at load; the active marker sits at y 160, above the selection
 	/// highlight at y 55.
 	/// </summary>
-	void InitiateSeal(int selected) {
+	void InitiateSeal(int activedSeal) {
 		activedEffect.SetActive(true);
-		switch(selected) {
+		switch(activedSeal) {
 		case 1:
 			activedEffect.transform.localPosition=new Vector3(-342,160,0);
 			break;
@@ -150,8 +150,8 @@ public class SealPanelManager : MonoBehaviour {
 			break;
 		}
 
-		if(selected>0) {
-			sealbutton.transform.GetChild(selected-1).gameObject.SetActive(true);
+		if(activedSeal>0) {
+			sealbutton.transform.GetChild(activedSeal-1).gameObject.SetActive(true);
 		}
 	}
 

@@ -31,8 +31,8 @@ public class SmoothCamera : MonoBehaviour
     {
         if (isFixed)
         {
-            // The camera only moves once the distance exceeds 0.5, so small movements leave it in
-            // place.
+            // targetPosition sits about 22 units from the hero, so the camera eases towards it on
+            // every frame.
             if ((charaTransform.position - targetPosition).magnitude > 0.5f)
             {
                 targetPosition = new Vector3(-13.5f + charaTransform.position.x, 11, -13.5f + charaTransform.position.z);

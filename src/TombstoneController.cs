@@ -36,7 +36,7 @@ public class TombstoneController : MonoBehaviour
 
     private Vector3 target;                         //指向
     private bool isAtk;                             //攻擊中
-    private GameObject tempUnit;                    //生成物
+    private GameObject foePrefab;                    //生成物
     private bool isSpawn;                           //召喚
     private float summontime;                       //重複召喚時間
     private bool challengestate;                    //挑戰狀態
@@ -83,19 +83,19 @@ public class TombstoneController : MonoBehaviour
         switch (foeType)
         {
             case 0:
-                tempUnit = Resources.Load("Prefeb/Object/Enemy1") as GameObject;
+                foePrefab = Resources.Load("Prefeb/Object/Enemy1") as GameObject;
                 break;
             case 1:
-                tempUnit = Resources.Load("Prefeb/Object/Enemy2") as GameObject;
+                foePrefab = Resources.Load("Prefeb/Object/Enemy2") as GameObject;
                 break;
             case 2:
-                tempUnit = Resources.Load("Prefeb/Object/Enemy3") as GameObject;
+                foePrefab = Resources.Load("Prefeb/Object/Enemy3") as GameObject;
                 break;
             case 3:
-                tempUnit = Resources.Load("Prefeb/Object/Enemy4") as GameObject;
+                foePrefab = Resources.Load("Prefeb/Object/Enemy4") as GameObject;
                 break;
             case 4:
-                tempUnit = Resources.Load("Prefeb/Object/Enemy5") as GameObject;
+                foePrefab = Resources.Load("Prefeb/Object/Enemy5") as GameObject;
                 break;
         }
 
@@ -109,7 +109,7 @@ public class TombstoneController : MonoBehaviour
             // release starts from the tombstone's position.
             for (int i = 0; i < 5; i++)
             {
-                GameObject tempFoe = Instantiate(tempUnit) as GameObject;
+                GameObject tempFoe = Instantiate(foePrefab) as GameObject;
                 tempFoe.transform.SetParent(this.transform);
                 tempFoe.GetComponent<EnemyData>().specialTrait = tombType;
                 tempFoe.transform.localPosition = Vector3.zero;
@@ -124,7 +124,7 @@ public class TombstoneController : MonoBehaviour
             summonlist = new List<GameObject>(5);
             for (int i = 0; i < 5; i++)
             {
-                GameObject tempFoe = Instantiate(tempUnit) as GameObject;
+                GameObject tempFoe = Instantiate(foePrefab) as GameObject;
                 tempFoe.transform.SetParent(this.transform);
                 tempFoe.GetComponent<EnemyData>().specialTrait = tombType;
                 tempFoe.transform.localPosition = Vector3.zero;
@@ -329,7 +329,7 @@ public class TombstoneController : MonoBehaviour
             }
             else
             {
-                GameObject tempObj = Instantiate(tempUnit, Vector3.zero, Quaternion.Euler(0, 0, 0)) as GameObject;
+                GameObject tempObj = Instantiate(foePrefab, Vector3.zero, Quaternion.Euler(0, 0, 0)) as GameObject;
                 tempObj.transform.position = new Vector3(this.transform.position.x + summonspot.x, 0, this.transform.position.z + summonspot.z);
                 tempObj.GetComponent<EnemyData>().specialTrait = tombType;
                 tempObj.SetActive(true);

@@ -29,7 +29,7 @@ public class Typer : MonoBehaviour
 	/// </summary>
 	private int subcount = 1;
 	public float typeDelay = .03f;
-	private int talkcount;
+	private int dialogScene;
 
 	void Awake()
 	{
@@ -99,30 +99,30 @@ public class Typer : MonoBehaviour
 		subnum = 0;
 		subcount = 1;
 		typing = false;
-		// talkcount picks which director eyecatch callback the scene uses, and the portraits shown
+		// dialogScene picks which director eyecatch callback the scene uses, and the portraits shown
 		// are those present in that scene.
 		if (file == "FirstRoomDialog_chinese" || file == "FirstRoomDialog_english")
 		{
-			talkcount = 1;
+			dialogScene = 1;
 			talkLufa.SetActive(true);
 			talkHerl.SetActive(true);
 		}
 		else if (file == "OpenGateDialog_chinese" || file == "OpenGateDialog_english")
 		{
-			talkcount = 2;
+			dialogScene = 2;
 			talkLufa.SetActive(true);
 			talkHerl.SetActive(true);
 		}
 		else if (file == "LastRoomDialog_chinese" || file == "LastRoomDialog_english")
 		{
-			talkcount = 3;
+			dialogScene = 3;
 			talkLufa.SetActive(true);
 			talkHerl.SetActive(true);
 			talkBishop.SetActive(true);
 		}
 		else if (file == "GameClearDialog_chinese" || file == "GameClearDialog_english")
 		{
-			talkcount = 4;
+			dialogScene = 4;
 			talkLufa.SetActive(true);
 			talkHerl.SetActive(true);
 			talkBishop.SetActive(true);
@@ -168,19 +168,19 @@ public class Typer : MonoBehaviour
 				else
 				{
 					eyecatch++;
-					if (talkcount == 1)
+					if (dialogScene == 1)
 					{
 						director.FirstRoomEyecatch(eyecatch);
 					}
-					else if (talkcount == 2)
+					else if (dialogScene == 2)
 					{
 						director.OpenGateEyecatch(eyecatch);
 					}
-					else if (talkcount == 3)
+					else if (dialogScene == 3)
 					{
 						director.LastRoomEyecatch(eyecatch);
 					}
-					else if (talkcount == 4)
+					else if (dialogScene == 4)
 					{
 						director.GameClearEyecatch(eyecatch);
 					}

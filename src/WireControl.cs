@@ -30,15 +30,13 @@ public class WireControl : MonoBehaviour ,IDragHandler, IPointerDownHandler,IPoi
 			// Measures from the right screen edge, divides by the UI canvas scale to get canvas
 			// units, then clamps between startPos and endPos.
 			float posx = (eventData.position.x - Screen.width) / GameObject.Find ("UI").GetComponent<RectTransform> ().localScale.x + offset;
-			Vector2 temp = new Vector2 ();
 			if (posx < startPos.x) {
 				posx = startPos.x;
 
 			} else if (posx > endPos.x) {
 				posx = endPos.x;
 			}
-			temp = new Vector3 (posx, thisRect.anchoredPosition.y, 0f);
-			thisRect.anchoredPosition = temp;
+			thisRect.anchoredPosition = new Vector2 (posx, thisRect.anchoredPosition.y);
 
 		}
 
