@@ -1,5 +1,5 @@
 // Scene 3's bosses, mission end, death, pause, final trial, ending and challenge run, built by the
-// example's scene builders: one test a job, then the rules.
+// example's scene builders: the player's actions first, then the rules under them.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

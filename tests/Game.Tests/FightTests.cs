@@ -1,4 +1,5 @@
-// Fighting in the dungeon (scene 3), built by the example's scene builders: one test a job, then the rules.
+// Fighting in the dungeon (scene 3), built by the example's scene builders: the player's actions
+// first, then the rules under them.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,5 @@
-// The prepare screen (scene 2), built by the example's scene builder: one test a job, then the rules.
+// The prepare screen (scene 2), built by the example's scene builder: the player's actions first, then
+// the rules under them.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;

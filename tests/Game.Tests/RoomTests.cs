@@ -1,4 +1,5 @@
-// The dungeon room (scene 3), built by the example's scene builder: one test a job, then the rules.
+// The dungeon room (scene 3), built by the example's scene builder: the player's actions first, then
+// the rules under them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,5 @@
-// The title screen (scene 0), built by the example's scene builder: one test a job, then the rules.
+// The title screen (scene 0), built by the example's scene builder: the player's actions first, then
+// the rules under them.
 using System.IO;
 using System.Reflection;
 using UnityEngine;
