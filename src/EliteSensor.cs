@@ -50,7 +50,10 @@ public class EliteSensor : MonoBehaviour
 
   private void OnTriggerExit(Collider col)
   {
-    counted.Remove(col);
+    // One that began to self-destruct inside was counted out by Update, so its exit is not.
+    EnemyData enemy = col.GetComponent<EnemyData>();
+    if (!counted.Remove(col) && enemy != null && enemy.IsSelfDestruction())
+      return;
     if (col.tag == "Enemy" && buffCount > 0)
     {
       buffCount--;
